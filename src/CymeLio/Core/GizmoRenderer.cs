@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace CymeLio.Core
+{
+public class GizmoRenderer : MonoBehaviour {
+}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class Level
+{
+	public string name;
+	public List<DifficultyTiers> tiers;
+}

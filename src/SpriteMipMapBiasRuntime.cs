@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class SpriteMipMapBiasRuntime : MonoBehaviour {
+	
+	public float bias;
+	private SpriteRenderer _renderer;
+	private Material _material;
+	
+	void Awake() {
+		Set();
+	}
+	
+	// Use this for initialization
+	void Start () {
+		Set();
+	}
+	
+	private void Set() {
+		
+		if(_renderer == null) {
+			_renderer = GetComponent<SpriteRenderer>();		
+		}
+		
+		if(_renderer != null && _renderer.sharedMaterial != null) {
+			Texture2D texture = _renderer.sprite.texture as Texture2D;
+			texture.mipMapBias = bias;
+			_renderer.sharedMaterial.mainTexture = texture as Texture;
+		}
+	}
+	
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class TweenerVolume : Tweener
+{
+	public AudioPlayer player;
+	public Range range;
+	public TweenHelper.EaseType ease;
+
+	public void Play(Range pVolume, float pTime)
+	{
+		range = pVolume;
+		base.Play(0, pTime);
+	}
+
+	public override void Lerp(float pRatio)
+	{
+		base.Lerp(pRatio);
+		float r = TweenHelper.Ease(range.from, range.to, ratio, ease);
+		player._audio.volume = r * player.volume;
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class UnderwaterObstacle : MonoBehaviour
+{
+	public enum Type
+	{
+		Fish,
+		Fish_Electra,
+		AirBubble
+	}
+	
+	public UnderwaterObstacle(){} 
+	
+	void Awake() {}
+	
+	void OnDestroy() {}
+}
