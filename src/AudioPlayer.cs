@@ -146,7 +146,7 @@ public class AudioPlayer : MonoBehaviour
         channel = pChannel;
     }
 
-    public void Load(AudioClip pClip, bool pLoop, float pVolume, float pPitch, float pPan, byte pWeight, AudioPlayerEvent[] pEvents)
+    public void Load(AudioClip pClip, bool pLoop, float pVolume = 1, float pPitch = 1, float pPan = 0, byte pWeight = 0, AudioPlayerEvent[] pEvents = null)
     {   
         weight = pWeight;
         _volume = pVolume;

@@ -61,7 +61,7 @@ public class CharacterAnimationHelper : MonoBehaviour {
     }
 
     void JumpOutOfWater() {
-        if (character.type == CharacterManager.Type.Lumberjack) {
+        if (character.type == CharacterManager.Type.Jack) {
             GlobalReference.audio.PlayClip("CHARACTER JACK JUMP WATER", "SFX");
         }
         else if (character.type == CharacterManager.Type.Jane) {

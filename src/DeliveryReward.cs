@@ -114,7 +114,7 @@ public class DeliveryReward : MonoBehaviour
         }
     }
 
-    public void SetDeliveryReward(RewardsDeliveryData.DeliveryType deliveryData = RewardsDeliveryData.DeliveryType.Coins_Tier1)
+    public void SetDeliveryReward(RewardsDeliveryData.DeliveryType deliveryData = RewardsDeliveryData.DeliveryType.Coins_1X)
     {
         currentReward = deliveryData;
     }
@@ -146,7 +146,7 @@ public class DeliveryReward : MonoBehaviour
         else
             coinBurst = collectCoins_Left;
 
-        if (currentReward <= RewardsDeliveryData.DeliveryType.Coins_Tier3)
+        if (currentReward <= RewardsDeliveryData.DeliveryType.Coins_10X)
         {
             coinCollect.Play();
             int coinCount = Mathf.RoundToInt(COIN_VALUES[(int)currentReward].Random());

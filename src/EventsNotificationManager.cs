@@ -74,7 +74,7 @@ public class EventsNotificationManager : MonoBehaviour
     private void Update()
     {
 
-        if (PlayGlobal.dialogs.dialogs.Count + GlobalReference.dialogs.dialogs.Count <= 1 && (PlayGlobal.level.currentGameState == PlayLevel.GameState.Main && !PlayGlobal.rewardsManager.AccessingStore) || PlayGlobal.level.currentGameState == PlayLevel.GameState.Playing)
+        if (PlayGlobal.dialogs.dialogs.Count + GlobalReference.dialogs.dialogs.Count <= 1 && (PlayGlobal.level.currentGameState == PlayLevel.GameState.Idle && !PlayGlobal.rewardsManager.AccessingStore) || PlayGlobal.level.currentGameState == PlayLevel.GameState.Playing)
         {
             slowUpdateTimer += Time.deltaTime;
 
@@ -111,7 +111,7 @@ public class EventsNotificationManager : MonoBehaviour
                 }
                 else
                 {
-                    if (PlayGlobal.level.currentGameState == PlayLevel.GameState.Main)
+                    if (PlayGlobal.level.currentGameState == PlayLevel.GameState.Idle)
                     {
                         ShowQueudEvents();
                     }

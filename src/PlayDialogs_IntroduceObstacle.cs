@@ -20,7 +20,7 @@ public class PlayDialogs_IntroduceObstacle : Dialog
 	
 	private void Update()
 	{
-		if (PlayGlobal.level.currentGameState == Play_Level.GameState.POSTGAME && !closing)
+		if (PlayGlobal.level.currentGameState == PlayLevel.GameState.GameOver && !closing)
 		{
 			Close();
 		}

@@ -352,7 +352,7 @@ public class PlayDialogs_MainMenu : Dialog
 	void Event_Button_Play(GameObject pCaller)
 	{
 		GlobalDialogs_Transition l_dialog = GlobalReference.dialogs.Open("GLOBAL TRANSITION") as GlobalDialogs_Transition;		
-		l_dialog.Set("MAP", "MAIN MENU", true);
+		l_dialog.Set("MAP", "MAIN MENU", true, false, false);
 	}
 
 	void Event_Button_RemoveAds(GameObject pCaller)

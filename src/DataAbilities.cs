@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class DataAbilities
+{
+	public List<DataAbility> abilities = new List<DataAbility>();
+}

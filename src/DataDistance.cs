@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DataDistance
+{
+	public CharacterManager.Type type;
+	public int distanceRun;
+}

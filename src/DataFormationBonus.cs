@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DataFormationBonus
+{
+	public string resource;
+	public int totalCoins;
+}

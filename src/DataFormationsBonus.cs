@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class DataFormationsBonus
+{
+	public List<DataFormationBonus> dataFormationBonus = new List<DataFormationBonus>();
+}

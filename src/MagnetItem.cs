@@ -1,0 +1,8 @@
+[System.Serializable]
+public class MagnetItem
+{
+	public bool active;
+	public int cost;
+	public string name;
+	public string description;
+}

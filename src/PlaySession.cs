@@ -1,0 +1,7 @@
+namespace PlaySession.Socials
+{
+}
+
+namespace PlaySession.PlayGame
+{
+}

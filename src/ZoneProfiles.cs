@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ZoneProfiles : MonoBehaviour
+{
+	public ZoneManager[] zoneManagers;
+}

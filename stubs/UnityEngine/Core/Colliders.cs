@@ -1,0 +1,55 @@
+// Stand-in for the Unity engine (UnityEngine): colliders and hit tests without physics (a hit is the host's pointer target).
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+
+		public bool Raycast(Ray pRay, out RaycastHit pHit, float pMaxDistance)
+		{
+			pHit = default(RaycastHit);
+			if (!Engine.IsPointed(this, enabled)) return false;
+			float d = pRay.direction.z == 0f ? 0f : (transform.position.z - pRay.origin.z) / pRay.direction.z;
+			pHit = new RaycastHit { collider = this, distance = d, point = pRay.GetPoint(d), normal = -pRay.direction };
+			return d <= pMaxDistance;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+	}
+
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger;
+		public Vector2 offset;
+
+		public bool OverlapPoint(Vector2 pPoint) { return Engine.IsPointed(this, enabled); }
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size = Vector2.one;
+	}
+
+	public static partial class Engine
+	{
+		internal static bool IsPointed(Component pCollider, bool pEnabled)
+		{
+			GameObject go = pCollider.gameObjectField;
+			return pEnabled && !pCollider.destroyed && pointerTarget != null && go == pointerTarget && !go.prefab && go.activeInHierarchy;
+		}
+	}
+}

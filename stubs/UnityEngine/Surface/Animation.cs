@@ -1,0 +1,277 @@
+// Stand-in for Unity's legacy Animation and the Animator: clips play for their length and send their events by name; nothing is animated.
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public class AnimationEvent
+	{
+		public string functionName = "";
+		public float time;
+		public string stringParameter = "";
+		public float floatParameter;
+		public int intParameter;
+		public Object objectReferenceParameter;
+
+		internal void Send(GameObject pTarget)
+		{
+			object value = null;
+			foreach (Component c in pTarget.GetComponents<Component>())
+			{
+				MethodInfo m = Engine.FindMethod(c.GetType(), functionName, true);
+				if (m == null || m.GetParameters().Length == 0) continue;
+				System.Type t = m.GetParameters()[0].ParameterType;
+				value = t == typeof(string) ? stringParameter : t == typeof(float) ? floatParameter : t == typeof(int) ? intParameter : t == typeof(AnimationEvent) ? this : (object)objectReferenceParameter;
+				break;
+			}
+			pTarget.SendMessage(functionName, value);
+		}
+
+		internal static void SendPassed(AnimationClip pClip, float pFrom, float pTo, GameObject pTarget)
+		{
+			foreach (AnimationEvent e in pClip.events)
+				if (e.time > pFrom && e.time <= pTo && pTarget != null) e.Send(pTarget);
+		}
+	}
+
+	public class AnimationClip : Object
+	{
+		private List<AnimationEvent> _events = new List<AnimationEvent>();
+
+		public float length;
+		public WrapMode wrapMode;
+		public bool legacy;
+
+		public AnimationEvent[] events
+		{
+			get { return _events.ToArray(); }
+			set { _events = new List<AnimationEvent>(value); _events.Sort((pA, pB) => pA.time.CompareTo(pB.time)); }
+		}
+
+		public void AddEvent(AnimationEvent pEvent)
+		{
+			_events.Add(pEvent);
+			_events.Sort((pA, pB) => pA.time.CompareTo(pB.time));
+		}
+	}
+
+	public class AnimationState
+	{
+		internal float sent = -1f;
+		internal float current;
+
+		public string name;
+		public AnimationClip clip;
+		public float speed = 1f;
+		public float weight;
+		public bool enabled;
+		public WrapMode wrapMode;
+
+		public float time { get { return current; } set { current = value; sent = value > 0f ? value : -1f; } }
+		public float length { get { return clip.length; } }
+		public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		private List<AnimationState> states = new List<AnimationState>();
+
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+
+		public AnimationState this[string pName] { get { return states.Find(oState => oState.name == pName); } }
+		public bool isPlaying { get { return states.Exists(oState => oState.enabled); } }
+
+		public void AddClip(AnimationClip pClip, string pName)
+		{
+			AnimationState s = this[pName];
+			if (s == null) states.Add(s = new AnimationState() { name = pName });
+			s.clip = pClip;
+			s.wrapMode = pClip.wrapMode != WrapMode.Default ? pClip.wrapMode : wrapMode;
+		}
+
+		public int GetClipCount() { return states.Count; }
+
+		public bool Play()
+		{
+			if (clip == null) return false;
+			if (this[clip.name] == null) AddClip(clip, clip.name);
+			return Play(clip.name);
+		}
+
+		public bool Play(string pName)
+		{
+			AnimationState s = this[pName];
+			if (s == null)
+			{
+				Debug.LogWarning("The animation state " + pName + " could not be played because it couldn't be found!");
+				return false;
+			}
+			foreach (AnimationState o in states)
+				if (o != s) Stop(o);
+			if (!s.enabled) s.sent = s.current > 0f ? s.current : -1f;
+			s.enabled = true;
+			s.weight = 1f;
+			return true;
+		}
+
+		public void Stop() { foreach (AnimationState s in states) Stop(s); }
+		public void Stop(string pName) { AnimationState s = this[pName]; if (s != null) Stop(s); }
+		private void Stop(AnimationState pState) { pState.enabled = false; pState.time = 0f; pState.weight = 0f; }
+
+		public bool IsPlaying(string pName) { AnimationState s = this[pName]; return s != null && s.enabled; }
+
+		public void Sample() { }
+
+		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
+
+		private void Start()
+		{
+			if (playAutomatically) Play();
+		}
+
+		private void Update()
+		{
+			foreach (AnimationState s in states.ToArray())
+			{
+				if (!s.enabled || s.clip == null) continue;
+				s.current += Time.deltaTime * s.speed;
+				float length = s.length;
+				if (s.current < length)
+				{
+					AnimationEvent.SendPassed(s.clip, s.sent, s.current, gameObject);
+					s.sent = s.current;
+					if (s.current < 0f && s.wrapMode != WrapMode.ClampForever) Stop(s);
+					continue;
+				}
+				AnimationEvent.SendPassed(s.clip, s.sent, length, gameObject);
+				if (!s.enabled) continue;
+				if (s.wrapMode == WrapMode.Loop && length > 0f)
+				{
+					s.current %= length;
+					AnimationEvent.SendPassed(s.clip, -1f, s.current, gameObject);
+					s.sent = s.current;
+				}
+				else if (s.wrapMode == WrapMode.ClampForever) s.time = length;
+				else Stop(s);
+			}
+		}
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal string stateName;
+		internal float stateLength;
+		internal float stateTime;
+
+		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + stateName); } }
+		public int nameHash { get { return fullPathHash; } }
+		public int shortNameHash { get { return Animator.StringToHash(stateName); } }
+		public float length { get { return stateLength; } }
+		public float normalizedTime { get { return stateLength > 0f ? stateTime / stateLength : 0f; } }
+
+		public bool IsName(string pName) { return stateName != null && (pName == stateName || pName == "Base Layer." + stateName); }
+	}
+
+	public class Animator : Behaviour
+	{
+		private Dictionary<string, float> floats = new Dictionary<string, float>();
+		private Dictionary<string, int> integers = new Dictionary<string, int>();
+		private Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		private List<string> triggers = new List<string>();
+		private Dictionary<string, AnimationClip> triggerClips = new Dictionary<string, AnimationClip>();
+		private string state = "";
+		private string previousState = "";
+		private AnimationClip playing;
+		private float time;
+		private float sent;
+
+		public float speed = 1f;
+
+		public int layerCount { get { return 1; } }
+
+		public static int StringToHash(string pName)
+		{
+			uint crc = 0xFFFFFFFF;
+			foreach (byte b in System.Text.Encoding.UTF8.GetBytes(pName))
+			{
+				crc ^= b;
+				for (int i = 0; i < 8; i++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+			}
+			return (int)~crc;
+		}
+
+		public void AddTriggerClip(string pTrigger, AnimationClip pClip) { triggerClips[pTrigger] = pClip; }
+
+		public void SetTrigger(string pName)
+		{
+			AnimationClip c;
+			if (triggerClips.TryGetValue(pName, out c)) PlayClip(c);
+			else if (!triggers.Contains(pName)) triggers.Add(pName);
+		}
+		public void ResetTrigger(string pName) { triggers.Remove(pName); }
+		public void SetBool(string pName, bool pValue) { bools[pName] = pValue; }
+		public bool GetBool(string pName) { bool v; return bools.TryGetValue(pName, out v) ? v : triggers.Contains(pName); }
+		public void SetFloat(string pName, float pValue) { floats[pName] = pValue; }
+		public float GetFloat(string pName) { float v; return floats.TryGetValue(pName, out v) ? v : 0f; }
+		public void SetInteger(string pName, int pValue) { integers[pName] = pValue; }
+		public int GetInteger(string pName) { int v; return integers.TryGetValue(pName, out v) ? v : 0; }
+
+		public void Play(string pState) { Play(pState, -1, 0f); }
+		public void Play(string pState, int pLayer) { Play(pState, pLayer, 0f); }
+		public void Play(string pState, int pLayer, float pNormalizedTime)
+		{
+			foreach (KeyValuePair<string, AnimationClip> pair in triggerClips)
+				if (pair.Key == pState || (pair.Value != null && pair.Value.name == pState))
+				{
+					PlayClip(pair.Value);
+					time = pNormalizedTime * pair.Value.length;
+					sent = time > 0f ? time : -1f;
+					return;
+				}
+			playing = null;
+			state = pState;
+			time = 0f;
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int pLayer)
+		{
+			return new AnimatorStateInfo() { stateName = state, stateLength = playing != null ? playing.length : 0f, stateTime = time };
+		}
+
+		private void PlayClip(AnimationClip pClip)
+		{
+			if (playing == null) previousState = state;
+			playing = pClip;
+			state = pClip.name;
+			time = 0f;
+			sent = -1f;
+		}
+
+		private void Update()
+		{
+			if (playing == null) return;
+			time += Time.deltaTime * speed;
+			AnimationClip c = playing;
+			AnimationEvent.SendPassed(c, sent, Mathf.Min(time, c.length), gameObject);
+			sent = time;
+			if (playing != c || time < c.length) return;
+			if (c.wrapMode == WrapMode.Loop && c.length > 0f)
+			{
+				time %= c.length;
+				AnimationEvent.SendPassed(c, -1f, time, gameObject);
+				sent = time;
+			}
+			else
+			{
+				playing = null;
+				state = previousState;
+				time = 0f;
+			}
+		}
+	}
+}
