@@ -64,6 +64,7 @@ public class PlayUI : MonoBehaviour
 	void Start ()
 	{
 		Events_Set();
+		eventsAreSet = true;
 		EventManager.Get("UI UPDATE CURRENCY").Call(false);
 		CheckForReadyObjectives();
 	}

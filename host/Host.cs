@@ -1,0 +1,226 @@
+// The Unity player's part: scenes, frame loop, touches and keys, and a text view of the screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public class GameHost
+{
+	Vector3 touchPosition;
+	bool touching;
+	int touchFrames;
+
+	public GameHost(string pSaveFolder = null)
+	{
+		Engine.Reset();
+		if (pSaveFolder != null)
+		{
+			Engine.saveFolder = pSaveFolder;
+		}
+		Scenes.Register();
+	}
+
+	public void Boot()
+	{
+		Engine.LoadScene("Play");
+		Engine.Step();
+		GlobalReference.game.Load("Play");
+		for (float t = 0; t < 10f && (t < 0.5f || GlobalReference.dialogs.GetActiveFromName("LOADING") != null); t += Engine.fixedStep)
+		{
+			Step();
+		}
+		Wait(1.5f);
+	}
+
+	public void Step()
+	{
+		if (touching)
+		{
+			Engine.SetTouches(MakeTouch(touchFrames == 0 ? TouchPhase.Began : TouchPhase.Stationary));
+			touchFrames++;
+		}
+		Engine.Step();
+	}
+
+	public void Wait(float pSeconds)
+	{
+		for (float t = 0; t < pSeconds - 0.0001f; t += Engine.fixedStep)
+		{
+			Step();
+		}
+	}
+
+	public GameObject Find(string pNameOrPath)
+	{
+		List<GameObject> all = Engine.SceneObjects().Where(o => o.name == pNameOrPath || Path(o) == pNameOrPath || Path(o).EndsWith("/" + pNameOrPath)).ToList();
+		GameObject go = all.LastOrDefault(o => o.activeInHierarchy) ?? all.LastOrDefault();
+		if (go == null)
+		{
+			throw new ArgumentException("no object " + pNameOrPath);
+		}
+		return go;
+	}
+
+	public void Tap(string pNameOrPath)
+	{
+		Press(pNameOrPath);
+		Step();
+		Release();
+	}
+
+	public void Press(string pNameOrPath)
+	{
+		Engine.pointerTarget = Find(pNameOrPath);
+		Press(new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0));
+	}
+
+	public void Press(Vector3 pScreen)
+	{
+		touchPosition = pScreen;
+		touching = true;
+		touchFrames = 0;
+		Step();
+	}
+
+	public void Move(Vector3 pScreen)
+	{
+		touchPosition = pScreen;
+		Engine.SetTouches(MakeTouch(TouchPhase.Moved));
+		Engine.Step();
+	}
+
+	public void Release()
+	{
+		touching = false;
+		Engine.SetTouches(MakeTouch(TouchPhase.Ended));
+		Engine.Step();
+		Engine.SetTouches();
+		Engine.pointerTarget = null;
+		Engine.Step();
+	}
+
+	public void Swipe(Vector3 pFrom, Vector3 pTo, float pSeconds = 0.1f)
+	{
+		Press(pFrom);
+		int n = Mathf.Max(1, Mathf.RoundToInt(pSeconds / Engine.fixedStep));
+		for (int i = 1; i <= n; i++)
+		{
+			Move(Vector3.Lerp(pFrom, pTo, i / (float)n));
+		}
+		touching = false;
+		Release();
+	}
+
+	public void Key(KeyCode pKey, bool pDown)
+	{
+		Engine.SetKey(pKey, pDown);
+		Step();
+	}
+
+	public void Trigger(string pA, string pB)
+	{
+		GameObject a = Find(pA), b = Find(pB);
+		a.SendMessage("OnTriggerEnter", b.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
+		b.SendMessage("OnTriggerEnter", a.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
+		Step();
+	}
+
+	public void AnimationEvent(string pObject, string pFunction)
+	{
+		Find(pObject).SendMessage(pFunction, SendMessageOptions.DontRequireReceiver);
+		Step();
+	}
+
+	Touch MakeTouch(TouchPhase pPhase)
+	{
+		Touch t = new Touch();
+		t.fingerId = 0;
+		t.position = touchPosition;
+		t.phase = pPhase;
+		t.tapCount = 1;
+		return t;
+	}
+
+	static string Path(GameObject pGo)
+	{
+		string name = pGo.name.Replace("(Clone)", "");
+		return pGo.transform.parent == null ? name : Path(pGo.transform.parent.gameObject) + "/" + name;
+	}
+
+	public static List<string> OpenDialogs()
+	{
+		List<string> names = new List<string>();
+		foreach (DialogManager m in new DialogManager[] { GlobalReference.dialogs, PlayGlobal.dialogs })
+		{
+			if (m != null && m.dialogs != null)
+			{
+				names.AddRange(m.dialogs.Where(d => d != null).Select(d => d.name));
+			}
+		}
+		return names;
+	}
+
+	public string Screen()
+	{
+		StringBuilder s = new StringBuilder();
+		s.AppendLine("dialogs: " + string.Join(" | ", OpenDialogs()));
+		if (PlayGlobal.level != null)
+		{
+			s.AppendLine("run: " + PlayGlobal.level.currentGameState + " " + PlayGlobal.level.distance.ToString("0", CultureInfo.InvariantCulture) + "M");
+		}
+		List<(string parent, string name)> buttons = new List<(string, string)>();
+		foreach (GameObject go in Engine.SceneObjects().Where(o => o.activeInHierarchy))
+		{
+			foreach (Component c in go.GetComponents<Component>())
+			{
+				string text = c is TMPro.TMP_Text ? ((TMPro.TMP_Text)c).text : c is tk2dTextMesh ? ((tk2dTextMesh)c).text : null;
+				if (!string.IsNullOrEmpty(text))
+				{
+					s.AppendLine("text " + Path(go) + ": " + text.Replace("\n", " "));
+				}
+				if (c is InputColliderTouchButton && ((Behaviour)c).enabled)
+				{
+					buttons.Add((Path(go.transform.parent.gameObject), go.name));
+				}
+			}
+		}
+		foreach (var g in buttons.GroupBy(b => b.parent))
+		{
+			s.AppendLine("buttons " + g.Key + ": " + string.Join(", ", g.Select(b => b.name)));
+		}
+		return s.ToString();
+	}
+
+	public string Execute(string pLine)
+	{
+		string line = pLine.Trim();
+		if (line.Length == 0 || line.StartsWith("#"))
+		{
+			return null;
+		}
+		string[] a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		string rest = line.Substring(a[0].Length).Trim();
+		switch (a[0].ToLowerInvariant())
+		{
+			case "boot": Boot(); break;
+			case "tap": Tap(rest); break;
+			case "press": if (a.Length == 3 && float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)) Press(new Vector3(x, F(a[2]), 0)); else Press(rest); break;
+			case "release": Release(); break;
+			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), a.Length < 3 || a[2] == "down"); break;
+			case "swipe": Swipe(new Vector3(F(a[1]), F(a[2]), 0), new Vector3(F(a[3]), F(a[4]), 0), a.Length > 5 ? F(a[5]) : 0.1f); break;
+			case "wait": Wait(F(a[1])); break;
+			case "trigger": Trigger(a[1], a[2]); break;
+			case "anim": AnimationEvent(a[1], a[2]); break;
+			case "screen": return Screen();
+			default: throw new ArgumentException("unknown command: " + a[0]);
+		}
+		return null;
+	}
+
+	static float F(string pValue)
+	{
+		return float.Parse(pValue, CultureInfo.InvariantCulture);
+	}
+}
