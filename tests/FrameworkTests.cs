@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class FrameworkTests : IDisposable
+{
+	readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+	public FrameworkTests()
+	{
+		Engine.Reset();
+		Engine.saveFolder = folder;
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		if (Directory.Exists(folder))
+		{
+			Directory.Delete(folder, true);
+		}
+	}
+
+	static Global NewGlobal()
+	{
+		new GameObject("Camera").AddComponent<Camera>();
+		return new GameObject("_global").AddComponent<Global>();
+	}
+
+	static Touch Finger(TouchPhase pPhase)
+	{
+		Touch t = new Touch();
+		t.phase = pPhase;
+		t.position = new Vector2(10, 10);
+		return t;
+	}
+
+	[Fact]
+	public void Events_ReachEarlyListeners_AndSceneFlushKeepsGlobalOnes()
+	{
+		List<object> got = new List<object>();
+		EventManager.AddListener("T Scene", o => got.Add(o));
+		EventManager.RegisterEvent("T Scene").Call(1);
+		EventObject g = EventManager.RegisterEvent("T Global");
+		g.scope = EventManager.EventScope.Global;
+		g.AddListener(o => got.Add(o));
+
+		Global.OnSceneChange();
+
+		Assert.Null(EventManager.Get("T Scene"));
+		EventManager.Get("T Global").Call(2);
+		Assert.Equal(new object[] { 1, 2 }, got);
+	}
+
+	[Fact]
+	public void Wait_FiresOnceAfterDelay_AndNotWhenRemoved()
+	{
+		NewGlobal();
+		int kept = 0, removed = 0;
+		Global.instance.Wait(0.5f, () => kept++);
+		Global.instance.Wait_Remove(Global.instance.Wait(0.5f, () => removed++));
+
+		Engine.Run(0.4f);
+		Assert.Equal(0, kept);
+		Engine.Run(1f);
+		Assert.Equal(1, kept);
+		Assert.Equal(0, removed);
+	}
+
+	[Fact]
+	public void Button_TapPressesAndReleases_ReleaseOffItCancels()
+	{
+		NewGlobal();
+		GameObject go = new GameObject("Button");
+		go.AddComponent<BoxCollider>();
+		InputColliderTouchButton button = go.AddComponent<InputColliderTouchButton>();
+		List<string> log = new List<string>();
+		button.__pressed += o => log.Add("pressed");
+		button.__released += o => log.Add("released");
+		button.__canceled += o => log.Add("canceled");
+		Engine.Step();
+
+		Engine.pointerTarget = go;
+		Engine.SetTouches(Finger(TouchPhase.Began));
+		Engine.Step();
+		Engine.SetTouches(Finger(TouchPhase.Ended));
+		Engine.Step();
+		Engine.SetTouches();
+		Assert.Equal(new[] { "pressed", "released" }, log);
+
+		Engine.SetMouse(Vector3.one, true);
+		Engine.Step();
+		Engine.pointerTarget = null;
+		Engine.SetMouse(Vector3.one, false);
+		Engine.Step();
+		Assert.Equal(new[] { "pressed", "released", "pressed", "canceled" }, log);
+	}
+
+	[Fact]
+	public void Key_CallsEveryBoundHandler_UntilTheSceneChanges()
+	{
+		NewGlobal();
+		List<string> log = new List<string>();
+		InputManager.Keys_Add(KeyCode.Space, () => log.Add("a"), () => log.Add("a up"));
+		InputManager.Keys_Add(KeyCode.Space, () => log.Add("b"), null);
+		Engine.Step();
+
+		Engine.SetKey(KeyCode.Space, true);
+		Engine.Step();
+		Engine.SetKey(KeyCode.Space, false);
+		Engine.Step();
+		Assert.Equal(new[] { "a", "b", "a up" }, log);
+
+		Global.OnSceneChange();
+		Engine.SetKey(KeyCode.Space, true);
+		Engine.Step();
+		Assert.Equal(3, log.Count);
+	}
+
+	[Fact]
+	public void Dialogs_StackAndPauseTheSceneUntilClosed()
+	{
+		GameHost host = new GameHost(folder);
+		host.Boot();
+		int before = PlayGlobal.dialogs.dialogs.Count;
+		Assert.False(Global.scene.paused);
+
+		Dialog settings = PlayGlobal.dialogs.Open("SETTINGS");
+		Dialog credits = PlayGlobal.dialogs.Open("CREDITS");
+		host.Wait(0.5f);
+		Assert.Equal(new[] { settings, credits }, PlayGlobal.dialogs.dialogs.GetRange(before, 2));
+		Assert.Same(credits, PlayGlobal.dialogs.active);
+		Assert.True(Global.scene.paused);
+
+		PlayGlobal.dialogs.Close();
+		host.Wait(0.5f);
+		Assert.Same(settings, PlayGlobal.dialogs.active);
+		Assert.True(Global.scene.paused);
+
+		PlayGlobal.dialogs.Close(settings);
+		host.Wait(0.5f);
+		Assert.Equal(before, PlayGlobal.dialogs.dialogs.Count);
+		Assert.False(Global.scene.paused);
+	}
+}
