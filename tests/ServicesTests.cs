@@ -1,0 +1,30 @@
+using Xunit;
+
+public class ServicesTests : GameTest
+{
+	[Fact]
+	public void CoinPack_AddsCoinsAndSaves_OnlyWhenPaid()
+	{
+		GameHost host = Boot();
+		GlobalReference.dialogs.Open("CURRENCY STORE");
+		host.Wait(1);
+		host.Tap("buttonCoins");
+		float coins = GlobalReference.data.player.coins;
+		host.Tap("COINS_01");
+		Assert.Equal(coins, GlobalReference.data.player.coins);
+		Prime31.GoogleIAB.PayNext();
+		host.Tap("COINS_01");
+		Assert.Equal(coins + 5000, GlobalReference.data.player.coins);
+		Boot();
+		Assert.Equal(coins + 5000, GlobalReference.data.player.coins);
+	}
+
+	[Fact]
+	public void BoosterVideo_Unavailable_OpensVideoUnavailable()
+	{
+		GameHost host = Boosters();
+		host.Tap("Video");
+		host.Tap("Video");
+		Assert.Contains("VIDEO UNAVAILABLE", GameHost.OpenDialogs());
+	}
+}
