@@ -107,7 +107,7 @@ public static class Build
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetCustomAttribute<NonSerializedAttribute>() != null || f.GetCustomAttribute<HideInInspector>() != null || f.Name == "localCamera" || f.Name == "RewardIncentiveDialogInstance" || f.GetValue(c) != null)
+					if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetCustomAttribute<NonSerializedAttribute>() != null || f.GetCustomAttribute<HideInInspector>() != null || f.Name == "localCamera" || f.Name == "camera" || f.Name == "RewardIncentiveDialogInstance" || f.GetValue(c) != null)
 					{
 						continue;
 					}

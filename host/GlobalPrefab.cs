@@ -115,7 +115,7 @@ public static partial class Scenes
 			Dialog<GlobalDialog_RateTheGame>("RATE", d => d.pages = Pages(d, "page", 3).ToArray()),
 			Dialog<GlobalDialogs_VideoPending>("VIDEO PENDING"),
 			Dialog<GlobalDialog_RewardWatch>("REWARD WATCH", d => Anim(d.gameObject, ("GlobalDialogs WatchReward Text", Clip(1)))),
-			Dialog<GlobalDialogs_NoInternetConnection>("NO_INTERNET"),
+			Dialog<GlobalDialogs_NoInternetConnection>("NO_INTERNET", null, false),
 			Dialog<GlobalDialogs_RewardVideoIncentive>("REWARD VIDEO INCENTIVE"),
 			Dialog<GlobalDialog_StoreRewardBird>("REWARD BIRD", d => Bird(Child<StoreReward>(d.gameObject, "StoreReward", r => r.dialogBird = d))),
 			Dialog<GlobalDialog_ReturnInsentive>("REWARD INSENTIVE", d =>

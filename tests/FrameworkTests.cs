@@ -127,19 +127,19 @@ public class FrameworkTests : IDisposable
 		int before = PlayGlobal.dialogs.dialogs.Count;
 		Assert.False(Global.scene.paused);
 
-		Dialog settings = PlayGlobal.dialogs.Open("SETTINGS");
-		Dialog credits = PlayGlobal.dialogs.Open("CREDITS");
+		Dialog boosters = PlayGlobal.dialogs.Open("BOOSTERS");
+		Dialog alert = PlayGlobal.dialogs.Open("VIDEO UNAVAILABLE");
 		host.Wait(0.5f);
-		Assert.Equal(new[] { settings, credits }, PlayGlobal.dialogs.dialogs.GetRange(before, 2));
-		Assert.Same(credits, PlayGlobal.dialogs.active);
+		Assert.Equal(new[] { boosters, alert }, PlayGlobal.dialogs.dialogs.GetRange(before, 2));
+		Assert.Same(alert, PlayGlobal.dialogs.active);
 		Assert.True(Global.scene.paused);
 
 		PlayGlobal.dialogs.Close();
 		host.Wait(0.5f);
-		Assert.Same(settings, PlayGlobal.dialogs.active);
+		Assert.Same(boosters, PlayGlobal.dialogs.active);
 		Assert.True(Global.scene.paused);
 
-		PlayGlobal.dialogs.Close(settings);
+		PlayGlobal.dialogs.Close(boosters);
 		host.Wait(0.5f);
 		Assert.Equal(before, PlayGlobal.dialogs.dialogs.Count);
 		Assert.False(Global.scene.paused);
