@@ -112,7 +112,15 @@ public static partial class Scenes
 				Button<CurrencyStoreItem>(d.panels[0], "COINS_01", i => i.uid = "COINS_01");
 				Button<CurrencyStoreItem>(d.panels[1], "PREMIUM_01", i => i.uid = "PREMIUM_01");
 			}),
-			Dialog<GlobalDialog_RateTheGame>("RATE", d => d.pages = Pages(d, "page", 3).ToArray()),
+			Dialog<GlobalDialog_RateTheGame>("RATE", d =>
+			{
+				d.pages = Pages(d, "page", 3).ToArray();
+				d.buttonGoodTimeYes = Button<InputColliderTouchButton>(d.pages[0], "buttonGoodTimeYes");
+				d.buttonGoodTimeNo = Button<InputColliderTouchButton>(d.pages[0], "buttonGoodTimeNo");
+				d.buttonRateYes = Button<InputColliderTouchButton>(d.pages[1], "buttonRateYes");
+				d.buttonRateNo = Button<InputColliderTouchButton>(d.pages[1], "buttonRateNo");
+				d.buttonSupportEmail = Button<InputColliderTouchButton>(d.pages[2], "buttonSupportEmail");
+			}),
 			Dialog<GlobalDialogs_VideoPending>("VIDEO PENDING"),
 			Dialog<GlobalDialog_RewardWatch>("REWARD WATCH", d => Anim(d.gameObject, ("GlobalDialogs WatchReward Text", Clip(1)))),
 			Dialog<GlobalDialogs_NoInternetConnection>("NO_INTERNET", null, false),

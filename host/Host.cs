@@ -133,6 +133,16 @@ public class GameHost
 		Step();
 	}
 
+	public void Pause(bool pPaused)
+	{
+		string[] order = pPaused ? new[] { "OnApplicationFocus", "OnApplicationPause" } : new[] { "OnApplicationPause", "OnApplicationFocus" };
+		foreach (string m in order)
+		{
+			Engine.SendToAll(m, m == "OnApplicationPause" ? pPaused : !pPaused);
+		}
+		Step();
+	}
+
 	Touch MakeTouch(TouchPhase pPhase)
 	{
 		Touch t = new Touch();
@@ -213,6 +223,7 @@ public class GameHost
 			case "wait": Wait(F(a[1])); break;
 			case "trigger": Trigger(a[1], a[2]); break;
 			case "anim": AnimationEvent(a[1], a[2]); break;
+			case "pause": Pause(a.Length < 2 || a[1] != "off"); break;
 			case "screen": return Screen();
 			default: throw new ArgumentException("unknown command: " + a[0]);
 		}

@@ -77,6 +77,7 @@ public static partial class Scenes
 		{
 			Obj(t.Name, managers, t);
 		}
+		Add<GameRewardsManager>(managers.transform.Find("GameRewardsManager").gameObject, g => { g.goldCoinRewards = new List<int> { 500, 1000, 2000 }; g.fishBuckRewards = new List<int> { 5, 10, 20 }; });
 		Add<RewardsDeliveries>(Obj("RewardsDeliveries", managers), r => r.DeliveriesSet = new[] { RewardsDeliveriesManager.birdTypes.commonBird, RewardsDeliveriesManager.birdTypes.RareBird, RewardsDeliveriesManager.birdTypes.bonusBird }.Select(b => new RewardsDeliveriesManager
 		{
 			birdName = b.ToString(),
@@ -136,6 +137,7 @@ public static partial class Scenes
 			u.premiumCurrency = Child<GameUICurrency>(hud, "Pelts", c => c.type = DataStore.Type.Premium);
 			u.difficultyName = Child<TMPro.TextMeshPro>(debug, "difficultyName");
 			u.difficultyDistanceCounter = Child<TMPro.TextMeshPro>(debug, "difficultyDistanceCounter");
+			u.objectivesNotificationText = Child<TMPro.TextMeshPro>(u.objectivesNotification = Obj("objectivesNotification", hud), "objectivesNotificationText");
 		});
 		Add<PlayerInputManager>(Obj("PlayerInput", hud));
 	}
