@@ -16,9 +16,10 @@ public static partial class Scenes
 		Add<BomberBomb>(bomb, b => b.animator = bomb.GetComponent<Animator>());
 		Obj("collider", bomb, typeof(BoxCollider));
 		Resource("Obstacles/FishBomber", FishPrefab<FishBomber>("FishBomber", Fish.Type.Bomber, f => { f.fishAnimator = f.GetComponent<Animator>(); f.bombSource = bomb; f.fishAnimator.AddTriggerClip("Attack", Clip(1.5f, "PlayWindUpSFX@0.2", "SetupBomb@0.5")); }));
-		foreach (string fish in new[] { "FishAttachable", "FishBomber" })
+		Resource("Obstacles/FishElectra", FishPrefab<FishElectra>("FishElectra", Fish.Type.Electra, f => f.electraAnimator = f.GetComponent<Animator>()));
+		foreach (var (fish, text) in new[] { ("FishAttachable", "JUMP OVER THE SNAPPERS!"), ("FishBomber", "WATCH OUT FOR BOMBERS!"), ("FishElectra", "ELECTRAS STUN YOU!") })
 		{
-			Resource("Messages/" + fish + "Message", Child<TMPro.TextMeshPro>(Obj(fish + "Message"), "text", t => t.text = fish == "FishBomber" ? "WATCH OUT FOR BOMBERS!" : "JUMP OVER THE SNAPPERS!").transform.parent.gameObject);
+			Resource("Messages/" + fish + "Message", Child<TMPro.TextMeshPro>(Obj(fish + "Message"), "text", t => t.text = text).transform.parent.gameObject);
 		}
 
 		GameObject ribbon = Obj("AbilityBuffRibbon", null, typeof(AbilityRibbon));
@@ -51,6 +52,7 @@ public static partial class Scenes
 		trace.GetComponent<Rigidbody>().isKinematic = true;
 		Resource("Trace/Trace", trace);
 		Resource("Obstacles/Underwater/UnderwaterFish", UnderwaterFishPrefab<UnderwaterFish>("UnderwaterFish", null));
+		Resource("Obstacles/Underwater/UnderwaterFish_Electra", UnderwaterFishPrefab<UnderwaterFish_Electra>("UnderwaterFish_Electra", f => f.type = UnderwaterFish.Type.Fish_Electra));
 		Resource("Obstacles/Underwater/UnderwaterFish_Meglamouth_New", UnderwaterFishPrefab<UnderwaterFish_Meglamouth>("UnderwaterFish_Meglamouth_New", m =>
 		{
 			m.type = UnderwaterFish.Type.Meglamouth;

@@ -54,8 +54,9 @@ public class GameHost
 
 	public GameObject Find(string pNameOrPath)
 	{
-		List<GameObject> all = Engine.SceneObjects().Where(o => o.name == pNameOrPath || Path(o) == pNameOrPath || Path(o).EndsWith("/" + pNameOrPath)).ToList();
-		GameObject go = all.LastOrDefault(o => o.activeInHierarchy) ?? all.LastOrDefault();
+		string[] n = pNameOrPath.Split('#');
+		List<GameObject> all = Engine.SceneObjects().Where(o => o.name == n[0] || Path(o) == n[0] || Path(o).EndsWith("/" + n[0])).ToList();
+		GameObject go = n.Length > 1 ? all.Where(o => o.activeInHierarchy).ElementAtOrDefault(int.Parse(n[1])) : all.LastOrDefault(o => o.activeInHierarchy) ?? all.LastOrDefault();
 		if (go == null)
 		{
 			throw new ArgumentException("no object " + pNameOrPath);
@@ -217,6 +218,7 @@ public class GameHost
 			case "boot": Boot(); break;
 			case "tap": Tap(rest); break;
 			case "press": if (a.Length == 3 && float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)) Press(new Vector3(x, F(a[2]), 0)); else Press(rest); break;
+			case "move": Move(new Vector3(F(a[1]), F(a[2]), 0)); break;
 			case "release": Release(); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), a.Length < 3 || a[2] == "down"); break;
 			case "swipe": Swipe(new Vector3(F(a[1]), F(a[2]), 0), new Vector3(F(a[3]), F(a[4]), 0), a.Length > 5 ? F(a[5]) : 0.1f); break;

@@ -57,7 +57,7 @@ public static partial class Scenes
 		Add<ObstacleManager>(Obj("ObstacleManager", world), o =>
 		{
 			o.levels = new LevelDifficulties { levels = new[] { "Forest", "Winter" }.Select(n => new LevelDifficulties.Level { name = n, tiers = new[] { "Easy", "Medium", "Hard" }.Select(t => new DifficultyTiers { name = t, difficulties = new List<LevelDifficulty> { Wave(t, "FishAttachable") } }).ToList() }).ToList() };
-			o.introWaves = new List<LevelDifficulty> { Wave("FishAttachable", "FishAttachable"), Wave("FishBomber", "FishBomber") };
+			o.introWaves = new List<LevelDifficulty> { Wave("FishAttachable", "FishAttachable"), Wave("FishBomber", "FishBomber"), Wave("FishElectra", "FishElectra") };
 		});
 		Add<PaningBgManager>(Obj("Background", world), b =>
 		{
@@ -134,7 +134,8 @@ public static partial class Scenes
 			u.rewardMultiplierUI = Child<UnderwaterRewardMultiplierUI>(hud, "RewardMultiplier");
 			Anim(u.rewardMultiplierUI.gameObject, ("Show", Clip(1))).clip = u.rewardMultiplierUI.GetComponent<Animation>()["Show"].clip;
 			u.coinCurrency = Child<GameUICurrency>(hud, "Coins", c => c.type = DataStore.Type.Coins);
-			u.premiumCurrency = Child<GameUICurrency>(hud, "Pelts", c => c.type = DataStore.Type.Premium);
+			u.premiumCurrency = Child<GameUICurrency>(hud, "Pelts", c => { c.type = DataStore.Type.Premium; c.label = Child<TMPro.TextMeshPro>(c.gameObject, "label"); });
+			u.premiumCurrencyLabel = u.premiumCurrency.label;
 			u.difficultyName = Child<TMPro.TextMeshPro>(debug, "difficultyName");
 			u.difficultyDistanceCounter = Child<TMPro.TextMeshPro>(debug, "difficultyDistanceCounter");
 			u.objectivesNotificationText = Child<TMPro.TextMeshPro>(u.objectivesNotification = Obj("objectivesNotification", hud), "objectivesNotificationText");
@@ -155,7 +156,7 @@ public static partial class Scenes
 			{
 				new DataUnderwaterObstaclesLevel { name = "L0", levels = new List<DataUnderwaterObstacles>
 				{
-					new DataUnderwaterObstacles { name = "D0", spawnRate = new Range(1, 2), totalAllowedFish = 8, chanceToSpawnFishAtCharacterLevel = 50, obstacles = new List<DataUnderwaterObstacle> { new DataUnderwaterObstacle { name = "FISH", resource = "UnderwaterFish", chance = 100 } } },
+					new DataUnderwaterObstacles { name = "D0", spawnRate = new Range(1, 2), totalAllowedFish = 8, chanceToSpawnFishAtCharacterLevel = 50, obstacles = new List<DataUnderwaterObstacle> { new DataUnderwaterObstacle { name = "FISH", resource = "UnderwaterFish", chance = 80 }, new DataUnderwaterObstacle { name = "ELECTRA", resource = "UnderwaterFish_Electra", chance = 20 } } },
 				} },
 			});
 			m.rewardmanager = Child<UndreWaterRewardManager>(root, "Rewards", r => r.rewards = new List<DataRewardUnderwater>

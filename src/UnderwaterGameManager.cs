@@ -198,7 +198,7 @@ public class UnderwaterGameManager : MonoBehaviour
 	public void SetAirTime(float pTimeSeconds)
 	{
 		airTime = pTimeSeconds;
-		underWaterGameTimer = 0;
+		underWaterGameTimer = diveTimer = 0;
 	}
 
 	public void AddAirTime(float pTimeToAddInSeconds)
