@@ -111,7 +111,7 @@ public static partial class Scenes
 				d.panels = Pages(d, "panel", 2).ToArray();
 				Button<CurrencyStoreItem>(d.panels[0], "COINS_01", i => i.uid = "COINS_01");
 				Button<CurrencyStoreItem>(d.panels[1], "PREMIUM_01", i => i.uid = "PREMIUM_01");
-			}),
+			}, false),
 			Dialog<GlobalDialog_RateTheGame>("RATE", d =>
 			{
 				d.pages = Pages(d, "page", 3).ToArray();
@@ -125,7 +125,7 @@ public static partial class Scenes
 			Dialog<GlobalDialog_RewardWatch>("REWARD WATCH", d => Anim(d.gameObject, ("GlobalDialogs WatchReward Text", Clip(1)))),
 			Dialog<GlobalDialogs_NoInternetConnection>("NO_INTERNET", null, false),
 			Dialog<GlobalDialogs_RewardVideoIncentive>("REWARD VIDEO INCENTIVE"),
-			Dialog<GlobalDialog_StoreRewardBird>("REWARD BIRD", d => Bird(Child<StoreReward>(d.gameObject, "StoreReward", r => r.dialogBird = d))),
+			Dialog<GlobalDialog_StoreRewardBird>("REWARD BIRD", d => Bird(Child<StoreReward>(d.gameObject, "StoreReward", r => r.dialogBird = d)), false),
 			Dialog<GlobalDialog_ReturnInsentive>("REWARD INSENTIVE", d =>
 			{
 				d.icons = Pages(d, "icon", 3).ToArray();
@@ -198,7 +198,7 @@ public static partial class Scenes
 		GameObject go = Root("BoosterManager");
 		Add<BoosterManager>(go, b =>
 		{
-			b.shield = new ShieldItem { name = "SHIELD", description = "BLOCKS ONE HIT", cost = 100, shieldCharges = 1 };
+			b.shield = new ShieldItem { name = "SHIELD", description = "BLOCKS THREE HITS", cost = 100, shieldCharges = 3 };
 			b.magnet = new MagnetItem { name = "MAGNET", description = "PULLS IN COINS", cost = 100 };
 			b.zoneBoost = new ZoneBoostItem { name = "ZONE BOOST", description = "DOUBLES ZONE COINS", cost = 100, zoneMultiplier = 2 };
 			b.video = new VideoItem { name = "VIDEO", description = "WATCH A VIDEO FOR A BOOSTER", chanceForBooster = 50, coinRewardRange = new Range(10, 50) };

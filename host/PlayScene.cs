@@ -215,6 +215,7 @@ public static partial class Scenes
 				m.parts = new[] { new MapManager.MapPart { asset = Obj("part0", map), bounds = new Range(-1000, 1000) } };
 			});
 			d.mapInfoPanel = Child<MapInfoPanelManager>(map, "InfoPanel");
+			Child<AbilityRibbonManager>(d.gameObject, "AbilityRibbons");
 			Anim(d.mapInfoPanel.gameObject, ("Map Animation Info Panel In", Clip(0.5f, "AnimateInCompete")), ("Map Animation Info Panel Out", Clip(0.5f, "Animation_Out_Completed"))).clip = d.mapInfoPanel.GetComponent<Animation>()["Map Animation Info Panel In"].clip;
 			d.mapInfoPanel.anim = ui;
 			GameObject reward = Root("RewardButton", typeof(BoxCollider), typeof(RewardButton));

@@ -312,6 +312,7 @@ public class StoreManager : MonoBehaviour
 
 			EventManager.Get("UI UPDATE CURRENCY").Call(true);
 			EquipSelectedAbility(pData);
+			GlobalReference.data.Save();
 
 			for(int i = 0; i < storeItemsAbilities.Count; i++)
 			{
