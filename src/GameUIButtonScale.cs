@@ -5,11 +5,20 @@ public class GameUIButtonScale : InputColliderTouchButton
 	public float pressedScale = 1.1f;
 
 	private Vector3 scale;
+	private bool scaleSet;
 
 	protected override void Start()
 	{
 		base.Start();
-		scale = transform.localScale;
+		if (!scaleSet) scale = transform.localScale;
+		scaleSet = true;
+	}
+
+	public void OverrideScale(Vector3 pScale)
+	{
+		scale = pScale;
+		scaleSet = true;
+		transform.localScale = pScale;
 	}
 
 	protected override void Input_Pressed()
