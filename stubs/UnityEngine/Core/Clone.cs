@@ -85,7 +85,7 @@ namespace UnityEngine
 
 		private static void CopyFields(object pSource, object pTarget, Dictionary<object, object> pMap)
 		{
-			foreach (FieldInfo f in CloneFields(pSource.GetType())) f.SetValue(pTarget, CopyValue(f.GetValue(pSource), pMap));
+			foreach (FieldInfo f in Fields(pSource.GetType(), true)) f.SetValue(pTarget, CopyValue(f.GetValue(pSource), pMap));
 		}
 
 		private static object CopyValue(object pValue, Dictionary<object, object> pMap)
@@ -134,7 +134,7 @@ namespace UnityEngine
 		{
 			Type type = pObject.GetType();
 			if (!pStack.Add(type)) return;
-			foreach (FieldInfo f in SerializedFields(type))
+			foreach (FieldInfo f in Fields(type, false))
 			{
 				Type ft = f.FieldType;
 				object v = f.GetValue(pObject);
@@ -170,26 +170,16 @@ namespace UnityEngine
 			return pType == null || pType == typeof(object) || pType == typeof(Object) || pType == typeof(Component) || pType == typeof(Behaviour) || pType == typeof(MonoBehaviour) || pType == typeof(ScriptableObject);
 		}
 
-		private static FieldInfo[] CloneFields(Type pType)
+		private static FieldInfo[] Fields(Type pType, bool pClone)
 		{
+			Dictionary<Type, FieldInfo[]> cache = pClone ? cloneFields : serializedFields;
 			FieldInfo[] found;
-			if (cloneFields.TryGetValue(pType, out found)) return found;
+			if (cache.TryGetValue(pType, out found)) return found;
 			List<FieldInfo> list = new List<FieldInfo>();
 			for (Type t = pType; !StopType(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!typeof(Delegate).IsAssignableFrom(f.FieldType) && (t.Assembly == typeof(Object).Assembly || IsSerialized(f))) list.Add(f);
-			return cloneFields[pType] = list.ToArray();
-		}
-
-		private static FieldInfo[] SerializedFields(Type pType)
-		{
-			FieldInfo[] found;
-			if (serializedFields.TryGetValue(pType, out found)) return found;
-			List<FieldInfo> list = new List<FieldInfo>();
-			for (Type t = pType; !StopType(t); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (IsSerialized(f)) list.Add(f);
-			return serializedFields[pType] = list.ToArray();
+					if (pClone ? !typeof(Delegate).IsAssignableFrom(f.FieldType) && (t.Assembly == typeof(Object).Assembly || IsSerialized(f)) : IsSerialized(f)) list.Add(f);
+			return cache[pType] = list.ToArray();
 		}
 
 		private static bool IsSerialized(FieldInfo pField)
