@@ -94,7 +94,9 @@ public class BoosterDialogItem : SelectDialogItem
 		}
 		else if (Random.Range(0, 100) < boosters.GetChanceForBooster())
 		{
-			Activate((Type)Random.Range(0, 3));
+			Type booster = (Type)Random.Range(0, 3);
+			Activate(booster);
+			boosters.dialog.SetBoosterEquipped((int)booster);
 			SetEquipped();
 		}
 		else

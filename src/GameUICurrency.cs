@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class GameUICurrency : MonoBehaviour
 {
-	public const string EVENT_UPDATE = "UI UPDATE CURRENCY";
-
 	public DataStore.Type type;
 	public TextMeshPro label;
 	[HideInInspector]
@@ -14,13 +12,12 @@ public class GameUICurrency : MonoBehaviour
 
 	private void Awake()
 	{
-		EventManager.RegisterEvent(EVENT_UPDATE);
-		EventManager.AddListener(EVENT_UPDATE, Event_Update);
+		EventManager.AddListener(GlobalReference.EVENT_UPDATE_CURRENCY, Event_Update);
 	}
 
 	private void OnDestroy()
 	{
-		EventManager.RemoveListener(EVENT_UPDATE, Event_Update);
+		EventManager.RemoveListener(GlobalReference.EVENT_UPDATE_CURRENCY, Event_Update);
 	}
 
 	private void Event_Update(object pData)

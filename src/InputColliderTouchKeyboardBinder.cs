@@ -19,11 +19,6 @@ public class InputColliderTouchKeyboardBinder : MonoBehaviour
 		InputManager.Collider_Remove(touch);
 	}
 
-	public void Set(string pText)
-	{
-		if (__changed != null) __changed(gameObject, pText);
-	}
-
 	private void Input_Released()
 	{
 		focused = !focused;
