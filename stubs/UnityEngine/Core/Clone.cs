@@ -12,7 +12,7 @@ namespace UnityEngine
 		private static readonly Dictionary<Type, FieldInfo[]> cloneFields = new Dictionary<Type, FieldInfo[]>();
 		private static readonly Dictionary<Type, bool> serializableClasses = new Dictionary<Type, bool>();
 
-		internal static Object Clone(Object pOriginal, Transform pParent, bool pWorldSpace, bool pPlaced, Vector3 pPosition, Quaternion pRotation)
+		internal static Object Clone(Object pOriginal, bool pPlaced, Vector3 pPosition, Quaternion pRotation)
 		{
 			if (pOriginal == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -34,24 +34,14 @@ namespace UnityEngine
 					CopyFields(pair.Key, pair.Value, map);
 					ApplyDefaults(pair.Value);
 				}
-			if (pPlaced || pParent == null || pWorldSpace)
+			t.localPositionField = pPlaced ? pPosition : source.transformField.position;
+			t.localRotationField = pPlaced ? pRotation : source.transformField.rotation;
+			foreach (GameObject o in Subtree(root, false))
 			{
-				t.localPositionField = pPlaced ? pPosition : source.transformField.position;
-				t.localRotationField = pPlaced ? pRotation : source.transformField.rotation;
+				o.prefab = false;
+				foreach (Component c in o.components) if (c is Behaviour) Register((Behaviour)c);
 			}
-			if (pParent != null)
-			{
-				t.SetParent(pParent, pWorldSpace || pPlaced);
-				if (pPlaced) { t.position = pPosition; t.rotation = pRotation; }
-			}
-			bool prefab = pParent != null && pParent.gameObjectField.prefab;
-			List<GameObject> nodes = Subtree(root, false);
-			foreach (GameObject o in nodes) o.prefab = prefab;
-			if (!prefab)
-			{
-				foreach (GameObject o in nodes) foreach (Component c in o.components) if (c is Behaviour) Register((Behaviour)c);
-				HierarchyChanged(root, false);
-			}
+			HierarchyChanged(root, false);
 			object result;
 			return map.TryGetValue(pOriginal, out result) ? (Object)result : root;
 		}
@@ -98,7 +88,6 @@ namespace UnityEngine
 			if (pValue is Array)
 			{
 				Array a = (Array)pValue;
-				if (a.Rank != 1) return a.Clone();
 				Array n = Array.CreateInstance(t.GetElementType(), a.Length);
 				pMap[pValue] = n;
 				for (int i = 0; i < a.Length; i++) n.SetValue(CopyValue(a.GetValue(i), pMap), i);

@@ -7,13 +7,11 @@ namespace UnityEngine
 		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 
 		public bool Raycast(Ray pRay, out RaycastHit pHit, float pMaxDistance)
 		{
@@ -33,16 +31,10 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger;
-		public Vector2 offset;
-
 		public bool OverlapPoint(Vector2 pPoint) { return Engine.IsPointed(this, enabled); }
 	}
 
-	public class BoxCollider2D : Collider2D
-	{
-		public Vector2 size = Vector2.one;
-	}
+	public class BoxCollider2D : Collider2D { }
 
 	public static partial class Engine
 	{

@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		internal Behaviour owner;
 		internal IEnumerator routine;
-		internal string method;
 		internal bool done;
 		internal object wait;
 		internal Coroutine child;
@@ -44,29 +43,26 @@ namespace UnityEngine
 			public Behaviour owner;
 			public string method;
 			public double time;
-			public float repeat;
-			public bool cancelled;
 		}
 
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		private static readonly List<InvokeItem> invokes = new List<InvokeItem>();
 
-		internal static Coroutine StartCoroutine(MonoBehaviour pOwner, string pMethod, object pValue, bool pHasValue)
+		internal static Coroutine StartCoroutine(MonoBehaviour pOwner, string pMethod)
 		{
-			MethodInfo m = FindMethod(pOwner.GetType(), pMethod, pHasValue);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+			MethodInfo m = FindMethod(pOwner.GetType(), pMethod, false);
+			if (m == null || m.GetParameters().Length > 0 || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
 			{
 				Console.WriteLine("Coroutine '" + pMethod + "' couldn't be started!");
 				return null;
 			}
-			ParameterInfo[] parameters = m.GetParameters();
 			IEnumerator routine;
-			try { routine = (IEnumerator)m.Invoke(pOwner, parameters.Length == 0 ? null : new[] { Convert(pValue, parameters[0].ParameterType) }); }
+			try { routine = (IEnumerator)m.Invoke(pOwner, null); }
 			catch (TargetInvocationException e) { LogException(e.InnerException); return null; }
-			return StartCoroutine(pOwner, routine, pMethod);
+			return StartCoroutine(pOwner, routine);
 		}
 
-		internal static Coroutine StartCoroutine(Behaviour pOwner, IEnumerator pRoutine, string pMethod)
+		internal static Coroutine StartCoroutine(Behaviour pOwner, IEnumerator pRoutine)
 		{
 			if (pRoutine == null) throw new NullReferenceException("routine is null");
 			if (pOwner.destroyed || !pOwner.gameObjectField.activeInHierarchy || pOwner.gameObjectField.prefab)
@@ -74,17 +70,15 @@ namespace UnityEngine
 				Console.WriteLine("Coroutine couldn't be started because the the game object '" + pOwner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = pOwner, routine = pRoutine, method = pMethod };
+			Coroutine c = new Coroutine { owner = pOwner, routine = pRoutine };
 			coroutines.Add(c);
 			Resume(c);
 			return c;
 		}
 
-		internal static void StopCoroutines(Behaviour pOwner, IEnumerator pRoutine, Coroutine pCoroutine, string pMethod)
+		internal static void StopCoroutines(Behaviour pOwner)
 		{
-			foreach (Coroutine c in coroutines)
-				if (c.owner == (object)pOwner && (pRoutine == null || c.routine == pRoutine) && (pCoroutine == null || c == pCoroutine) && (pMethod == null || c.method == pMethod))
-					c.done = true;
+			foreach (Coroutine c in coroutines) if (c.owner == (object)pOwner) c.done = true;
 		}
 
 		private static void Resume(Coroutine pCoroutine)
@@ -95,6 +89,7 @@ namespace UnityEngine
 			if (!more || pCoroutine.done)
 			{
 				pCoroutine.done = true;
+				foreach (Coroutine p in coroutines.ToArray()) if (p.child == pCoroutine && !p.done) Resume(p);
 				return;
 			}
 			object y = pCoroutine.routine.Current;
@@ -104,7 +99,7 @@ namespace UnityEngine
 			pCoroutine.endOfFrame = y is WaitForEndOfFrame;
 			if (y is WaitForSeconds) pCoroutine.until = time + ((WaitForSeconds)y).seconds;
 			else if (y is IEnumerator && !(y is CustomYieldInstruction) && pCoroutine.owner is MonoBehaviour)
-				pCoroutine.child = StartCoroutine((MonoBehaviour)pCoroutine.owner, (IEnumerator)y, null);
+				pCoroutine.child = StartCoroutine((MonoBehaviour)pCoroutine.owner, (IEnumerator)y);
 		}
 
 		private static bool Ready(Coroutine pCoroutine)
@@ -133,35 +128,20 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static void AddInvoke(Behaviour pOwner, string pMethod, float pTime, float pRepeat)
+		internal static void AddInvoke(Behaviour pOwner, string pMethod, float pTime)
 		{
-			invokes.Add(new InvokeItem { owner = pOwner, method = pMethod, time = time + pTime, repeat = pRepeat });
-		}
-
-		internal static void CancelInvoke(Behaviour pOwner, string pMethod)
-		{
-			foreach (InvokeItem i in invokes) if (i.owner == (object)pOwner && (pMethod == null || i.method == pMethod)) i.cancelled = true;
-			invokes.RemoveAll(i => i.cancelled);
-		}
-
-		internal static bool IsInvoking(Behaviour pOwner, string pMethod)
-		{
-			foreach (InvokeItem i in invokes) if (!i.cancelled && i.owner == (object)pOwner && (pMethod == null || i.method == pMethod)) return true;
-			return false;
+			invokes.Add(new InvokeItem { owner = pOwner, method = pMethod, time = time + pTime });
 		}
 
 		private static void RunInvokes()
 		{
 			foreach (InvokeItem i in invokes.ToArray())
 			{
-				if (i.cancelled || i.time > time + EPSILON) continue;
-				if (i.owner.destroyed) { i.cancelled = true; continue; }
-				if (i.repeat >= 0f) i.time += Math.Max(i.repeat, fixedStep);
-				else i.cancelled = true;
-				if (!Call(i.owner, i.method, null, false))
+				if (i.time > time + EPSILON) continue;
+				invokes.Remove(i);
+				if (!i.owner.destroyed && !Call(i.owner, i.method, null, false))
 					Console.WriteLine("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 			}
-			invokes.RemoveAll(i => i.cancelled);
 		}
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 		private static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
 		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static double time, unscaledTime;
-		internal static string sceneName = "";
 		private static string pendingScene;
 		private static bool frameRunning, loading;
 		private const double EPSILON = 1e-5;
@@ -62,7 +61,6 @@ namespace UnityEngine
 			{
 				foreach (GameObject o in SceneObjects())
 					if (o.transformField.parentField == null && !o.keepOnLoad && !o.destroyed) DestroyNow(o);
-				sceneName = pName;
 				build();
 			}
 			finally { loading = false; }
@@ -108,12 +106,10 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] pTouches) { Input.touchList = pTouches ?? new Touch[0]; }
 		public static void SetKey(KeyCode pKey, bool pDown) { if (pDown) Input.keys.Add(pKey); else Input.keys.Remove(pKey); }
 
-		public static void SendToAll(string pMessage) { SendToAll(pMessage, null, false); }
-		public static void SendToAll(string pMessage, object pArgument) { SendToAll(pMessage, pArgument, true); }
-		private static void SendToAll(string pMessage, object pArgument, bool pHasArgument)
+		public static void SendToAll(string pMessage, object pArgument)
 		{
 			foreach (Behaviour b in behaviours.ToArray())
-				if (!b.destroyed && b.awoken && b.gameObjectField.activeInHierarchy) Call(b, pMessage, pArgument, pHasArgument);
+				if (!b.destroyed && b.awoken && b.gameObjectField.activeInHierarchy) Call(b, pMessage, pArgument, true);
 		}
 
 		public static void Reset()
@@ -134,7 +130,6 @@ namespace UnityEngine
 			time = unscaledTime = 0;
 			frameCount = 0;
 			Time.Clear();
-			sceneName = "";
 			pendingScene = null;
 			pointerTarget = null;
 			quitRequested = false;
@@ -159,8 +154,7 @@ namespace UnityEngine
 		{
 			if (pType == typeof(Transform)) return pObject.transformField;
 			foreach (RequireComponent r in pType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && pObject.GetComponent(t) == null) AddComponent(pObject, t);
+				if (pObject.GetComponent(r.m_Type0) == null) AddComponent(pObject, r.m_Type0);
 			Component c = (Component)NewInstance(pType);
 			c.gameObjectField = pObject;
 			pObject.components.Add(c);
@@ -223,7 +217,7 @@ namespace UnityEngine
 						if (c is Behaviour)
 						{
 							Disable((Behaviour)c);
-							StopCoroutines((Behaviour)c, null, null, null);
+							StopCoroutines((Behaviour)c);
 						}
 			}
 		}
@@ -297,7 +291,7 @@ namespace UnityEngine
 				foreach (GameObject o in list)
 				{
 					o.destroyed = true;
-					foreach (Component c in o.components) Forget(c);
+					foreach (Component c in o.components) c.destroyed = true;
 				}
 				Transform parent = go.transformField.parentField;
 				if (parent != null) parent.children.Remove(go.transformField);
@@ -314,23 +308,13 @@ namespace UnityEngine
 					Disable((Behaviour)c);
 					if (((Behaviour)c).awoken) Call(c, "OnDestroy", null, false);
 				}
-				Forget(c);
+				c.destroyed = true;
 				c.gameObjectField.components.Remove(c);
 			}
 			else pObject.destroyed = true;
 		}
 
-		private static void Forget(Component pComponent)
-		{
-			pComponent.destroyed = true;
-			if (pComponent is Behaviour)
-			{
-				StopCoroutines((Behaviour)pComponent, null, null, null);
-				CancelInvoke((Behaviour)pComponent, null);
-			}
-		}
-
-		internal static Object[] FindObjects(Type pType, bool pFirstOnly)
+		internal static Object[] FindObjects(Type pType)
 		{
 			List<Object> list = new List<Object>();
 			foreach (GameObject o in SceneObjects())
@@ -338,7 +322,6 @@ namespace UnityEngine
 				if (!o.activeInHierarchy) continue;
 				if (pType.IsInstanceOfType(o)) list.Add(o);
 				else foreach (Component c in o.components) if (pType.IsInstanceOfType(c)) list.Add(c);
-				if (pFirstOnly && list.Count > 0) break;
 			}
 			Object[] result = (Object[])Array.CreateInstance(pType, list.Count);
 			list.CopyTo(result);
@@ -377,7 +360,7 @@ namespace UnityEngine
 			try
 			{
 				object result = m.Invoke(pTarget, args);
-				if (result is IEnumerator && pTarget is MonoBehaviour) StartCoroutine((MonoBehaviour)pTarget, (IEnumerator)result, pName);
+				if (result is IEnumerator && pTarget is MonoBehaviour) StartCoroutine((MonoBehaviour)pTarget, (IEnumerator)result);
 			}
 			catch (TargetInvocationException e) { LogException(e.InnerException); }
 			return true;
@@ -399,20 +382,11 @@ namespace UnityEngine
 			Console.WriteLine("Exception: " + pException.GetType().Name + ": " + pException.Message + Environment.NewLine + pException.StackTrace);
 		}
 
-		internal static void Send(GameObject pObject, string pMethod, object pValue, bool pHasValue, SendMessageOptions pOptions, int pDirection)
+		internal static void Send(GameObject pObject, string pMethod, object pValue, bool pHasValue, SendMessageOptions pOptions)
 		{
-			List<GameObject> targets;
-			if (pDirection == 0) targets = new List<GameObject> { pObject };
-			else if (pDirection == 2) targets = Subtree(pObject, true);
-			else
-			{
-				targets = new List<GameObject>();
-				for (Transform t = pObject.transformField; t != null; t = t.parentField) targets.Add(t.gameObjectField);
-			}
 			bool received = false;
-			foreach (GameObject o in targets)
-				foreach (Component c in o.components.ToArray())
-					if (!c.destroyed && Call(c, pMethod, pValue, pHasValue)) received = true;
+			foreach (Component c in pObject.components.ToArray())
+				if (!c.destroyed && Call(c, pMethod, pValue, pHasValue)) received = true;
 			if (!received && pOptions == SendMessageOptions.RequireReceiver)
 				Console.WriteLine("SendMessage " + pMethod + " has no receiver!");
 		}

@@ -9,20 +9,13 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Menu = 319, Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27, Space = 32, RightArrow = 275, LeftArrow = 276
 	}
 
 	public static class Input
@@ -41,7 +34,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode pKey) { return keys.Contains(pKey); }
 		public static bool GetKeyDown(KeyCode pKey) { return keys.Contains(pKey) && !previousKeys.Contains(pKey); }
 		public static bool GetKeyUp(KeyCode pKey) { return !keys.Contains(pKey) && previousKeys.Contains(pKey); }
-		public static bool anyKey { get { return keys.Count > 0 || buttons[0] || buttons[1] || buttons[2]; } }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static Touch GetTouch(int pIndex) { return touchList[pIndex]; }

@@ -50,12 +50,8 @@ namespace UnityEngine
 		public static int GetInt(string pKey) { return Get(pKey, 0); }
 		public static int GetInt(string pKey, int pDefault) { return Get(pKey, pDefault); }
 		public static float GetFloat(string pKey) { return Get(pKey, 0f); }
-		public static float GetFloat(string pKey, float pDefault) { return Get(pKey, pDefault); }
-		public static string GetString(string pKey) { return Get(pKey, ""); }
-		public static string GetString(string pKey, string pDefault) { return Get(pKey, pDefault); }
 		public static bool HasKey(string pKey) { return Values.ContainsKey(pKey); }
 		public static void DeleteKey(string pKey) { if (Values.Remove(pKey)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static void Save()
 		{

@@ -20,8 +20,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		private readonly byte[] data;
-		public TextAsset() : this("") { }
-		public TextAsset(string pText) { data = Encoding.UTF8.GetBytes(pText); }
 		internal TextAsset(string pName, byte[] pData) { objectName = pName; data = pData; }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 		public byte[] bytes { get { return data; } }
@@ -51,7 +49,6 @@ namespace UnityEngine
 			Object found = Load(pPath);
 			return found != null && pType.IsInstanceOfType(found) ? found : null;
 		}
-		public static T Load<T>(string pPath) where T : Object { return Load(pPath, typeof(T)) as T; }
 
 		public static Object[] LoadAll(string pPath) { return LoadAll(pPath, typeof(Object)); }
 		public static Object[] LoadAll(string pPath, Type pType)

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform parentField;
@@ -22,7 +20,6 @@ namespace UnityEngine
 		public Transform GetChild(int pIndex) { return children[pIndex]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-		public void SetParent(Transform pParent) { SetParent(pParent, true); }
 		public void SetParent(Transform pParent, bool pWorldPositionStays)
 		{
 			if (pParent == parentField) return;
@@ -76,8 +73,6 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return parentField == null ? localScaleField : Vector3.Scale(parentField.lossyScale, localScaleField); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 pPoint)
 		{
@@ -92,26 +87,13 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 pDirection) { return rotation * pDirection; }
 
-		public void LookAt(Transform pTarget) { LookAt(pTarget.position, Vector3.up); }
-		public void LookAt(Transform pTarget, Vector3 pWorldUp) { LookAt(pTarget.position, pWorldUp); }
-		public void LookAt(Vector3 pWorldPosition) { LookAt(pWorldPosition, Vector3.up); }
 		public void LookAt(Vector3 pWorldPosition, Vector3 pWorldUp)
 		{
 			Vector3 d = pWorldPosition - position;
 			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, pWorldUp);
 		}
 
-		public void Rotate(Vector3 pEulers) { Rotate(pEulers, Space.Self); }
-		public void Rotate(Vector3 pEulers, Space pSpace)
-		{
-			if (pSpace == Space.Self) localRotationField = localRotationField * Quaternion.Euler(pEulers);
-			else rotation = Quaternion.Euler(pEulers) * rotation;
-		}
-		public void Rotate(float pX, float pY, float pZ) { Rotate(new Vector3(pX, pY, pZ), Space.Self); }
-
-		public void Translate(Vector3 pTranslation) { Translate(pTranslation, Space.Self); }
-		public void Translate(Vector3 pTranslation, Space pSpace) { position = position + (pSpace == Space.Self ? TransformDirection(pTranslation) : pTranslation); }
-		public void Translate(float pX, float pY, float pZ) { Translate(new Vector3(pX, pY, pZ), Space.Self); }
+		public void Translate(float pX, float pY, float pZ) { position = position + TransformDirection(new Vector3(pX, pY, pZ)); }
 
 		private static float Div(float pA, float pB) { return pB == 0f ? 0f : pA / pB; }
 	}

@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, ClampForever = 8 }
 
 	public class AnimationEvent
 	{
@@ -39,22 +39,16 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		private List<AnimationEvent> _events = new List<AnimationEvent>();
+		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 
 		public float length;
 		public WrapMode wrapMode;
 		public bool legacy;
 
-		public AnimationEvent[] events
-		{
-			get { return _events.ToArray(); }
-			set { _events = new List<AnimationEvent>(value); _events.Sort((pA, pB) => pA.time.CompareTo(pB.time)); }
-		}
-
 		public void AddEvent(AnimationEvent pEvent)
 		{
-			_events.Add(pEvent);
-			_events.Sort((pA, pB) => pA.time.CompareTo(pB.time));
+			events.Add(pEvent);
+			events.Sort((pA, pB) => pA.time.CompareTo(pB.time));
 		}
 	}
 
@@ -72,7 +66,6 @@ namespace UnityEngine
 
 		public float time { get { return current; } set { current = value; sent = value > 0f ? value : -1f; } }
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -84,7 +77,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 
 		public AnimationState this[string pName] { get { return states.Find(oState => oState.name == pName); } }
-		public bool isPlaying { get { return states.Exists(oState => oState.enabled); } }
 
 		public void AddClip(AnimationClip pClip, string pName)
 		{
@@ -93,8 +85,6 @@ namespace UnityEngine
 			s.clip = pClip;
 			s.wrapMode = pClip.wrapMode != WrapMode.Default ? pClip.wrapMode : wrapMode;
 		}
-
-		public int GetClipCount() { return states.Count; }
 
 		public bool Play()
 		{
@@ -120,7 +110,6 @@ namespace UnityEngine
 		}
 
 		public void Stop() { foreach (AnimationState s in states) Stop(s); }
-		public void Stop(string pName) { AnimationState s = this[pName]; if (s != null) Stop(s); }
 		private void Stop(AnimationState pState) { pState.enabled = false; pState.time = 0f; pState.weight = 0f; }
 
 		public bool IsPlaying(string pName) { AnimationState s = this[pName]; return s != null && s.enabled; }
@@ -165,14 +154,9 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string stateName;
-		internal float stateLength;
-		internal float stateTime;
 
 		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + stateName); } }
 		public int nameHash { get { return fullPathHash; } }
-		public int shortNameHash { get { return Animator.StringToHash(stateName); } }
-		public float length { get { return stateLength; } }
-		public float normalizedTime { get { return stateLength > 0f ? stateTime / stateLength : 0f; } }
 
 		public bool IsName(string pName) { return stateName != null && (pName == stateName || pName == "Base Layer." + stateName); }
 	}
@@ -215,32 +199,13 @@ namespace UnityEngine
 		}
 		public void ResetTrigger(string pName) { triggers.Remove(pName); }
 		public void SetBool(string pName, bool pValue) { bools[pName] = pValue; }
-		public bool GetBool(string pName) { bool v; return bools.TryGetValue(pName, out v) ? v : triggers.Contains(pName); }
 		public void SetFloat(string pName, float pValue) { floats[pName] = pValue; }
-		public float GetFloat(string pName) { float v; return floats.TryGetValue(pName, out v) ? v : 0f; }
 		public void SetInteger(string pName, int pValue) { integers[pName] = pValue; }
 		public int GetInteger(string pName) { int v; return integers.TryGetValue(pName, out v) ? v : 0; }
 
-		public void Play(string pState) { Play(pState, -1, 0f); }
-		public void Play(string pState, int pLayer) { Play(pState, pLayer, 0f); }
-		public void Play(string pState, int pLayer, float pNormalizedTime)
-		{
-			foreach (KeyValuePair<string, AnimationClip> pair in triggerClips)
-				if (pair.Key == pState || (pair.Value != null && pair.Value.name == pState))
-				{
-					PlayClip(pair.Value);
-					time = pNormalizedTime * pair.Value.length;
-					sent = time > 0f ? time : -1f;
-					return;
-				}
-			playing = null;
-			state = pState;
-			time = 0f;
-		}
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int pLayer)
 		{
-			return new AnimatorStateInfo() { stateName = state, stateLength = playing != null ? playing.length : 0f, stateTime = time };
+			return new AnimatorStateInfo() { stateName = state };
 		}
 
 		private void PlayClip(AnimationClip pClip)

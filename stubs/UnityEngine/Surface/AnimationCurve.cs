@@ -11,7 +11,6 @@ namespace UnityEngine
 		public float inTangent;
 		public float outTangent;
 
-		public Keyframe(float pTime, float pValue) { time = pTime; value = pValue; inTangent = 0f; outTangent = 0f; }
 		public Keyframe(float pTime, float pValue, float pInTangent, float pOutTangent) { time = pTime; value = pValue; inTangent = pInTangent; outTangent = pOutTangent; }
 	}
 
@@ -21,25 +20,10 @@ namespace UnityEngine
 		[SerializeField]
 		private List<Keyframe> _keys = new List<Keyframe>();
 
-		public AnimationCurve() { }
-		public AnimationCurve(params Keyframe[] pKeys) { keys = pKeys; }
-
 		public Keyframe[] keys
 		{
 			get { return _keys.ToArray(); }
 			set { _keys = new List<Keyframe>(value ?? new Keyframe[0]); _keys.Sort((pA, pB) => pA.time.CompareTo(pB.time)); }
-		}
-		public int length { get { return _keys.Count; } }
-		public Keyframe this[int pIndex] { get { return _keys[pIndex]; } }
-
-		public int AddKey(float pTime, float pValue) { return AddKey(new Keyframe(pTime, pValue)); }
-		public int AddKey(Keyframe pKey)
-		{
-			int i = 0;
-			while (i < _keys.Count && _keys[i].time < pKey.time) i++;
-			if (i < _keys.Count && _keys[i].time == pKey.time) return -1;
-			_keys.Insert(i, pKey);
-			return i;
 		}
 
 		public float Evaluate(float pTime)
@@ -58,17 +42,6 @@ namespace UnityEngine
 			float t2 = t * t;
 			float t3 = t2 * t;
 			return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * a.outTangent * dt + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * b.inTangent * dt;
-		}
-
-		public static AnimationCurve Linear(float pTimeStart, float pValueStart, float pTimeEnd, float pValueEnd)
-		{
-			float s = (pValueEnd - pValueStart) / (pTimeEnd - pTimeStart);
-			return new AnimationCurve(new Keyframe(pTimeStart, pValueStart, 0f, s), new Keyframe(pTimeEnd, pValueEnd, s, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float pTimeStart, float pValueStart, float pTimeEnd, float pValueEnd)
-		{
-			return new AnimationCurve(new Keyframe(pTimeStart, pValueStart), new Keyframe(pTimeEnd, pValueEnd));
 		}
 	}
 }

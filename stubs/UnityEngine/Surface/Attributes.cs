@@ -34,11 +34,7 @@ namespace UnityEngine
 	public class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 		public RequireComponent(Type pType) { m_Type0 = pType; }
-		public RequireComponent(Type pType, Type pType2) { m_Type0 = pType; m_Type1 = pType2; }
-		public RequireComponent(Type pType, Type pType2, Type pType3) { m_Type0 = pType; m_Type1 = pType2; m_Type2 = pType3; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

@@ -3,9 +3,9 @@ using System;
 
 namespace UnityEngine
 {
-	public enum AudioType { UNKNOWN = 0, ACC = 1, AIFF = 2, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
+	public enum AudioType { }
 
-	public enum AudioSpeakerMode { Raw, Mono, Stereo, Quad, Surround, Mode5point1, Mode7point1, Prologic }
+	public enum AudioSpeakerMode { Stereo = 2 }
 
 	public struct AudioConfiguration
 	{

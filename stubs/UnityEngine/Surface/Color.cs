@@ -1,4 +1,4 @@
-// Stand-in for Unity's Color and Color32: plain RGBA values with Unity's arithmetic.
+// Stand-in for Unity's Color: plain RGBA values with Unity's arithmetic.
 using System;
 using System.Globalization;
 
@@ -12,16 +12,10 @@ namespace UnityEngine
 		public float a;
 
 		public Color(float pR, float pG, float pB, float pA) { r = pR; g = pG; b = pB; a = pA; }
-		public Color(float pR, float pG, float pB) { r = pR; g = pG; b = pB; a = 1f; }
 
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color green { get { return new Color(0, 1, 0, 1); } }
-		public static Color blue { get { return new Color(0, 0, 1, 1); } }
-		public static Color yellow { get { return new Color(1, 0.921568632f, 0.0156862754f, 1); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
 		public static Color Lerp(Color pA, Color pB, float pT) { return LerpUnclamped(pA, pB, Mathf.Clamp01(pT)); }
 		public static Color LerpUnclamped(Color pA, Color pB, float pT) { return new Color(pA.r + (pB.r - pA.r) * pT, pA.g + (pB.g - pA.g) * pT, pA.b + (pB.b - pA.b) * pT, pA.a + (pB.a - pA.a) * pT); }
@@ -30,12 +24,9 @@ namespace UnityEngine
 		public static Color operator -(Color pA, Color pB) { return new Color(pA.r - pB.r, pA.g - pB.g, pA.b - pB.b, pA.a - pB.a); }
 		public static Color operator *(Color pA, Color pB) { return new Color(pA.r * pB.r, pA.g * pB.g, pA.b * pB.b, pA.a * pB.a); }
 		public static Color operator *(Color pA, float pB) { return new Color(pA.r * pB, pA.g * pB, pA.b * pB, pA.a * pB); }
-		public static Color operator *(float pB, Color pA) { return new Color(pA.r * pB, pA.g * pB, pA.b * pB, pA.a * pB); }
-		public static Color operator /(Color pA, float pB) { return new Color(pA.r / pB, pA.g / pB, pA.b / pB, pA.a / pB); }
 		public static bool operator ==(Color pA, Color pB) { return (Vector4)pA == (Vector4)pB; }
 		public static bool operator !=(Color pA, Color pB) { return !(pA == pB); }
 		public static implicit operator Vector4(Color pC) { return new Vector4(pC.r, pC.g, pC.b, pC.a); }
-		public static implicit operator Color(Vector4 pV) { return new Color(pV.x, pV.y, pV.z, pV.w); }
 
 		public bool Equals(Color pOther) { return r.Equals(pOther.r) && g.Equals(pOther.g) && b.Equals(pOther.b) && a.Equals(pOther.a); }
 		public override bool Equals(object pOther) { return pOther is Color && Equals((Color)pOther); }
@@ -43,21 +34,4 @@ namespace UnityEngine
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
-	public struct Color32
-	{
-		public byte r;
-		public byte g;
-		public byte b;
-		public byte a;
-
-		public Color32(byte pR, byte pG, byte pB, byte pA) { r = pR; g = pG; b = pB; a = pA; }
-
-		public static implicit operator Color32(Color pC)
-		{
-			return new Color32((byte)Math.Round(Mathf.Clamp01(pC.r) * 255f), (byte)Math.Round(Mathf.Clamp01(pC.g) * 255f), (byte)Math.Round(Mathf.Clamp01(pC.b) * 255f), (byte)Math.Round(Mathf.Clamp01(pC.a) * 255f));
-		}
-		public static implicit operator Color(Color32 pC) { return new Color(pC.r / 255f, pC.g / 255f, pC.b / 255f, pC.a / 255f); }
-
-		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
-	}
 }

@@ -8,17 +8,14 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Sin(float pF) { return (float)Math.Sin(pF); }
 		public static float Cos(float pF) { return (float)Math.Cos(pF); }
-		public static float Atan(float pF) { return (float)Math.Atan(pF); }
 		public static float Atan2(float pY, float pX) { return (float)Math.Atan2(pY, pX); }
 		public static float Sqrt(float pF) { return (float)Math.Sqrt(pF); }
 		public static float Pow(float pF, float pP) { return (float)Math.Pow(pF, pP); }
 
 		public static float Abs(float pF) { return Math.Abs(pF); }
-		public static int Abs(int pV) { return Math.Abs(pV); }
 		public static float Min(float pA, float pB) { return pA < pB ? pA : pB; }
 		public static int Min(int pA, int pB) { return pA < pB ? pA : pB; }
 		public static float Max(float pA, float pB) { return pA > pB ? pA : pB; }
@@ -26,7 +23,6 @@ namespace UnityEngine
 
 		public static float Sign(float pF) { return pF >= 0f ? 1f : -1f; }
 		public static float Floor(float pF) { return (float)Math.Floor(pF); }
-		public static float Ceil(float pF) { return (float)Math.Ceiling(pF); }
 		public static float Round(float pF) { return (float)Math.Round(pF); }
 		public static int FloorToInt(float pF) { return (int)Math.Floor(pF); }
 		public static int CeilToInt(float pF) { return (int)Math.Ceiling(pF); }
@@ -37,26 +33,18 @@ namespace UnityEngine
 		public static float Clamp01(float pValue) { return pValue < 0f ? 0f : pValue > 1f ? 1f : pValue; }
 
 		public static float Lerp(float pA, float pB, float pT) { return pA + (pB - pA) * Clamp01(pT); }
-		public static float LerpUnclamped(float pA, float pB, float pT) { return pA + (pB - pA) * pT; }
-		public static float InverseLerp(float pA, float pB, float pValue) { return pA != pB ? Clamp01((pValue - pA) / (pB - pA)) : 0f; }
-		public static float MoveTowards(float pCurrent, float pTarget, float pMaxDelta) { return Math.Abs(pTarget - pCurrent) <= pMaxDelta ? pTarget : pCurrent + Sign(pTarget - pCurrent) * pMaxDelta; }
 
 		public static float Repeat(float pT, float pLength) { return Clamp(pT - Floor(pT / pLength) * pLength, 0f, pLength); }
-		public static float PingPong(float pT, float pLength) { pT = Repeat(pT, pLength * 2f); return pLength - Math.Abs(pT - pLength); }
 		public static float DeltaAngle(float pCurrent, float pTarget)
 		{
 			float d = Repeat(pTarget - pCurrent, 360f);
 			return d > 180f ? d - 360f : d;
 		}
-		public static float LerpAngle(float pA, float pB, float pT) { return pA + DeltaAngle(pA, pB) * Clamp01(pT); }
-		public static bool Approximately(float pA, float pB) { return Math.Abs(pB - pA) < Math.Max(1E-06f * Math.Max(Math.Abs(pA), Math.Abs(pB)), Epsilon * 8f); }
 	}
 
 	public static class Random
 	{
 		private static System.Random _random = new System.Random();
-
-		public static void InitState(int pSeed) { _random = new System.Random(pSeed); }
 
 		public static float value { get { return (float)(_random.Next(0, 0x800001) / (double)0x800000); } }
 

@@ -1,13 +1,10 @@
 // Stand-in for Unity's rigidbodies and particle systems: they keep their values; no physics or particles are simulated.
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
 	public enum ForceMode2D { Force = 0, Impulse = 1 }
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity;
 		public bool isKinematic;
 		public bool useGravity = true;
 
@@ -32,14 +29,9 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		private bool playing;
-
 		public int maxParticles = 1000;
 
-		public bool isPlaying { get { return playing; } }
-
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
+		public void Play() { }
 		public void Emit(int pCount) { }
 	}
 }

@@ -91,15 +91,8 @@ namespace UnityEngine
 			}
 			return Normalize(q);
 		}
-		public static Quaternion LookRotation(Vector3 pForward) { return LookRotation(pForward, Vector3.up); }
 
 		public static float Dot(Quaternion pA, Quaternion pB) { return pA.x * pB.x + pA.y * pB.y + pA.z * pB.z + pA.w * pB.w; }
-
-		public static float Angle(Quaternion pA, Quaternion pB)
-		{
-			float d = Math.Min(Math.Abs(Dot(pA, pB)), 1f);
-			return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
 
 		public static Quaternion Inverse(Quaternion pQ)
 		{
@@ -147,9 +140,6 @@ namespace UnityEngine
 			Vector3 t = 2f * Vector3.Cross(u, pV);
 			return pV + pQ.w * t + Vector3.Cross(u, t);
 		}
-
-		public static bool operator ==(Quaternion pA, Quaternion pB) { return Dot(pA, pB) > 0.999999f; }
-		public static bool operator !=(Quaternion pA, Quaternion pB) { return !(pA == pB); }
 
 		public bool Equals(Quaternion pOther) { return x.Equals(pOther.x) && y.Equals(pOther.y) && z.Equals(pOther.z) && w.Equals(pOther.w); }
 		public override bool Equals(object pOther) { return pOther is Quaternion && Equals((Quaternion)pOther); }

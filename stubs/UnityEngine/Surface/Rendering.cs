@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public class Shader : Object
 	{
-		public static Shader Find(string pName) { Shader s = new Shader(); s.name = pName; return s; }
 	}
 
 	public class Material : Object
@@ -15,7 +14,6 @@ namespace UnityEngine
 		private Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		private Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		private Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		private Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
 		public Shader shader;
 
@@ -28,25 +26,17 @@ namespace UnityEngine
 			colors = new Dictionary<string, Color>(pSource.colors);
 			textures = new Dictionary<string, Texture>(pSource.textures);
 			offsets = new Dictionary<string, Vector2>(pSource.offsets);
-			scales = new Dictionary<string, Vector2>(pSource.scales);
 		}
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
-		public bool HasProperty(string pName) { return floats.ContainsKey(pName) || colors.ContainsKey(pName) || textures.ContainsKey(pName); }
 		public void SetFloat(string pName, float pValue) { floats[pName] = pValue; }
-		public float GetFloat(string pName) { float v; return floats.TryGetValue(pName, out v) ? v : 0f; }
 		public void SetColor(string pName, Color pValue) { colors[pName] = pValue; }
-		public Color GetColor(string pName) { Color v; return colors.TryGetValue(pName, out v) ? v : Color.white; }
 		public void SetTexture(string pName, Texture pValue) { textures[pName] = pValue; }
 		public Texture GetTexture(string pName) { Texture v; return textures.TryGetValue(pName, out v) ? v : null; }
 		public void SetTextureOffset(string pName, Vector2 pValue) { offsets[pName] = pValue; }
 		public Vector2 GetTextureOffset(string pName) { Vector2 v; return offsets.TryGetValue(pName, out v) ? v : Vector2.zero; }
-		public void SetTextureScale(string pName, Vector2 pValue) { scales[pName] = pValue; }
-		public Vector2 GetTextureScale(string pName) { Vector2 v; return scales.TryGetValue(pName, out v) ? v : Vector2.one; }
 	}
 
 	public class Texture : Object
@@ -98,7 +88,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite = new Sprite() { name = "blank", texture = new Texture2D(2, 2) };
-		public Color color = Color.white;
 	}
 
 	public class Mesh : Object

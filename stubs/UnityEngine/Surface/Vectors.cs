@@ -12,36 +12,12 @@ namespace UnityEngine
 		public Vector2(float pX, float pY) { x = pX; y = pY; }
 
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
-		public static Vector2 up { get { return new Vector2(0, 1); } }
-		public static Vector2 down { get { return new Vector2(0, -1); } }
-		public static Vector2 left { get { return new Vector2(-1, 0); } }
-		public static Vector2 right { get { return new Vector2(1, 0); } }
 
-		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public Vector2 normalized { get { Vector2 v = this; v.Normalize(); return v; } }
-
-		public void Set(float pX, float pY) { x = pX; y = pY; }
-		public void Normalize()
-		{
-			float m = magnitude;
-			this = m > 1E-05f ? this / m : zero;
-		}
-
-		public static float Dot(Vector2 pA, Vector2 pB) { return pA.x * pB.x + pA.y * pB.y; }
-		public static float Distance(Vector2 pA, Vector2 pB) { return (pA - pB).magnitude; }
-		public static Vector2 Lerp(Vector2 pA, Vector2 pB, float pT) { return LerpUnclamped(pA, pB, Mathf.Clamp01(pT)); }
-		public static Vector2 LerpUnclamped(Vector2 pA, Vector2 pB, float pT) { return new Vector2(pA.x + (pB.x - pA.x) * pT, pA.y + (pB.y - pA.y) * pT); }
 
 		public static Vector2 operator +(Vector2 pA, Vector2 pB) { return new Vector2(pA.x + pB.x, pA.y + pB.y); }
-		public static Vector2 operator -(Vector2 pA, Vector2 pB) { return new Vector2(pA.x - pB.x, pA.y - pB.y); }
-		public static Vector2 operator -(Vector2 pA) { return new Vector2(-pA.x, -pA.y); }
 		public static Vector2 operator *(Vector2 pA, float pD) { return new Vector2(pA.x * pD, pA.y * pD); }
-		public static Vector2 operator *(float pD, Vector2 pA) { return new Vector2(pA.x * pD, pA.y * pD); }
 		public static Vector2 operator /(Vector2 pA, float pD) { return new Vector2(pA.x / pD, pA.y / pD); }
-		public static bool operator ==(Vector2 pA, Vector2 pB) { return (pA - pB).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator !=(Vector2 pA, Vector2 pB) { return !(pA == pB); }
 		public static implicit operator Vector2(Vector3 pV) { return new Vector2(pV.x, pV.y); }
 		public static implicit operator Vector3(Vector2 pV) { return new Vector3(pV.x, pV.y, 0f); }
 
@@ -87,8 +63,6 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
@@ -97,7 +71,6 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public Vector3 normalized { get { return Normalize(this); } }
 
-		public void Set(float pX, float pY, float pZ) { x = pX; y = pY; z = pZ; }
 		public void Normalize() { this = Normalize(this); }
 		public static Vector3 Normalize(Vector3 pV)
 		{
@@ -110,12 +83,6 @@ namespace UnityEngine
 		public static float Distance(Vector3 pA, Vector3 pB) { return (pA - pB).magnitude; }
 		public static Vector3 Lerp(Vector3 pA, Vector3 pB, float pT) { return LerpUnclamped(pA, pB, Mathf.Clamp01(pT)); }
 		public static Vector3 LerpUnclamped(Vector3 pA, Vector3 pB, float pT) { return new Vector3(pA.x + (pB.x - pA.x) * pT, pA.y + (pB.y - pA.y) * pT, pA.z + (pB.z - pA.z) * pT); }
-		public static Vector3 MoveTowards(Vector3 pCurrent, Vector3 pTarget, float pMaxDelta)
-		{
-			Vector3 d = pTarget - pCurrent;
-			float m = d.magnitude;
-			return m <= pMaxDelta || m == 0f ? pTarget : pCurrent + d / m * pMaxDelta;
-		}
 		public static float Angle(Vector3 pFrom, Vector3 pTo)
 		{
 			float d = (float)Math.Sqrt(pFrom.sqrMagnitude * pTo.sqrMagnitude);
@@ -136,7 +103,6 @@ namespace UnityEngine
 		public override bool Equals(object pOther) { return pOther is Vector3 && Equals((Vector3)pOther); }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-		public string ToString(string pFormat) { return "(" + x.ToString(pFormat, CultureInfo.InvariantCulture) + ", " + y.ToString(pFormat, CultureInfo.InvariantCulture) + ", " + z.ToString(pFormat, CultureInfo.InvariantCulture) + ")"; }
 	}
 
 	public struct Vector4 : IEquatable<Vector4>
@@ -148,7 +114,6 @@ namespace UnityEngine
 
 		public Vector4(float pX, float pY, float pZ, float pW) { x = pX; y = pY; z = pZ; w = pW; }
 
-		public static Vector4 operator +(Vector4 pA, Vector4 pB) { return new Vector4(pA.x + pB.x, pA.y + pB.y, pA.z + pB.z, pA.w + pB.w); }
 		public static Vector4 operator -(Vector4 pA, Vector4 pB) { return new Vector4(pA.x - pB.x, pA.y - pB.y, pA.z - pB.z, pA.w - pB.w); }
 		public static bool operator ==(Vector4 pA, Vector4 pB) { Vector4 d = pA - pB; return d.x * d.x + d.y * d.y + d.z * d.z + d.w * d.w < 9.99999944E-11f; }
 		public static bool operator !=(Vector4 pA, Vector4 pB) { return !(pA == pB); }

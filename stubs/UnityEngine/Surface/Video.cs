@@ -1,8 +1,5 @@
 // Stand-in for Unity's video module (UnityEngine.Video): the namespace the game imports; no video is played.
 namespace UnityEngine.Video
 {
-	public class VideoPlayer : Behaviour
-	{
-		public bool isPlaying { get { return false; } }
-	}
+	public class VideoPlayer : Behaviour { }
 }
