@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests : GameTest
+{
+	static PlayLevel Level
+	{
+		get { return PlayGlobal.level; }
+	}
+
+	static Character Player
+	{
+		get { return PlayGlobal.characterManager.character; }
+	}
+
+	GameHost Run(float pTotal, bool pDived, Action pTune, params string[] pKnownFish)
+	{
+		Boot();
+		DataPlayer player = GlobalReference.data.player;
+		player.gameIntroTutorialComplete = true;
+		player.underwaterTutorialComplete = pDived;
+		player.totalDistanceRun = pTotal;
+		PlayerPrefs.SetString("CHARACTER SELECT", "CHARACTER SELECT");
+		foreach (string fish in pKnownFish)
+		{
+			PlayerPrefs.SetString(fish, "SRMTZE");
+		}
+		GlobalReference.data.Save();
+		GameHost host = Boot();
+		pTune?.Invoke();
+		host.Tap("buttonStart");
+		host.Wait(2);
+		host.Tap("buttonNo");
+		host.Tap("buttonPlay");
+		host.Wait(3);
+		host.Tap("buttonPlay");
+		host.Wait(1);
+		Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);
+		return host;
+	}
+
+	static void WaitFor(GameHost pHost, Func<bool> pCondition)
+	{
+		for (int i = 0; i < 60 && !pCondition(); i++)
+		{
+			pHost.Wait(0.5f);
+		}
+	}
+
+	static bool Exists(string pName)
+	{
+		return Engine.SceneObjects().Any(o => o.name.StartsWith(pName) && o.activeInHierarchy);
+	}
+
+	static void Fall(GameHost pHost)
+	{
+		pHost.Key(KeyCode.LeftArrow, true);
+		pHost.Wait(2);
+		pHost.Key(KeyCode.LeftArrow, false);
+	}
+
+	static void Swipe(GameHost pHost, string pFish)
+	{
+		pHost.Press(new Vector3(500, 500, 0));
+		pHost.Move(new Vector3(520, 500, 0));
+		pHost.Trigger("Trace", pFish + "/content");
+	}
+
+	GameHost FishIntro(float pTotal, string pMessage, params string[] pKnownFish)
+	{
+		GameHost host = Run(pTotal, true, null, pKnownFish);
+		host.Wait(10);
+		Assert.Contains(pMessage, host.Screen());
+		host.Tap("buttonClose");
+		host.Wait(1);
+		return host;
+	}
+
+	[Fact]
+	public void Tutorial_SteeringTiltsAndJumpLifts_FallCostsFifteenMetres()
+	{
+		GameHost host = FirstRun();
+		host.Press(new Vector3(100, 900, 0));
+		host.Wait(0.5f);
+		Assert.InRange(Player.pivotTransfrom.localEulerAngles.z, 185f, 225f);
+		host.Release();
+		host.Wait(1);
+		host.Press(new Vector3(980, 900, 0));
+		host.Wait(0.5f);
+		Assert.InRange(Player.pivotTransfrom.localEulerAngles.z, 135f, 175f);
+		host.Release();
+		host.Tap("jumpBtn");
+		Assert.True(Player.transform.localPosition.y > 0);
+		host.Wait(8);
+		Fall(host);
+		float distance = Level.distance;
+		host.Wait(2.5f);
+		Assert.Contains("TUTORIAL GAME OVER", GameHost.OpenDialogs());
+		host.Tap("buttonRetry");
+		host.Wait(0.5f);
+		Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);
+		Assert.InRange(Level.distance, distance - 15, distance - 14);
+	}
+
+	[Fact]
+	public void Snapper_IntroducedThenShakenOffByJump_ThirdAttachedKills()
+	{
+		GameHost host = FishIntro(0, "JUMP OVER THE SNAPPERS!");
+		List<Fish> attached = PlayGlobal.characterManager.attachedFish;
+		host.Trigger("FishHelper", "Body");
+		Assert.Single(attached);
+		host.Tap("jumpBtn");
+		Assert.Empty(attached);
+		WaitFor(host, () => PlayGlobal.obstacleManager.fishes.Count >= 3);
+		host.Trigger("FishHelper#0", "Body");
+		host.Trigger("FishHelper#1", "Body");
+		Assert.Equal(2, attached.Count);
+		Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);
+		host.Trigger("FishHelper#2", "Body");
+		Assert.Equal(PlayLevel.GameState.Idle, Level.currentGameState);
+	}
+
+	[Fact]
+	public void Bomb_OnTheHead_SecondDeathOffersSaveMe_CloseEndsRunOnMap()
+	{
+		GameHost host = FishIntro(546, "WATCH OUT FOR BOMBERS!", "FishAttachable");
+		GlobalReference.data.player.deathCount = 1;
+		host.Trigger("Bomb", "Head");
+		host.Wait(1);
+		Assert.Contains("SAVE ME", GameHost.OpenDialogs());
+		host.Tap("buttonSave");
+		Assert.Contains("VIDEO UNAVAILABLE", GameHost.OpenDialogs());
+		host.Tap("buttonClose");
+		host.Wait(1);
+		host.Tap("buttonClose");
+		host.Wait(3);
+		Assert.Contains("MAP", GameHost.OpenDialogs());
+		Assert.Equal(2, GlobalReference.data.player.deathCount);
+	}
+
+	[Fact]
+	public void Electra_ShockIgnoresSteeringForItsTime()
+	{
+		GameHost host = FishIntro(1000, "ELECTRAS STUN YOU!", "FishAttachable", "FishBomber");
+		host.Trigger("FishHelper", "Body");
+		host.Press(new Vector3(100, 900, 0));
+		host.Wait(1);
+		Assert.True(Player.GetShockedState());
+		Assert.Equal(0, Level.currentPlayerForce);
+		host.Wait(1);
+		Assert.False(Player.GetShockedState());
+		Assert.True(Level.currentPlayerForce < 0);
+	}
+
+	[Fact]
+	public void ControlsHintThenObjectives_CoinAndZoneAddToTheRun_BankedAtFirstDeath()
+	{
+		GameHost host = Run(0, true, null, "FishAttachable");
+		host.Wait(3);
+		Assert.Contains("DYNAMIC OBJECTIVES", GameHost.OpenDialogs());
+		WaitFor(host, () => Exists("Coin0"));
+		host.Wait(0.5f);
+		host.Trigger("Coin0", "Body");
+		host.Wait(2);
+		Assert.Equal(1, Level.coinsGathered);
+		Assert.Contains("Coins/label: 1", host.Screen());
+		WaitFor(host, () => Exists("MediumZone"));
+		host.Find("MediumZone").transform.localEulerAngles = Vector3.zero;
+		WaitFor(host, () => PlayGlobal.collectiblesManager.Game_Run_Zones_Filled_Count > 0);
+		Assert.True(Level.coinsGathered > 1);
+		float coins = GlobalReference.data.player.coins + Level.coinsGathered;
+		Fall(host);
+		float distance = Level.distance;
+		host.Wait(3);
+		Assert.Contains("MAP", GameHost.OpenDialogs());
+		Assert.Equal(coins, GlobalReference.data.player.coins);
+		Assert.Equal(Mathf.Round(distance), GlobalReference.data.player.totalDistanceRun);
+	}
+
+	[Fact]
+	public void DivePrompt_TutorialThenCatch_PeltBankedWhenPauseGoesHome()
+	{
+		GameHost host = Run(0, false, () =>
+		{
+			PlayGlobal.underwaterGameManager.rewardmanager.rewards.RemoveAt(0);
+			PlayGlobal.underwaterGameManager.rewardmanager.resetRewardsDropChance = true;
+		}, "FishAttachable");
+		host.Wait(15);
+		Assert.Contains("DIVE PROMPT", GameHost.OpenDialogs());
+		host.Tap("buttonYes");
+		host.Wait(3);
+		Assert.Contains("UNDERWATER_TUTORIAL", GameHost.OpenDialogs());
+		host.Tap("buttonRight");
+		host.Tap("buttonRight");
+		host.Tap("buttonPlay");
+		host.Wait(1);
+		Assert.Equal(PlayLevel.GameState.UnderWater, Level.currentGameState);
+		Assert.True(GlobalReference.data.player.underwaterTutorialComplete);
+		WaitFor(host, () => Exists("UnderwaterFish("));
+		Swipe(host, "UnderwaterFish");
+		host.Release();
+		host.Wait(2);
+		Assert.Contains("Pelts/label: 1", host.Screen());
+		int pelts = GlobalReference.data.player.premiumCurrency;
+		host.Tap("pauseButton");
+		host.Wait(1);
+		host.Tap("buttonHome");
+		host.Wait(3);
+		Assert.Contains("MAP", GameHost.OpenDialogs());
+		Assert.Equal(pelts + 1, GlobalReference.data.player.premiumCurrency);
+	}
+
+	[Fact]
+	public void DiveButton_OnlyWhenFull_ElectraShocks_MeglamouthDropsPelts_AirRunsOut()
+	{
+		GameHost host = Run(0, true, () =>
+		{
+			Level.balancing.breathDistance = 10;
+			Level.balancing.meglamuthSpawnChance = 100;
+			PlayGlobal.underwaterGameManager.obstacleManager.obstacles[0].levels[0].obstacles.RemoveAt(0);
+		}, "FishAttachable");
+		host.Tap("diveButton");
+		Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);
+		host.Wait(5);
+		host.Tap("diveButton");
+		host.Wait(2);
+		Assert.Equal(PlayLevel.GameState.UnderWater, Level.currentGameState);
+		Assert.DoesNotContain("UNDERWATER_TUTORIAL", GameHost.OpenDialogs());
+		Swipe(host, "UnderwaterFish_Electra");
+		WaitFor(host, () => Player.GetShockedState());
+		Assert.True(Player.GetShockedState());
+		host.Release();
+		WaitFor(host, () => Exists("UnderwaterFish_Meglamouth"));
+		host.Wait(1.1f);
+		Swipe(host, "UnderwaterFish_Meglamouth_New");
+		for (int i = 0; i < 3; i++)
+		{
+			host.Trigger("Trace", "UnderwaterFish_Meglamouth_New/content");
+		}
+		host.Release();
+		host.Wait(2);
+		Assert.True(Level.premiumGathered > 0);
+		WaitFor(host, () => Level.currentGameState == PlayLevel.GameState.Playing);
+		Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);
+	}
+}
