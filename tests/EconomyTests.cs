@@ -6,18 +6,6 @@ public class EconomyTests : GameTest
 {
 	static DataPlayer Player => GlobalReference.data.player;
 
-	GameHost Menu(Action pSetup = null)
-	{
-		Boot();
-		Player.gameIntroTutorialComplete = true;
-		pSetup?.Invoke();
-		GlobalReference.data.Save();
-		PlayerPrefs.SetString("CHARACTER SELECT", "CHARACTER SELECT");
-		GameHost host = Boot();
-		Assert.Contains("MAIN MENU", GameHost.OpenDialogs());
-		return host;
-	}
-
 	GameHost Store(string pButton, int pCategory, Action pSetup = null)
 	{
 		GameHost host = Menu(pSetup);

@@ -11,12 +11,7 @@ public class MapTests : GameTest
 
 	GameHost Map(Action pSetup = null)
 	{
-		Boot();
-		GlobalReference.data.player.gameIntroTutorialComplete = true;
-		pSetup?.Invoke();
-		GlobalReference.data.Save();
-		PlayerPrefs.SetString("CHARACTER SELECT", "CHARACTER SELECT");
-		GameHost host = Boot();
+		GameHost host = Menu(pSetup);
 		host.Tap("buttonStart");
 		host.Wait(2);
 		host.Tap("buttonNo");

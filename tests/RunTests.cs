@@ -18,18 +18,15 @@ public class RunTests : GameTest
 
 	GameHost Run(float pTotal, bool pDived, Action pTune, params string[] pKnownFish)
 	{
-		Boot();
-		DataPlayer player = GlobalReference.data.player;
-		player.gameIntroTutorialComplete = true;
-		player.underwaterTutorialComplete = pDived;
-		player.totalDistanceRun = pTotal;
-		PlayerPrefs.SetString("CHARACTER SELECT", "CHARACTER SELECT");
-		foreach (string fish in pKnownFish)
+		GameHost host = Menu(() =>
 		{
-			PlayerPrefs.SetString(fish, "SRMTZE");
-		}
-		GlobalReference.data.Save();
-		GameHost host = Boot();
+			GlobalReference.data.player.underwaterTutorialComplete = pDived;
+			GlobalReference.data.player.totalDistanceRun = pTotal;
+			foreach (string fish in pKnownFish)
+			{
+				PlayerPrefs.SetString(fish, "SRMTZE");
+			}
+		});
 		pTune?.Invoke();
 		host.Tap("buttonStart");
 		host.Wait(2);

@@ -7,18 +7,6 @@ public class ScreensTests : GameTest
 {
 	static readonly Vector3 right = new Vector3(900, 960, 0), left = new Vector3(100, 960, 0);
 
-	GameHost Menu()
-	{
-		Boot();
-		PlayerPrefs.SetString("CHARACTER SELECT", "CHARACTER SELECT");
-		PlayerPrefs.Save();
-		GlobalReference.data.player.gameIntroTutorialComplete = true;
-		GlobalReference.data.Save();
-		GameHost host = Boot();
-		Assert.Equal(new[] { "MAIN MENU" }, GameHost.OpenDialogs());
-		return host;
-	}
-
 	static AudioSource Theme()
 	{
 		return GlobalReference.audio.GetChannel("MUSIC").players.Single(p => p.boundBy == GlobalReference.audio.gameObject).GetComponent<AudioSource>();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 public abstract class GameTest : IDisposable
@@ -41,9 +42,21 @@ public abstract class GameTest : IDisposable
 		return host;
 	}
 
+	protected GameHost Menu(Action pSetup = null)
+	{
+		Boot();
+		GlobalReference.data.player.gameIntroTutorialComplete = true;
+		pSetup?.Invoke();
+		GlobalReference.data.Save();
+		PlayerPrefs.SetString("CHARACTER SELECT", "CHARACTER SELECT");
+		GameHost host = Boot();
+		Assert.Contains("MAIN MENU", GameHost.OpenDialogs());
+		return host;
+	}
+
 	protected GameHost Boosters()
 	{
-		GameHost host = MainMenu();
+		GameHost host = Menu();
 		host.Tap("buttonStart");
 		host.Wait(2);
 		host.Tap("buttonNo");
