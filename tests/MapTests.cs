@@ -78,7 +78,7 @@ public class MapTests : GameTest
 	[Fact]
 	public void MapCoin_TapAddsACoinAndSaves_UntappedOneExpires()
 	{
-		GameHost host = Map();
+		GameHost host = Map(() => GlobalReference.data.levels.dataLevels[0].premiumDropChance = 0);
 		host.Wait(6);
 		UnityEngine.Object[] drops = UnityEngine.Object.FindObjectsOfType(typeof(MapReward));
 		float coins = GlobalReference.data.player.coins;
