@@ -19,19 +19,6 @@ public class EconomyTests : GameTest
 		return host;
 	}
 
-	GameHost ToBoosters(Action pSetup)
-	{
-		GameHost host = Menu(pSetup);
-		host.Tap("buttonStart");
-		host.Wait(2);
-		host.Tap("buttonNo");
-		host.Wait(2);
-		host.Tap("buttonPlay");
-		host.Wait(3);
-		Assert.Contains("BOOSTERS", GameHost.OpenDialogs());
-		return host;
-	}
-
 	static void Leave(GameHost pHost)
 	{
 		pHost.Tap("buttonClose");
@@ -102,7 +89,7 @@ public class EconomyTests : GameTest
 	[Fact]
 	public void Boots_RunGoesHalfAgainFurther()
 	{
-		GameHost host = ToBoosters(() => PlayerPrefs.SetFloat(AbilitiesManager.PLAYERPREFS_BOOTS, 1.5f));
+		GameHost host = Boosters(() => PlayerPrefs.SetFloat(AbilitiesManager.PLAYERPREFS_BOOTS, 1.5f));
 		host.Tap("buttonPlay");
 		host.Wait(1);
 		float distance = PlayGlobal.level.distance;
@@ -227,7 +214,7 @@ public class EconomyTests : GameTest
 	[Fact]
 	public void Boosters_MagnetSetsUpTheLogMagnet_ShortOfCoinsOpensStoreInstead()
 	{
-		GameHost host = ToBoosters(() => Player.coins = 150);
+		GameHost host = Boosters(() => Player.coins = 150);
 		host.Tap("Magnet");
 		host.Tap("Magnet");
 		Assert.Equal(50f, Player.coins);

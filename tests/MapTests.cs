@@ -9,17 +9,6 @@ public class MapTests : GameTest
 		return pHost.Find(pName).GetComponent<TMPro.TextMeshPro>().text;
 	}
 
-	GameHost Map(Action pSetup = null)
-	{
-		GameHost host = Menu(pSetup);
-		host.Tap("buttonStart");
-		host.Wait(2);
-		host.Tap("buttonNo");
-		host.Wait(2);
-		Assert.Equal(new[] { "MAP" }, GameHost.OpenDialogs());
-		return host;
-	}
-
 	GameHost Run(float pDistance)
 	{
 		GameHost host = Map();

@@ -18,7 +18,7 @@ public class RunTests : GameTest
 
 	GameHost Run(float pTotal, bool pDived, Action pTune, params string[] pKnownFish)
 	{
-		GameHost host = Menu(() =>
+		GameHost host = Boosters(() =>
 		{
 			GlobalReference.data.player.underwaterTutorialComplete = pDived;
 			GlobalReference.data.player.totalDistanceRun = pTotal;
@@ -28,11 +28,6 @@ public class RunTests : GameTest
 			}
 		});
 		pTune?.Invoke();
-		host.Tap("buttonStart");
-		host.Wait(2);
-		host.Tap("buttonNo");
-		host.Tap("buttonPlay");
-		host.Wait(3);
 		host.Tap("buttonPlay");
 		host.Wait(1);
 		Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);

@@ -54,13 +54,20 @@ public abstract class GameTest : IDisposable
 		return host;
 	}
 
-	protected GameHost Boosters()
+	protected GameHost Map(Action pSetup = null)
 	{
-		GameHost host = Menu();
+		GameHost host = Menu(pSetup);
 		host.Tap("buttonStart");
 		host.Wait(2);
 		host.Tap("buttonNo");
 		host.Wait(2);
+		Assert.Equal(new[] { "MAP" }, GameHost.OpenDialogs());
+		return host;
+	}
+
+	protected GameHost Boosters(Action pSetup = null)
+	{
+		GameHost host = Map(pSetup);
 		host.Tap("buttonPlay");
 		host.Wait(3);
 		Assert.Contains("BOOSTERS", GameHost.OpenDialogs());
