@@ -30,12 +30,18 @@ public class AudioStreamer : MonoBehaviour
         {
             //get the audioclip out of the web stream
             clip = www.GetAudioClip(false, true, type);
+            if (clip != null)
+            {
+                player.Play(clip);
+                state = State.Playing;
+            }
         }
     }
 
     public void Play(string pPath, AudioType pType, AudioPlayer pPlayer)
     {
         type = pType;
+        player = pPlayer;
         state = State.WaitingForClip;
         www = new WWW(pPath);
     }

@@ -59,6 +59,7 @@ public class Tweener : MonoBehaviour
             if(offsetTime >= offsetTimeTotal)
             {
                 active = true;
+                offSetActive = false;
             }
         }
 
@@ -133,6 +134,7 @@ public class Tweener : MonoBehaviour
             if(randomizeOffset)
                 offsetTimeTotal = UnityEngine.Random.Range(randomMin, randomMax);
 
+            offsetTime = 0;
             offSetActive = true;
         }
 
@@ -163,6 +165,7 @@ public class Tweener : MonoBehaviour
     public virtual void Stop()
     {
         active = false;
+        offSetActive = false;
     }
 
     public virtual void Resume()

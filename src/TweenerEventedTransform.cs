@@ -86,7 +86,7 @@ public class TweenerEventedTransform : TweenerEvented
             subject.transform.rotation = _rotation;
         }
 
-        transform.localScale = _scale;
+        subject.transform.localScale = _scale;
     }
 
     public override void Play(float pStartRatio, float pTime)

@@ -25,7 +25,7 @@ public class TweenerMultiScaleStagger : Tweener
 		ranges = new Range[transforms.Length];
 		if (nodeTime > timeTotal) {
 			Debug.LogError("Item time greater than node time!");
-			nodeTime = time;
+			nodeTime = timeTotal;
 		}
 		
 		int i;

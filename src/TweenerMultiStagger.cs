@@ -23,7 +23,7 @@ public class TweenerMultiStagger : Tweener
 		if (nodeTime > timeTotal)
 		{
 			Debug.LogError("Item time greater than node time!");
-			nodeTime = time;
+			nodeTime = timeTotal;
 		}
 
 		int i;

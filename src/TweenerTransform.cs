@@ -96,7 +96,7 @@ public class TweenerTransform : Tweener
 			subject.transform.position = position.value;
 			subject.transform.eulerAngles = rotation.value;
 		}
-		transform.localScale = scale.value;
+		subject.transform.localScale = scale.value;
 	}
 	
 	public override void Play(float pStartRatio, float pTime)

@@ -19,7 +19,7 @@ public class tk2dTweenerColorMulti : Tweener
     public override void Lerp(float pRatio)
     {
         base.Lerp(pRatio);
-        float __ratio = easeMethod(0f, 1f, ratio);
+        float __ratio = Mathf.Clamp01(easeMethod(0f, 1f, ratio));
         float __total = colors.Length - 1;
         index = Mathf.FloorToInt(__ratio * __total);
         indexNext = Mathf.CeilToInt(__ratio * __total);

@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class ComponentTests : GameTest
+{
+	static T Place<T>(Action<GameObject, T> pSet) where T : Component
+	{
+		GameObject prefab = Build.Obj(typeof(T).Name);
+		T c = Build.Add<T>(prefab);
+		pSet(prefab, c);
+		return UnityEngine.Object.Instantiate(c);
+	}
+
+	[Fact]
+	public void DelayedTween_CompletesOnce_WaitsAgainOnReplay_AndStops()
+	{
+		GameHost host = new GameHost(folder);
+		Tweener tween = Place<Tweener>((p, t) => { t.playWithOffset = true; t.offsetTimeTotal = 0.2f; t.timeTotal = 0.3f; });
+		int completed = 0;
+		tween.__completed += () => completed++;
+		tween.Play();
+		host.Wait(1);
+		Assert.Equal(1, completed);
+		tween.Play();
+		host.Wait(0.4f);
+		Assert.Equal(1, completed);
+		host.Wait(0.5f);
+		Assert.Equal(2, completed);
+		tween.Play();
+		host.Wait(0.1f);
+		tween.Stop();
+		host.Wait(1);
+		Assert.Equal(2, completed);
+	}
+
+	[Fact]
+	public void TransformTweeners_SetTransform_ScalesTheSubject()
+	{
+		GameHost host = new GameHost(folder);
+		TweenerTransform tween = Place<TweenerTransform>((p, t) => t.subject = Build.Obj("Body", p).transform);
+		TweenerEventedTransform evented = Place<TweenerEventedTransform>((p, t) => t.subject = Build.Obj("Body", p));
+		host.Step();
+		tween.SetTransfrom(Vector3.zero, Vector3.zero, Vector3.one * 3);
+		evented.SetTransfrom(Vector3.zero, Vector3.zero, Vector3.one * 3);
+		Assert.Equal(Vector3.one * 3, tween.subject.localScale);
+		Assert.Equal(Vector3.one * 3, evented.subject.transform.localScale);
+		Assert.Equal(Vector3.one, tween.transform.localScale);
+		Assert.Equal(Vector3.one, evented.transform.localScale);
+	}
+
+	[Fact]
+	public void Stagger_ItemTimeLongerThanTotal_GivesNoNaN()
+	{
+		GameHost host = new GameHost(folder);
+		TweenerMultiScaleStagger tween = Place<TweenerMultiScaleStagger>((p, t) =>
+		{
+			t.transforms = new[] { Build.Obj("A", p).transform, Build.Obj("B", p).transform };
+			t.to = Vector3.one;
+			t.nodeTime = 2;
+		});
+		host.Step();
+		tween.Play();
+		Assert.False(float.IsNaN(tween.transforms[0].localScale.x));
+		host.Wait(0.5f);
+		Assert.InRange(tween.transforms[0].localScale.x, 0.1f, 0.9f);
+		Assert.InRange(tween.transforms[1].localScale.x, 0.1f, 0.9f);
+	}
+
+	[Fact]
+	public void ElasticColourTween_HoldsTheLastColourWhileOvershooting_AndEnds()
+	{
+		GameHost host = new GameHost(folder);
+		tk2dTweenerColorMulti tween = Place<tk2dTweenerColorMulti>((p, t) =>
+		{
+			t.colors = new[] { Color.black, Color.red, Color.white };
+			t.ease = TweenHelper.EaseType.ElasticOut;
+			t.sprite = Build.Add<tk2dSprite>(p);
+			t.playOnStart = true;
+		});
+		host.Wait(0.15f);
+		Assert.Equal(Color.white, tween.sprite.color);
+		host.Wait(1);
+		Assert.False(tween.active);
+		Assert.Equal(Color.white, tween.sprite.color);
+	}
+
+	[Fact]
+	public void AudioStreamer_PlaysTheStreamedClipOnItsPlayer()
+	{
+		GameHost host = new GameHost(folder);
+		Directory.CreateDirectory(folder);
+		string file = Path.Combine(folder, "stream.ogg");
+		File.WriteAllBytes(file, new byte[16]);
+		string url = new Uri(file).AbsoluteUri;
+		AudioPlayer player = Place<AudioPlayer>((p, a) => { });
+		AudioStreamer streamer = Place<AudioStreamer>((p, s) => { });
+		host.Step();
+		streamer.Play(url, default(AudioType), player);
+		SpinWait.SpinUntil(() => { host.Step(); return player._audio.clip != null; }, 3000);
+		AudioClip clip = player._audio.clip;
+		Assert.NotNull(clip);
+		Assert.Equal(url, clip.name);
+		host.Wait(0.5f);
+		Assert.Same(clip, player._audio.clip);
+	}
+}
