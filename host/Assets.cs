@@ -10,6 +10,8 @@ public static partial class Scenes
 	{
 		Resource("Character/Lumberjack", CharacterPrefab("Lumberjack", CharacterManager.Type.Jack));
 		Resource("Character/LumberjackGirl", CharacterPrefab("LumberjackGirl", CharacterManager.Type.Jane));
+		Resource("Character/Beaver", CharacterPrefab("Beaver", CharacterManager.Type.Beaver));
+		Resource("Character/Sasquatch", CharacterPrefab("Sasquatch", CharacterManager.Type.Sasquatch));
 
 		Resource("Obstacles/FishAttachable", FishPrefab<FishAttachable>("FishAttachable", Fish.Type.Attachable, f => f.fishAnimator = f.GetComponent<Animator>()));
 		GameObject bomb = Root("Bomb", typeof(Animator));

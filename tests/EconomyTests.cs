@@ -45,7 +45,7 @@ public class EconomyTests : GameTest
 		Assert.Equal(new[] { "MAIN MENU" }, GameHost.OpenDialogs());
 		host.Tap("buttonStoreCharacter");
 		host.Wait(2);
-		Assert.Equal(2, GlobalReference.storeManager.storeItemsCharacters.Count);
+		Assert.Equal(4, GlobalReference.storeManager.storeItemsCharacters.Count);
 	}
 
 	[Fact]

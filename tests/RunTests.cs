@@ -11,6 +11,11 @@ public class RunTests : GameTest
 		get { return PlayGlobal.level; }
 	}
 
+	static DataPlayer Saved
+	{
+		get { return GlobalReference.data.player; }
+	}
+
 	static Character Player
 	{
 		get { return PlayGlobal.characterManager.character; }
@@ -170,6 +175,42 @@ public class RunTests : GameTest
 		Assert.Contains("MAP", GameHost.OpenDialogs());
 		Assert.Equal(coins, GlobalReference.data.player.coins);
 		Assert.Equal(Mathf.Round(distance), GlobalReference.data.player.totalDistanceRun);
+	}
+
+	[Fact]
+	public void Characters_ShortOfCoinsOrPeltsNotBought_CoinsFromARunBuyBeaver_ItRunsAndIsKept()
+	{
+		GameHost host = Menu(() => { Saved.coins = 999; Saved.underwaterTutorialComplete = true; PlayerPrefs.SetString("FishAttachable", "SRMTZE"); });
+		Play(host, "buttonStoreCharacter", "CharacterItem(Clone)#2", "CharacterItem(Clone)#2", "CharacterItem(Clone)#3", "CharacterItem(Clone)#3");
+		Assert.Equal(2, Saved.characters.Count);
+		Saved.premiumCurrency = 100;
+		host.Tap("CharacterItem(Clone)#3");
+		Assert.Equal(0, Saved.premiumCurrency);
+		Assert.Equal(999f, Saved.coins);
+		Play(host, "STORE/buttonClose", "STORE/buttonClose", "buttonStart", "buttonNo", "MAP/buttonPlay", "BOOSTERS/buttonPlay");
+		WaitFor(host, () => Exists("Coin0"));
+		host.Wait(0.5f);
+		host.Trigger("Coin0", "Body");
+		host.Wait(2);
+		Fall(host);
+		host.Wait(3);
+		host = Boot();
+		Play(host, "buttonStoreCharacter", "CharacterItem(Clone)#2", "CharacterItem(Clone)#2", "CharacterItem(Clone)#2", "STORE/buttonClose", "STORE/buttonClose", "buttonStart", "MAP/buttonPlay", "BOOSTERS/buttonPlay");
+		Assert.Equal(0f, Saved.coins);
+		Assert.Equal(CharacterManager.Type.Beaver, Player.type);
+		Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);
+		Boot();
+		Assert.Equal(new[] { "Character_Lumberjack", "Character_LumberjackGirl", "Character_Sasquatch", "Character_Beaver" }, Saved.characters.Select(c => c.uid));
+		Assert.Equal(CharacterManager.Type.Beaver, Player.type);
+	}
+
+	static void Play(GameHost pHost, params string[] pTaps)
+	{
+		foreach (string tap in pTaps)
+		{
+			pHost.Tap(tap);
+			pHost.Wait(2);
+		}
 	}
 
 	[Fact]
