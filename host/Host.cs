@@ -123,8 +123,11 @@ public class GameHost
 	public void Trigger(string pA, string pB)
 	{
 		GameObject a = Find(pA), b = Find(pB);
-		a.SendMessage("OnTriggerEnter", b.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
-		b.SendMessage("OnTriggerEnter", a.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
+		if (a.activeInHierarchy && b.activeInHierarchy)
+		{
+			a.SendMessage("OnTriggerEnter", b.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
+			b.SendMessage("OnTriggerEnter", a.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
+		}
 		Step();
 	}
 

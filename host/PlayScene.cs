@@ -49,7 +49,11 @@ public static partial class Scenes
 		GameObject log = Obj("Log", world);
 		GameObject logObject = Obj("log", log, typeof(Animator), typeof(BoxCollider));
 		logObject.tag = "Log";
-		Add<LogManager>(log, m => m.log = logObject);
+		GameObject magnet = Obj("magnetContainer", log);
+		GameObject magnetCollider = Obj("MagnetCollider", magnet, typeof(BoxCollider));
+		magnetCollider.tag = "CoinColliders";
+		magnetCollider.GetComponent<BoxCollider>().size = new Vector3(800, 400, 100);
+		Add<LogManager>(log, m => { m.log = logObject; m.magnetContainer = magnet; });
 		Add<CharacterManager>(Obj("CharacterManager", world));
 		Obj("DestroyerAboveWater", world, typeof(BoxCollider)).tag = "DestroyerAboweWater";
 		Add<CollectiblesManager>(Obj("Collectibles", world));

@@ -213,6 +213,25 @@ public class RunTests : GameTest
 		}
 	}
 
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void MagnetCollider_PullsACoinInOnlyWithTheBooster(bool pMagnet)
+	{
+		GameHost host = Boosters(() => { Saved.underwaterTutorialComplete = true; PlayerPrefs.SetString("FishAttachable", "SRMTZE"); });
+		if (pMagnet)
+		{
+			host.Tap("Magnet");
+			host.Tap("Magnet");
+		}
+		host.Tap("buttonPlay");
+		WaitFor(host, () => Exists("Coin0"));
+		host.Wait(0.5f);
+		host.Trigger("Coin0", "MagnetCollider");
+		host.Wait(2);
+		Assert.Equal(pMagnet ? 1 : 0, Level.coinsGathered);
+	}
+
 	[Fact]
 	public void DivePrompt_TutorialThenCatch_PeltBankedWhenPauseGoesHome()
 	{
