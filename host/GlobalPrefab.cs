@@ -64,7 +64,7 @@ public static partial class Scenes
 	static T Manager<T>(GameObject pGo, List<Dialog> pDialogs, float pDepth) where T : DialogManager
 	{
 		Camera cam = Add<Camera>(pGo, c => { c.orthographic = true; c.orthographicSize = 384; c.depth = pDepth; });
-		Button<DialogBlocker>(pGo, "Blocker");
+		Button<DialogBlocker>(pGo, "Blocker", b => b.GetComponent<BoxCollider>().size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 1));
 		Child<DialogOverlay>(pGo, "Overlay");
 		return Add<T>(pGo, m =>
 		{

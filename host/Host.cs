@@ -182,6 +182,7 @@ public class GameHost
 			s.AppendLine("run: " + PlayGlobal.level.currentGameState + " " + PlayGlobal.level.distance.ToString("0", CultureInfo.InvariantCulture) + "M");
 		}
 		List<(string parent, string name)> buttons = new List<(string, string)>();
+		List<DialogBlocker> blockers = Engine.SceneObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<DialogBlocker>()).Where(b => b != null).ToList();
 		foreach (GameObject go in Engine.SceneObjects().Where(o => o.activeInHierarchy))
 		{
 			foreach (Component c in go.GetComponents<Component>())
@@ -193,7 +194,7 @@ public class GameHost
 				}
 				if (c is InputColliderTouchButton && ((Behaviour)c).enabled)
 				{
-					buttons.Add((Path(go.transform.parent.gameObject), go.name));
+					buttons.Add((Path(go.transform.parent.gameObject), go.name + (Covered(go, blockers) ? " (covered)" : "")));
 				}
 			}
 		}
@@ -202,6 +203,16 @@ public class GameHost
 			s.AppendLine("buttons " + g.Key + ": " + string.Join(", ", g.Select(b => b.name)));
 		}
 		return s.ToString();
+	}
+
+	static bool Covered(GameObject pButton, List<DialogBlocker> pBlockers)
+	{
+		Camera c = UnityHelper.FindCameraUpTree(pButton) ?? Camera.main;
+		return pBlockers.Any(b =>
+		{
+			Camera m = UnityHelper.FindCameraUpTree(b.gameObject);
+			return m.depth > c.depth || (m == c && b.transform.position.z < pButton.transform.position.z);
+		});
 	}
 
 	public string Execute(string pLine)

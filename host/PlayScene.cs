@@ -187,7 +187,7 @@ public static partial class Scenes
 			Dialog<PlayDialogs_Boosters>("BOOSTERS", d => d.buttons = Enum.GetValues(typeof(BoosterDialogItem.Type)).Cast<BoosterDialogItem.Type>().Select(t => Button<BoosterDialogItem>(d.gameObject, t.ToString(), i => { i.type = t; i.stayActive = true; })).ToList()),
 			Map(),
 			Dialog<PlayDialogs_PauseMenu>("PAUSE MENU"),
-			Dialog<PlayDialogs_DynamicObjectives>("DYNAMIC OBJECTIVES", null, false),
+			Dialog<PlayDialogs_DynamicObjectives>("DYNAMIC OBJECTIVES", d => d.blocker = false, false),
 			Dialog<PlayDialogs_PromptToDive>("DIVE PROMPT"),
 			Dialog<PlayDialogs_IntroduceObstacle>("OBSTACLE WARNING"),
 			Dialog<PlayDialogs_LoadingAsset>("LOADING ASSET", null, false),

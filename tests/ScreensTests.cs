@@ -153,6 +153,18 @@ public class ScreensTests : GameTest
 	}
 
 	[Fact]
+	public void DialogBlocker_TapOnCoveredButtonReachesOnlyTheBlocker()
+	{
+		GameHost host = Menu();
+		host.Tap("buttonSettings");
+		host.Wait(1);
+		Assert.Contains("buttonStart (covered)", host.Screen());
+		host.Tap("buttonStart");
+		host.Wait(2);
+		Assert.Equal(new[] { "MAIN MENU", "SETTINGS" }, GameHost.OpenDialogs());
+	}
+
+	[Fact]
 	public void Settings_CreditsPrivacyLegalCloseBackToSettings_LegalAcceptsTerms()
 	{
 		GameHost host = Menu();

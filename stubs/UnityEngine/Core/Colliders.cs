@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): colliders and hit tests without physics (a hit is the host's pointer target).
+// Stand-in for the Unity engine (UnityEngine): colliders and hit tests without physics (a hit is the host's pointer target, or a box that spans the screen).
 namespace UnityEngine
 {
 	public struct RaycastHit
@@ -41,7 +41,14 @@ namespace UnityEngine
 		internal static bool IsPointed(Component pCollider, bool pEnabled)
 		{
 			GameObject go = pCollider.gameObjectField;
-			return pEnabled && !pCollider.destroyed && pointerTarget != null && go == pointerTarget && !go.prefab && go.activeInHierarchy;
+			return pEnabled && !pCollider.destroyed && (go == pointerTarget || SpansScreen(pCollider as BoxCollider)) && !go.prefab && go.activeInHierarchy;
+		}
+
+		static bool SpansScreen(BoxCollider pBox)
+		{
+			if (pBox == null) return false;
+			Vector3 s = Vector3.Scale(pBox.size, pBox.transform.lossyScale);
+			return Mathf.Abs(s.x) >= Screen.width && Mathf.Abs(s.y) >= Screen.height;
 		}
 	}
 }
