@@ -71,7 +71,8 @@ public static partial class Scenes
 			m.camera = cam;
 			m.source = pDialogs.Select(d => new DialogManager.DialogItem { prefab = d }).ToList();
 			m.resources = new List<DialogResource>();
-			m.eventNameOpen = m.eventNameClose = "";
+			m.eventNameOpen = pGo.name + "_Open";
+			m.eventNameClose = pGo.name + "_Close";
 		});
 	}
 

@@ -134,6 +134,12 @@ public class GameHost
 		Step();
 	}
 
+	public void Event(string pName, string pParameter)
+	{
+		new EventObjectData { name = pName, parameter = pParameter }.Call();
+		Step();
+	}
+
 	public void Pause(bool pPaused)
 	{
 		string[] order = pPaused ? new[] { "OnApplicationFocus", "OnApplicationPause" } : new[] { "OnApplicationPause", "OnApplicationFocus" };
@@ -180,6 +186,10 @@ public class GameHost
 		if (PlayGlobal.level != null)
 		{
 			s.AppendLine("run: " + PlayGlobal.level.currentGameState + " " + PlayGlobal.level.distance.ToString("0", CultureInfo.InvariantCulture) + "M");
+		}
+		if (GlobalReference.audio != null)
+		{
+			s.AppendLine("playing: " + string.Join(", ", GlobalReference.audio.channels.SelectMany(c => c.players.Select(p => p.GetComponent<AudioSource>()).Where(a => a.isPlaying).Select(a => c.name + " " + a.clip.name))));
 		}
 		List<(string parent, string name)> buttons = new List<(string, string)>();
 		List<DialogBlocker> blockers = Engine.SceneObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<DialogBlocker>()).Where(b => b != null).ToList();
@@ -236,6 +246,7 @@ public class GameHost
 			case "wait": Wait(F(a[1])); break;
 			case "trigger": Trigger(a[1], a[2]); break;
 			case "anim": AnimationEvent(a[1], a[2]); break;
+			case "event": Event(a[1], rest.Substring(a[1].Length).Trim()); break;
 			case "pause": Pause(a.Length < 2 || a[1] != "off"); break;
 			case "screen": return Screen();
 			default: throw new ArgumentException("unknown command: " + a[0]);

@@ -392,7 +392,7 @@ public class AudioManager : MonoBehaviour
             clip = tokens[1];
         }
 
-        PlayClip(channel, clip);
+        PlayClip(clip, channel);
     }
 
     protected virtual void Event_SettingsChanged(bool pChanged)

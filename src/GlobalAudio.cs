@@ -265,6 +265,7 @@ public class GlobalAudio : AudioManager
 
 		changeVolumeMusic.scope = EventManager.EventScope.Global;
 		changeVolumeSFX.scope = EventManager.EventScope.Global;
+		EventManager.RegisterEvent(eventNamePlayClip).scope = EventManager.EventScope.Global;
 
 		EventManager.AddListener(CHANGE_VOLUME_MUSIC, Event_Volume_Music);
 		EventManager.AddListener(CHANGE_VOLUME_SFX, Event_Volume_SFX);

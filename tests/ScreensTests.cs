@@ -264,6 +264,28 @@ public class ScreensTests : GameTest
 	}
 
 	[Fact]
+	public void Audio_PlayClipEventPlaysNamedClipOnNamedChannel()
+	{
+		GameHost host = Boot();
+		host.Event("PlayClip", "SFX|FISH JUMP");
+		Assert.Contains(GlobalReference.audio.GetChannel("SFX").players, p => p.GetComponent<AudioSource>().isPlaying && p.GetComponent<AudioSource>().clip.name == "FISH JUMP");
+	}
+
+	[Fact]
+	public void DialogEvents_OpenAndCloseTheDialogsOnlyPrefabWiringOpens()
+	{
+		GameHost host = Boot();
+		foreach (var (manager, dialog) in new[] { ("PlayDialogs", "DEBUG_MENU"), ("GlobalDialogs", "MESSAGE"), ("GlobalDialogs", "VIDEO PENDING"), ("GlobalDialogs", "REWARD WATCH"), ("GlobalDialogs", "FADE") })
+		{
+			host.Event(manager + "_Open", dialog);
+			Assert.Contains(dialog, GameHost.OpenDialogs());
+			host.Event(manager + "_Close", dialog);
+			host.Wait(1);
+			Assert.DoesNotContain(dialog, GameHost.OpenDialogs());
+		}
+	}
+
+	[Fact]
 	public void Audio_AppResumeRestartsMusicCutWhilePaused_KeepsOneListener()
 	{
 		GameHost host = Boot();
