@@ -100,6 +100,7 @@ public class PlayDialogs_DebugMenu : Dialog
 		buttonUnlockAllCoinRuns.__released += Event_Button_UnlockCoinRuns;
 		buttonSoftCurrency.__released += Event_Button_SoftCurrency;
 		buttonHardCurrency.__released += Event_Button_HardCurrency;
+		buttonUnlockAllItems.__released += Event_Button_Unlock_All_Items;
 
 		Slider_DebugDisanceModifier.__dragging += Event_Slider_DebugDistanceModifier;
 		SliderLevelSelector.__dragging += Event_Slider_LevelSelector;
@@ -120,6 +121,7 @@ public class PlayDialogs_DebugMenu : Dialog
 		buttonUnlockAllCoinRuns.__released -= Event_Button_UnlockCoinRuns;
 		buttonSoftCurrency.__released -= Event_Button_SoftCurrency;
 		buttonHardCurrency.__released -= Event_Button_HardCurrency;
+		buttonUnlockAllItems.__released -= Event_Button_Unlock_All_Items;
 
 		Slider_DebugDisanceModifier.__dragging -= Event_Slider_DebugDistanceModifier;
 		SliderLevelSelector.__dragging -= Event_Slider_LevelSelector;

@@ -184,6 +184,21 @@ public class ScreensTests : GameTest
 	}
 
 	[Fact]
+	public void DebugMenu_LevelSliderForcesLevel_TutorialResetBringsCharacterSelectBack()
+	{
+		GameHost host = Menu();
+		host.Event("PlayDialogs_Open", "DEBUG_MENU");
+		host.Wait(1);
+		host.Press("SliderLevelSelector");
+		host.Move(new Vector3(790, 960, 0));
+		host.Release();
+		Assert.Equal(1006, GlobalReference.data.player.totalDistanceRun);
+		host.Tap("buttonUnlockAllItems");
+		Boot();
+		Assert.Equal(new[] { "CHARACTER SELECT" }, GameHost.OpenDialogs());
+	}
+
+	[Fact]
 	public void PauseMenu_EscapeAndResumeContinue_RestartResets_HomeInTutorialSelectsCharacter()
 	{
 		GameHost host = FirstRun();
