@@ -120,6 +120,12 @@ public class GameHost
 		Step();
 	}
 
+	public void Type(string pText)
+	{
+		Engine.SetInputString(pText);
+		Step();
+	}
+
 	public void Trigger(string pA, string pB)
 	{
 		GameObject a = Find(pA), b = Find(pB);
@@ -202,6 +208,10 @@ public class GameHost
 				{
 					s.AppendLine("text " + Path(go) + ": " + text.Replace("\n", " "));
 				}
+				if (c is tk2dBaseSprite && ((tk2dBaseSprite)c).color != Color.white)
+				{
+					s.AppendLine("colour " + Path(go) + ": " + ((tk2dBaseSprite)c).color);
+				}
 				if (c is InputColliderTouchButton && ((Behaviour)c).enabled)
 				{
 					buttons.Add((Path(go.transform.parent.gameObject), go.name + (Covered(go, blockers) ? " (covered)" : "")));
@@ -244,6 +254,7 @@ public class GameHost
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), a.Length < 3 || a[2] == "down"); break;
 			case "swipe": Swipe(new Vector3(F(a[1]), F(a[2]), 0), new Vector3(F(a[3]), F(a[4]), 0), a.Length > 5 ? F(a[5]) : 0.1f); break;
 			case "wait": Wait(F(a[1])); break;
+			case "type": Type(rest); break;
 			case "trigger": Trigger(a[1], a[2]); break;
 			case "anim": AnimationEvent(a[1], a[2]); break;
 			case "event": Event(a[1], rest.Substring(a[1].Length).Trim()); break;

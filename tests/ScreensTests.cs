@@ -315,6 +315,20 @@ public class ScreensTests : GameTest
 	}
 
 	[Fact]
+	public void Keyboard_TypedTextReachesPlayGameWhileFocused_TapElsewhereTakesFocusAway()
+	{
+		GameHost host = FirstRun();
+		host.Tap("keyboard");
+		host.Type("HELLO");
+		Assert.Contains("text Play/GameCamera/text: HELLO", host.Screen());
+		Assert.Equal(Color.red, PlayGlobal.game.background.color);
+		host.Tap("jumpBtn");
+		host.Type("AGAIN");
+		Assert.Equal("HELLO", PlayGlobal.game.text.text);
+		Assert.Equal(Color.black, PlayGlobal.game.background.color);
+	}
+
+	[Fact]
 	public void RateTheGame_NoLeadsToSupport_YesToRating_AskedAtMostTwice()
 	{
 		GameHost host = Boot();

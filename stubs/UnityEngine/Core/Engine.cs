@@ -105,6 +105,7 @@ namespace UnityEngine
 		public static void SetMouse(Vector3 pScreenPosition, bool pDown) { Input.mouse = pScreenPosition; Input.buttons[0] = pDown; }
 		public static void SetTouches(params Touch[] pTouches) { Input.touchList = pTouches ?? new Touch[0]; }
 		public static void SetKey(KeyCode pKey, bool pDown) { if (pDown) Input.keys.Add(pKey); else Input.keys.Remove(pKey); }
+		public static void SetInputString(string pText) { Input.typed = pText; }
 
 		public static void SendToAll(string pMessage, object pArgument)
 		{

@@ -26,6 +26,7 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> previousKeys = new HashSet<KeyCode>();
 		internal static Touch[] touchList = new Touch[0];
+		internal static string typed = "";
 
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int pButton) { return buttons[pButton]; }
@@ -37,12 +38,14 @@ namespace UnityEngine
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static Touch GetTouch(int pIndex) { return touchList[pIndex]; }
+		public static string inputString { get { return typed; } }
 
 		internal static void EndFrame()
 		{
 			buttons.CopyTo(previousButtons, 0);
 			previousKeys.Clear();
 			previousKeys.UnionWith(keys);
+			typed = "";
 		}
 
 		internal static void Clear()
@@ -52,6 +55,7 @@ namespace UnityEngine
 			keys.Clear();
 			previousKeys.Clear();
 			touchList = new Touch[0];
+			typed = "";
 		}
 	}
 
