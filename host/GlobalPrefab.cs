@@ -64,14 +64,15 @@ public static partial class Scenes
 	static T Manager<T>(GameObject pGo, List<Dialog> pDialogs, float pDepth) where T : DialogManager
 	{
 		Camera cam = Add<Camera>(pGo, c => { c.orthographic = true; c.orthographicSize = 384; c.depth = pDepth; });
-		Button<DialogBlocker>(pGo, "Blocker");
+		Button<DialogBlocker>(pGo, "Blocker", b => b.GetComponent<BoxCollider>().size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 1));
 		Child<DialogOverlay>(pGo, "Overlay");
 		return Add<T>(pGo, m =>
 		{
 			m.camera = cam;
 			m.source = pDialogs.Select(d => new DialogManager.DialogItem { prefab = d }).ToList();
 			m.resources = new List<DialogResource>();
-			m.eventNameOpen = m.eventNameClose = "";
+			m.eventNameOpen = pGo.name + "_Open";
+			m.eventNameClose = pGo.name + "_Close";
 		});
 	}
 

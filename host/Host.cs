@@ -120,6 +120,12 @@ public class GameHost
 		Step();
 	}
 
+	public void Type(string pText)
+	{
+		Engine.SetInputString(pText);
+		Step();
+	}
+
 	public void Trigger(string pA, string pB)
 	{
 		GameObject a = Find(pA), b = Find(pB);
@@ -134,6 +140,12 @@ public class GameHost
 	public void AnimationEvent(string pObject, string pFunction)
 	{
 		Find(pObject).SendMessage(pFunction, SendMessageOptions.DontRequireReceiver);
+		Step();
+	}
+
+	public void Event(string pName, string pParameter)
+	{
+		new EventObjectData { name = pName, parameter = pParameter }.Call();
 		Step();
 	}
 
@@ -184,7 +196,12 @@ public class GameHost
 		{
 			s.AppendLine("run: " + PlayGlobal.level.currentGameState + " " + PlayGlobal.level.distance.ToString("0", CultureInfo.InvariantCulture) + "M");
 		}
+		if (GlobalReference.audio != null)
+		{
+			s.AppendLine("playing: " + string.Join(", ", GlobalReference.audio.channels.SelectMany(c => c.players.Select(p => p.GetComponent<AudioSource>()).Where(a => a.isPlaying).Select(a => c.name + " " + a.clip.name))));
+		}
 		List<(string parent, string name)> buttons = new List<(string, string)>();
+		List<DialogBlocker> blockers = Engine.SceneObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<DialogBlocker>()).Where(b => b != null).ToList();
 		foreach (GameObject go in Engine.SceneObjects().Where(o => o.activeInHierarchy))
 		{
 			foreach (Component c in go.GetComponents<Component>())
@@ -194,9 +211,13 @@ public class GameHost
 				{
 					s.AppendLine("text " + Path(go) + ": " + text.Replace("\n", " "));
 				}
+				if (c is tk2dBaseSprite && ((tk2dBaseSprite)c).color != Color.white)
+				{
+					s.AppendLine("colour " + Path(go) + ": " + ((tk2dBaseSprite)c).color);
+				}
 				if (c is InputColliderTouchButton && ((Behaviour)c).enabled)
 				{
-					buttons.Add((Path(go.transform.parent.gameObject), go.name));
+					buttons.Add((Path(go.transform.parent.gameObject), go.name + (Covered(go, blockers) ? " (covered)" : "")));
 				}
 			}
 		}
@@ -205,6 +226,16 @@ public class GameHost
 			s.AppendLine("buttons " + g.Key + ": " + string.Join(", ", g.Select(b => b.name)));
 		}
 		return s.ToString();
+	}
+
+	static bool Covered(GameObject pButton, List<DialogBlocker> pBlockers)
+	{
+		Camera c = UnityHelper.FindCameraUpTree(pButton) ?? Camera.main;
+		return pBlockers.Any(b =>
+		{
+			Camera m = UnityHelper.FindCameraUpTree(b.gameObject);
+			return m.depth > c.depth || (m == c && b.transform.position.z < pButton.transform.position.z);
+		});
 	}
 
 	public string Execute(string pLine)
@@ -226,8 +257,10 @@ public class GameHost
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), a.Length < 3 || a[2] == "down"); break;
 			case "swipe": Swipe(new Vector3(F(a[1]), F(a[2]), 0), new Vector3(F(a[3]), F(a[4]), 0), a.Length > 5 ? F(a[5]) : 0.1f); break;
 			case "wait": Wait(F(a[1])); break;
+			case "type": Type(rest); break;
 			case "trigger": Trigger(a[1], a[2]); break;
 			case "anim": AnimationEvent(a[1], a[2]); break;
+			case "event": Event(a[1], rest.Substring(a[1].Length).Trim()); break;
 			case "pause": Pause(a.Length < 2 || a[1] != "off"); break;
 			case "screen": return Screen();
 			default: throw new ArgumentException("unknown command: " + a[0]);

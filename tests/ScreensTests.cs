@@ -153,6 +153,18 @@ public class ScreensTests : GameTest
 	}
 
 	[Fact]
+	public void DialogBlocker_TapOnCoveredButtonReachesOnlyTheBlocker()
+	{
+		GameHost host = Menu();
+		host.Tap("buttonSettings");
+		host.Wait(1);
+		Assert.Contains("buttonStart (covered)", host.Screen());
+		host.Tap("buttonStart");
+		host.Wait(2);
+		Assert.Equal(new[] { "MAIN MENU", "SETTINGS" }, GameHost.OpenDialogs());
+	}
+
+	[Fact]
 	public void Settings_CreditsPrivacyLegalCloseBackToSettings_LegalAcceptsTerms()
 	{
 		GameHost host = Menu();
@@ -169,6 +181,21 @@ public class ScreensTests : GameTest
 			Assert.Equal(new[] { "MAIN MENU", "SETTINGS" }, GameHost.OpenDialogs());
 		}
 		Assert.True(PlayerPrefs.HasKey("TOS"));
+	}
+
+	[Fact]
+	public void DebugMenu_LevelSliderForcesLevel_TutorialResetBringsCharacterSelectBack()
+	{
+		GameHost host = Menu();
+		host.Event("PlayDialogs_Open", "DEBUG_MENU");
+		host.Wait(1);
+		host.Press("SliderLevelSelector");
+		host.Move(new Vector3(790, 960, 0));
+		host.Release();
+		Assert.Equal(1006, GlobalReference.data.player.totalDistanceRun);
+		host.Tap("buttonUnlockAllItems");
+		Boot();
+		Assert.Equal(new[] { "CHARACTER SELECT" }, GameHost.OpenDialogs());
 	}
 
 	[Fact]
@@ -252,6 +279,28 @@ public class ScreensTests : GameTest
 	}
 
 	[Fact]
+	public void Audio_PlayClipEventPlaysNamedClipOnNamedChannel()
+	{
+		GameHost host = Boot();
+		host.Event("PlayClip", "SFX|FISH JUMP");
+		Assert.Contains(GlobalReference.audio.GetChannel("SFX").players, p => p.GetComponent<AudioSource>().isPlaying && p.GetComponent<AudioSource>().clip.name == "FISH JUMP");
+	}
+
+	[Fact]
+	public void DialogEvents_OpenAndCloseTheDialogsOnlyPrefabWiringOpens()
+	{
+		GameHost host = Boot();
+		foreach (var (manager, dialog) in new[] { ("PlayDialogs", "DEBUG_MENU"), ("GlobalDialogs", "MESSAGE"), ("GlobalDialogs", "VIDEO PENDING"), ("GlobalDialogs", "REWARD WATCH"), ("GlobalDialogs", "FADE") })
+		{
+			host.Event(manager + "_Open", dialog);
+			Assert.Contains(dialog, GameHost.OpenDialogs());
+			host.Event(manager + "_Close", dialog);
+			host.Wait(1);
+			Assert.DoesNotContain(dialog, GameHost.OpenDialogs());
+		}
+	}
+
+	[Fact]
 	public void Audio_AppResumeRestartsMusicCutWhilePaused_KeepsOneListener()
 	{
 		GameHost host = Boot();
@@ -263,6 +312,20 @@ public class ScreensTests : GameTest
 			Assert.True(Theme().isPlaying);
 		}
 		Assert.Single(GlobalReference.audio.GetComponentsInChildren<AudioListener>());
+	}
+
+	[Fact]
+	public void Keyboard_TypedTextReachesPlayGameWhileFocused_TapElsewhereTakesFocusAway()
+	{
+		GameHost host = FirstRun();
+		host.Tap("keyboard");
+		host.Type("HELLO");
+		Assert.Contains("text Play/GameCamera/text: HELLO", host.Screen());
+		Assert.Equal(Color.red, PlayGlobal.game.background.color);
+		host.Tap("jumpBtn");
+		host.Type("AGAIN");
+		Assert.Equal("HELLO", PlayGlobal.game.text.text);
+		Assert.Equal(Color.black, PlayGlobal.game.background.color);
 	}
 
 	[Fact]
