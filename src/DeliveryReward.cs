@@ -150,6 +150,8 @@ public class DeliveryReward : MonoBehaviour
         {
             coinCollect.Play();
             int coinCount = Mathf.RoundToInt(COIN_VALUES[(int)currentReward].Random());
+            PlayGlobal.level.coinsGathered += coinCount;
+            EventManager.Get("UI UPDATE CURRENCY").Call(true);
             coinBurst.Emit(coinCount);
             coinBurst.gameObject.transform.parent = null;
 

@@ -56,6 +56,8 @@ public class UnderwaterReward : MonoBehaviour
 				rewardTaggedFX.Play();
 
 				Analytics.underWaterCoins += rewardCount;
+				PlayGlobal.level.coinsGathered += rewardCount;
+				EventManager.Get("UI UPDATE CURRENCY").Call(true);
 			}
 		}
 		else if(oData.type == DataRewardUnderwater.Type.Pelt)

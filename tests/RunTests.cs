@@ -238,4 +238,37 @@ public class RunTests : GameTest
 		WaitFor(host, () => Level.currentGameState == PlayLevel.GameState.Playing);
 		Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);
 	}
+	[Fact]
+	public void CoinPackageAndUnderwaterCoins_CreditTheRun_ThenBanked()
+	{
+		GameHost host = Run(0, true, () =>
+		{
+			Level.balancing.breathDistance = 10;
+			PlayGlobal.underwaterGameManager.rewardmanager.rewards.RemoveAt(1);
+			PlayGlobal.underwaterGameManager.rewardmanager.resetRewardsDropChance = true;
+		}, "FishAttachable");
+		float coins = GlobalReference.data.player.coins;
+		Level.distance = 51;
+		Level.gameStartRunOffTimer = 10;
+		PlayGlobal.rewardsDeliveriesManager.birdTimer = 11;
+		host.Wait(1);
+		PlayGlobal.rewardsDeliveriesManager.rewardObject.SetDeliveryReward(RewardsDeliveryData.DeliveryType.Coins_10X);
+		host.Tap("CommonBird/Delivery/objectButton");
+		host.Trigger("Delivery", "Pivot/Body");
+		Assert.InRange(Level.coinsGathered, 40, 60);
+		float gathered = Level.coinsGathered;
+		host.Wait(4);
+		host.Tap("diveButton");
+		host.Wait(2);
+		WaitFor(host, () => Exists("UnderwaterFish("));
+		Swipe(host, "UnderwaterFish");
+		host.Release();
+		Assert.InRange(Level.coinsGathered, gathered + 1, gathered + 4);
+		gathered = Level.coinsGathered;
+		WaitFor(host, () => Level.currentGameState == PlayLevel.GameState.Playing);
+		Fall(host);
+		host.Wait(3);
+		Assert.Contains("MAP", GameHost.OpenDialogs());
+		Assert.Equal(coins + gathered, GlobalReference.data.player.coins);
+	}
 }
