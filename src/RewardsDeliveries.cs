@@ -260,6 +260,7 @@ public class RewardsDeliveries : MonoBehaviour {
         {
             for (int i = 0; i < DeliveriesSet[1].payloads.Count; i++)
             {
+                numOfRareDeliveriesPossible += DeliveriesSet[1].payloads[i].DeliveryChance;
                 for (int n = 0; n < 100; n++)
                 {
                     if (n < DeliveriesSet[1].payloads[i].DeliveryChance)
@@ -281,6 +282,7 @@ public class RewardsDeliveries : MonoBehaviour {
         {
             for (int i = 0; i < DeliveriesSet[2].payloads.Count; i++)
             {
+                numOfBonusRunDeliveriesPossible += DeliveriesSet[2].payloads[i].DeliveryChance;
                 for (int n = 0; n < 100; n++)
                 {
                     if (n < DeliveriesSet[2].payloads[i].DeliveryChance)
