@@ -70,7 +70,10 @@ public static partial class Scenes
 		Resource("RewardsBirds/CommonBird", bird);
 		Resource("EventNotifications/EventBanner", Obj("EventBanner", null, typeof(EventBanner)));
 		GameObject rewardFormation = Obj("Formation", null, typeof(TweenerPosition), typeof(BonusRunRewardFormation));
-		CoinPrefab(rewardFormation, "Coin", 1);
+		for (int i = 0; i < 20; i++)
+		{
+			CoinPrefab(rewardFormation, "Coin" + i, 1).transform.localPosition = new Vector3(i * 60, 0, 0);
+		}
 		Resource("RewardFormations/Formation", rewardFormation);
 
 		GameObject bonus = Obj("BonusLevel", null, typeof(Animator));
