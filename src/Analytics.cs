@@ -75,6 +75,8 @@ public static class Analytics
 	public static void InitRunAnalytics()
 	{
 		playsThisSession++;
+		dive_Count = 0;
+		underWaterCoins = 0;
 		ResetRunAnalytics();
 	}
 
@@ -95,8 +97,6 @@ public static class Analytics
 		savesUsedThisRun = 0;
 		videosViewedDuringRun = 0;
 		videoViewsCompletedDuringRun = 0;
-		dive_Count = 0;
-		underWaterCoins = 0;
 		totalCoins = 0;
 	}
 }
