@@ -11,13 +11,30 @@ public static partial class Scenes
 		Resource("Character/Lumberjack", CharacterPrefab("Lumberjack", CharacterManager.Type.Jack));
 		Resource("Character/LumberjackGirl", CharacterPrefab("LumberjackGirl", CharacterManager.Type.Jane));
 
-		Resource("Obstacles/FishAttachable", FishPrefab<FishAttachable>("FishAttachable", Fish.Type.Attachable, f => f.fishAnimator = f.GetComponent<Animator>()));
+		Resource("Obstacles/FishAttachable", FishPrefab<FishAttachable>("FishAttachable", Fish.Type.Attachable, new[] { "PlayAttackWarningSFX@0.3" }, f => f.fishAnimator = f.GetComponent<Animator>()));
 		GameObject bomb = Root("Bomb", typeof(Animator));
 		Add<BomberBomb>(bomb, b => b.animator = bomb.GetComponent<Animator>());
 		Obj("collider", bomb, typeof(BoxCollider));
-		Resource("Obstacles/FishBomber", FishPrefab<FishBomber>("FishBomber", Fish.Type.Bomber, f => { f.fishAnimator = f.GetComponent<Animator>(); f.bombSource = bomb; f.fishAnimator.AddTriggerClip("Attack", Clip(1.5f, "PlayWindUpSFX@0.2", "SetupBomb@0.5")); }));
-		Resource("Obstacles/FishElectra", FishPrefab<FishElectra>("FishElectra", Fish.Type.Electra, f => f.electraAnimator = f.GetComponent<Animator>()));
-		foreach (var (fish, text) in new[] { ("FishAttachable", "JUMP OVER THE SNAPPERS!"), ("FishBomber", "WATCH OUT FOR BOMBERS!"), ("FishElectra", "ELECTRAS STUN YOU!") })
+		Resource("Obstacles/FishBomber", FishPrefab<FishBomber>("FishBomber", Fish.Type.Bomber, new[] { "PlayWindUpSFX@0.2", "SetupBomb@0.5", "PlayJumpSFX@0.6", "PlayFallSFX@3" }, f => { f.fishAnimator = f.GetComponent<Animator>(); f.bombSource = bomb; }));
+		Resource("Obstacles/FishElectra", FishPrefab<FishElectra>("FishElectra", Fish.Type.Electra, new[] { "PlayChargeSFX@0.3" }, f => f.electraAnimator = f.GetComponent<Animator>()));
+		Resource("Obstacles/FishAngler", FishPrefab<FishAngler>("FishAngler", Fish.Type.Angler, new[] { "PlaySplashInSFX@0.4", "PlaySplashOutSFX@4.2" }, f =>
+		{
+			GameObject lure = Obj("Lure", f.gameObject, typeof(Animator), typeof(FishAnglerHelper));
+			f.anglerAnimator = lure.GetComponent<Animator>();
+			f.anglerAnimator.AddTriggerClip("Attack", Clip(1.5f, "PlayAnglerWhipIn@0.5", "PlayAnglerWhipOut@1.2"));
+			f.attackTransform = lure.transform;
+		}));
+		Resource("Obstacles/FishAssassin", FishPrefab<FishAssassin>("FishAssassin", Fish.Type.Assassin, new[] { "PlayAttackWarningSFX@0.3" }, f => f.assassinAnimator = f.GetComponent<Animator>()));
+		Resource("Obstacles/FishDriller", FishPrefab<FishDriller>("FishDriller", Fish.Type.Driller, new[] { "PlayDrillDeploySFX@0.8", "PlayDrillStartSFX@1", "PlayDrillActiveSFX@1.2", "StopDrillActiveSFX@3", "StopDrillMovingSFX@3.2", "SetOutroAnimation@3.5" }, f =>
+		{
+			f.drillerAnimator = f.GetComponent<Animator>();
+			Add<FishDrillerHelper>(f.gameObject, h => h.fish = f);
+			Child<FishDrillerColliderHelper>(f.gameObject, "DrillCollider", h => h.fish = f).gameObject.AddComponent<BoxCollider>();
+		}));
+		Resource("Obstacles/FishMinnowStinger", FishPrefab<Fish>("FishMinnowStinger", Fish.Type.MinnowStinger, new string[0], null));
+		Resource("Obstacles/FishSlimer", FishPrefab<Fish>("FishSlimer", Fish.Type.Slimer, new string[0], null));
+		Resource("Obstacles/FishMeglamouth", FishPrefab<Fish>("FishMeglamouth", Fish.Type.Meglamouth, new string[0], f => Add<FishMeglamouth>(f.gameObject, m => { m.animator = f.GetComponent<Animator>(); m.meglamouthAnimator = Obj("Mouth", f.gameObject, typeof(Animator)).GetComponent<Animator>(); })));
+		foreach (var (fish, text) in new[] { ("FishAttachable", "JUMP OVER THE SNAPPERS!"), ("FishBomber", "WATCH OUT FOR BOMBERS!"), ("FishElectra", "ELECTRAS STUN YOU!"), ("FishAngler", "ANGLERS LURE AND STRIKE!"), ("FishAssassin", "ASSASSINS STRIKE FAST!"), ("FishDriller", "DRILLERS BORE THROUGH THE LOG!"), ("FishMinnowStinger", "STINGERS PUSH YOU OFF BALANCE!"), ("FishSlimer", "SLIMERS MAKE THE LOG SLIPPERY!"), ("FishMeglamouth", "THE MEGLAMOUTH IS COMING!") })
 		{
 			Resource("Messages/" + fish + "Message", Child<TMPro.TextMeshPro>(Obj(fish + "Message"), "text", t => t.text = text).transform.parent.gameObject);
 		}
@@ -56,7 +73,8 @@ public static partial class Scenes
 		Resource("Obstacles/Underwater/UnderwaterFish_Meglamouth_New", UnderwaterFishPrefab<UnderwaterFish_Meglamouth>("UnderwaterFish_Meglamouth_New", m =>
 		{
 			m.type = UnderwaterFish.Type.Meglamouth;
-			Anim(m.gameObject, ("FishSwim_Meglamouth_In", Clip(6, "AnimationInComplete@1", "Flee@5")));
+			Anim(m.gameObject, ("FishSwim_Meglamouth_In", Clip(6, "PlayOpenMouthSFX@0.5", "PlayRoarSFX@0.6", "AnimationInComplete@1", "PlayChompSFX@4.8", "Flee@5", "Kill")));
+			Add<UnderwaterFish_MeglamouthHelper>(m.gameObject);
 			m.premiumDropSlashRange = new Range(2, 4);
 			m.impactSFXVariations = new[] { "FISH MEGLAMOUTH HIT", "FISH MEGLAMOUTH HIT 2", "FISH MEGLAMOUTH HIT 3", "FISH MEGLAMOUTH HIT 4", "FISH MEGLAMOUTH HIT 5" };
 		}));
@@ -70,6 +88,7 @@ public static partial class Scenes
 		Resource("RewardsBirds/CommonBird", bird);
 		Resource("EventNotifications/EventBanner", Obj("EventBanner", null, typeof(EventBanner)));
 		GameObject rewardFormation = Obj("Formation", null, typeof(TweenerPosition), typeof(BonusRunRewardFormation));
+		Add<TweenerPosition>(rewardFormation, t => { t.playOnStart = true; t.loop = true; t.pingPong = true; t.local = true; t.timeTotal = 2; t.from = new Vector3(0, -150, 0); t.to = new Vector3(0, 150, 0); });
 		CoinPrefab(rewardFormation, "Coin", 1);
 		Resource("RewardFormations/Formation", rewardFormation);
 
@@ -119,7 +138,7 @@ public static partial class Scenes
 		return root;
 	}
 
-	static GameObject FishPrefab<T>(string pName, Fish.Type pType, Action<T> pSet) where T : Fish
+	static GameObject FishPrefab<T>(string pName, Fish.Type pType, string[] pEvents, Action<T> pSet) where T : Fish
 	{
 		GameObject go = Obj(pName, null, typeof(Animator));
 		GameObject helper = Obj("FishHelper", go, typeof(BoxCollider));
@@ -128,6 +147,10 @@ public static partial class Scenes
 		T fish = Add<T>(go, pSet);
 		fish.type = pType;
 		Add<FishHelper>(helper, h => h.fish = fish);
+		AnimationClip jump = Clip(5f, new[] { "FishJump@0.5", "FishLand@4.5" }.Concat(pEvents).ToArray());
+		jump.name = pName + "Jump";
+		jump.AddCrossing(jump.length, "FishHelper", "DestroyerAboweWater", "OnTriggerEnter");
+		go.GetComponent<Animator>().SetEntryClip(jump);
 		return go;
 	}
 
@@ -143,7 +166,11 @@ public static partial class Scenes
 	{
 		GameObject go = Obj(pName);
 		GameObject content = Obj("content", go, typeof(BoxCollider));
-		Anim(go, ("Swim", Clip(4f)));
+		AnimationClip swim = Clip(4f);
+		swim.AddCrossing(1f, "content", "Destroyer", "OnTriggerExit");
+		swim.AddCrossing(3f, "content", "Destroyer", "OnTriggerEnter");
+		swim.AddCrossing(4f, "content", "Destroyer", "OnTriggerExit");
+		Anim(go, ("Swim", swim));
 		T fish = Add<T>(go, f =>
 		{
 			f.content = content;

@@ -123,9 +123,18 @@ public class GameHost
 	public void Trigger(string pA, string pB)
 	{
 		GameObject a = Find(pA), b = Find(pB);
-		a.SendMessage("OnTriggerEnter", b.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
-		b.SendMessage("OnTriggerEnter", a.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
+		Collider ca = a.GetComponentInChildren<Collider>(), cb = b.GetComponentInChildren<Collider>();
+		if (Touchable(ca) && Touchable(cb))
+		{
+			a.SendMessage("OnTriggerEnter", cb, SendMessageOptions.DontRequireReceiver);
+			b.SendMessage("OnTriggerEnter", ca, SendMessageOptions.DontRequireReceiver);
+		}
 		Step();
+	}
+
+	static bool Touchable(Collider pCollider)
+	{
+		return pCollider != null && pCollider.enabled && pCollider.gameObject.activeInHierarchy;
 	}
 
 	public void AnimationEvent(string pObject, string pFunction)
@@ -180,6 +189,8 @@ public class GameHost
 		if (PlayGlobal.level != null)
 		{
 			s.AppendLine("run: " + PlayGlobal.level.currentGameState + " " + PlayGlobal.level.distance.ToString("0", CultureInfo.InvariantCulture) + "M");
+			ObstacleManager o = PlayGlobal.obstacleManager;
+			s.AppendLine("fish: " + o.levels.levels[o.levelIndex].name + " | " + o.levels.levels[o.levelIndex].tiers[o.tierIndex].difficulties[o.difficultyIndex].name + ": " + string.Join(", ", Engine.SceneObjects().Where(g => g.activeInHierarchy && (g.GetComponent<Fish>() != null || g.GetComponent<UnderwaterFish>() != null)).Select(g => g.name)));
 		}
 		List<(string parent, string name)> buttons = new List<(string, string)>();
 		foreach (GameObject go in Engine.SceneObjects().Where(o => o.activeInHierarchy))

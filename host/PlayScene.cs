@@ -56,8 +56,12 @@ public static partial class Scenes
 		Add<ZoneProfiles>(world.transform.Find("Collectibles").gameObject, z => z.zoneManagers = new[] { new ZoneManager { zoneProfiles = Zones() } });
 		Add<ObstacleManager>(Obj("ObstacleManager", world), o =>
 		{
-			o.levels = new LevelDifficulties { levels = new[] { "Forest", "Winter" }.Select(n => new LevelDifficulties.Level { name = n, tiers = new[] { "Easy", "Medium", "Hard" }.Select(t => new DifficultyTiers { name = t, difficulties = new List<LevelDifficulty> { Wave(t, "FishAttachable") } }).ToList() }).ToList() };
-			o.introWaves = new List<LevelDifficulty> { Wave("FishAttachable", "FishAttachable"), Wave("FishBomber", "FishBomber"), Wave("FishElectra", "FishElectra") };
+			o.levels = new LevelDifficulties { levels = new List<LevelDifficulties.Level>
+			{
+				Level("Forest", new[] { "FishAttachable", "FishBomber", "FishAngler" }, new[] { "FishAttachable", "FishElectra", "FishAssassin", "FishMinnowStinger" }, new[] { "FishAttachable", "FishBomber", "FishDriller", "FishSlimer", "FishMeglamouth" }),
+				Level("Winter", new[] { "FishAttachable", "FishElectra", "FishMinnowStinger" }, new[] { "FishAttachable", "FishBomber", "FishAngler", "FishSlimer" }, new[] { "FishAttachable", "FishElectra", "FishAssassin", "FishDriller", "FishMeglamouth" }),
+			} };
+			o.introWaves = Enum.GetNames(typeof(Fish.Type)).Skip(1).Select(t => Wave("Fish" + t, 2, "Fish" + t)).ToList();
 		});
 		Add<PaningBgManager>(Obj("Background", world), b =>
 		{
@@ -96,15 +100,21 @@ public static partial class Scenes
 		return play;
 	}
 
-	static LevelDifficulty Wave(string pName, string pFish)
+	static LevelDifficulties.Level Level(string pName, params string[][] pTierFish)
+	{
+		string[] tiers = { "Easy", "Medium", "Hard" };
+		return new LevelDifficulties.Level { name = pName, tiers = pTierFish.Select((f, i) => new DifficultyTiers { name = tiers[i], difficulties = new List<LevelDifficulty> { Wave(tiers[i] + " snappers", i, f[0]), Wave(tiers[i] + " mixed", i, f) } }).ToList() };
+	}
+
+	static LevelDifficulty Wave(string pName, int pTier, params string[] pFish)
 	{
 		return new LevelDifficulty
 		{
 			name = pName,
-			spawnCaps = new Range(2, 4),
-			coinMovementSpeed = -6,
+			spawnCaps = new Range(3 - pTier * 0.5f, 5 - pTier),
+			coinMovementSpeed = -6 - pTier,
 			distanceDifficultyTrigger = 30,
-			obstacles = new List<Obstacles> { new Obstacles { type = Obstacles.Type.Fish, resource = pFish, spawnPercentage = 100 } },
+			obstacles = pFish.Select(f => new Obstacles { type = Obstacles.Type.Fish, resource = f, spawnPercentage = 100 / pFish.Length }).ToList(),
 		};
 	}
 
@@ -139,6 +149,12 @@ public static partial class Scenes
 			u.difficultyName = Child<TMPro.TextMeshPro>(debug, "difficultyName");
 			u.difficultyDistanceCounter = Child<TMPro.TextMeshPro>(debug, "difficultyDistanceCounter");
 			u.objectivesNotificationText = Child<TMPro.TextMeshPro>(u.objectivesNotification = Obj("objectivesNotification", hud), "objectivesNotificationText");
+		});
+		Add<DistanceScoreRewardFX>(Obj("DistanceScore", hud), d =>
+		{
+			d.gameObjectDistanceObject = Obj("DistancePop", d.gameObject);
+			d.Distancetext = Child<TMPro.TextMeshPro>(d.gameObjectDistanceObject, "Distancetext");
+			d.gameObjectDistanceObject.SetActive(false);
 		});
 		Add<PlayerInputManager>(Obj("PlayerInput", hud));
 	}

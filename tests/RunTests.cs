@@ -148,6 +148,39 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void Angler_IntroducedAt1500_HitKnocksThePlayerDown()
+	{
+		GameHost host = FishIntro(1500, "ANGLERS LURE AND STRIKE!", "FishAttachable", "FishBomber", "FishElectra");
+		host.Trigger("FishHelper", "Body");
+		Assert.Equal(PlayLevel.GameState.Idle, Level.currentGameState);
+	}
+
+	[Fact]
+	public void Fish_LeaveWhenTheirJumpEnds()
+	{
+		GameHost host = Run(0, true, null, "FishAttachable");
+		WaitFor(host, () => PlayGlobal.obstacleManager.fishes.Count > 0);
+		Fish fish = PlayGlobal.obstacleManager.fishes[0];
+		host.Wait(5.1f);
+		Assert.True(fish == null);
+		Assert.DoesNotContain(fish, PlayGlobal.obstacleManager.fishes);
+	}
+
+	[Fact]
+	public void UnderwaterFish_UncaughtSwimAway_NewOnesCome()
+	{
+		GameHost host = Run(0, true, () => Level.balancing.breathDistance = 10, "FishAttachable");
+		host.Wait(5);
+		host.Tap("diveButton");
+		host.Wait(2);
+		UnderwaterFish[] first = UnityEngine.Object.FindObjectsOfType(typeof(UnderwaterFish)).Cast<UnderwaterFish>().ToArray();
+		Assert.NotEmpty(first);
+		host.Wait(6);
+		Assert.All(first, f => Assert.True(f == null));
+		Assert.True(Exists("UnderwaterFish"));
+	}
+
+	[Fact]
 	public void ControlsHintThenObjectives_CoinAndZoneAddToTheRun_BankedAtFirstDeath()
 	{
 		GameHost host = Run(0, true, null, "FishAttachable");

@@ -1,6 +1,7 @@
-// Stand-in for Unity's legacy Animation and the Animator: clips play for their length and send their events by name; nothing is animated.
+// Stand-in for Unity's legacy Animation and the Animator: clips play for their length and send their events by name; nothing is animated; a clip's path crosses the volumes it names.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -15,9 +16,16 @@ namespace UnityEngine
 		public float floatParameter;
 		public int intParameter;
 		public Object objectReferenceParameter;
+		internal string mover;
+		internal string volumeTag;
 
 		internal void Send(GameObject pTarget)
 		{
+			if (volumeTag != null)
+			{
+				Engine.Cross(pTarget, mover, volumeTag, functionName);
+				return;
+			}
 			object value = null;
 			foreach (Component c in pTarget.GetComponents<Component>())
 			{
@@ -49,6 +57,11 @@ namespace UnityEngine
 		{
 			events.Add(pEvent);
 			events.Sort((pA, pB) => pA.time.CompareTo(pB.time));
+		}
+
+		public void AddCrossing(float pTime, string pMover, string pVolumeTag, string pMessage)
+		{
+			AddEvent(new AnimationEvent() { time = pTime, mover = pMover, volumeTag = pVolumeTag, functionName = pMessage });
 		}
 	}
 
@@ -171,6 +184,7 @@ namespace UnityEngine
 		private string state = "";
 		private string previousState = "";
 		private AnimationClip playing;
+		private AnimationClip entry;
 		private float time;
 		private float sent;
 
@@ -190,6 +204,7 @@ namespace UnityEngine
 		}
 
 		public void AddTriggerClip(string pTrigger, AnimationClip pClip) { triggerClips[pTrigger] = pClip; }
+		public void SetEntryClip(AnimationClip pClip) { entry = pClip; }
 
 		public void SetTrigger(string pName)
 		{
@@ -217,6 +232,11 @@ namespace UnityEngine
 			sent = -1f;
 		}
 
+		private void Start()
+		{
+			if (entry != null) PlayClip(entry);
+		}
+
 		private void Update()
 		{
 			if (playing == null) return;
@@ -237,6 +257,20 @@ namespace UnityEngine
 				state = previousState;
 				time = 0f;
 			}
+		}
+	}
+
+	public static partial class Engine
+	{
+		internal static void Cross(GameObject pTarget, string pMover, string pVolumeTag, string pMessage)
+		{
+			Transform t = pTarget.transform.Find(pMover);
+			Collider mover = t != null ? t.GetComponent<Collider>() : null;
+			GameObject volume = SceneObjects().FirstOrDefault(o => o.tag == pVolumeTag && o.activeInHierarchy);
+			Collider other = volume != null ? volume.GetComponent<Collider>() : null;
+			if (mover == null || !mover.enabled || !mover.gameObject.activeInHierarchy || other == null || !other.enabled) return;
+			mover.gameObject.SendMessage(pMessage, other, SendMessageOptions.DontRequireReceiver);
+			volume.SendMessage(pMessage, mover, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }
