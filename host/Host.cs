@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 
@@ -190,7 +191,9 @@ public class GameHost
 		{
 			s.AppendLine("run: " + PlayGlobal.level.currentGameState + " " + PlayGlobal.level.distance.ToString("0", CultureInfo.InvariantCulture) + "M");
 			ObstacleManager o = PlayGlobal.obstacleManager;
-			s.AppendLine("fish: " + o.levels.levels[o.levelIndex].name + " | " + o.levels.levels[o.levelIndex].tiers[o.tierIndex].difficulties[o.difficultyIndex].name + ": " + string.Join(", ", Engine.SceneObjects().Where(g => g.activeInHierarchy && (g.GetComponent<Fish>() != null || g.GetComponent<UnderwaterFish>() != null)).Select(g => g.name)));
+			LevelDifficulties.Level level = o.levels.levels[o.levelIndex];
+			IEnumerable<string> fish = Engine.SceneObjects().Where(g => g.activeInHierarchy && (g.GetComponent<Fish>() != null || g.GetComponent<UnderwaterFish>() != null)).Select(g => g.name.Replace("(Clone)", "~") + RuntimeHelpers.GetHashCode(g) % 1000 + (PlayGlobal.characterManager.attachedFish.Contains(g.GetComponent<Fish>()) ? " attached" : ""));
+			s.AppendLine("fish: " + level.name + " | " + level.tiers[o.tierIndex].difficulties[o.difficultyIndex].name + ": " + string.Join(", ", fish));
 		}
 		List<(string parent, string name)> buttons = new List<(string, string)>();
 		foreach (GameObject go in Engine.SceneObjects().Where(o => o.activeInHierarchy))
