@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 
@@ -129,12 +130,18 @@ public class GameHost
 	public void Trigger(string pA, string pB)
 	{
 		GameObject a = Find(pA), b = Find(pB);
-		if (a.activeInHierarchy && b.activeInHierarchy)
+		Collider ca = a.GetComponentInChildren<Collider>(), cb = b.GetComponentInChildren<Collider>();
+		if (Touchable(ca) && Touchable(cb))
 		{
-			a.SendMessage("OnTriggerEnter", b.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
-			b.SendMessage("OnTriggerEnter", a.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
+			a.SendMessage("OnTriggerEnter", cb, SendMessageOptions.DontRequireReceiver);
+			b.SendMessage("OnTriggerEnter", ca, SendMessageOptions.DontRequireReceiver);
 		}
 		Step();
+	}
+
+	static bool Touchable(Collider pCollider)
+	{
+		return pCollider != null && pCollider.enabled && pCollider.gameObject.activeInHierarchy;
 	}
 
 	public void AnimationEvent(string pObject, string pFunction)
@@ -195,6 +202,10 @@ public class GameHost
 		if (PlayGlobal.level != null)
 		{
 			s.AppendLine("run: " + PlayGlobal.level.currentGameState + " " + PlayGlobal.level.distance.ToString("0", CultureInfo.InvariantCulture) + "M");
+			ObstacleManager o = PlayGlobal.obstacleManager;
+			LevelDifficulties.Level level = o.levels.levels[o.levelIndex];
+			IEnumerable<string> fish = Engine.SceneObjects().Where(g => g.activeInHierarchy && (g.GetComponent<Fish>() != null || g.GetComponent<UnderwaterFish>() != null)).Select(g => g.name.Replace("(Clone)", "~") + RuntimeHelpers.GetHashCode(g) % 1000 + (PlayGlobal.characterManager.attachedFish.Contains(g.GetComponent<Fish>()) ? " attached" : ""));
+			s.AppendLine("fish: " + level.name + " | " + level.tiers[o.tierIndex].difficulties[o.difficultyIndex].name + ": " + string.Join(", ", fish));
 		}
 		if (GlobalReference.audio != null)
 		{
