@@ -144,6 +144,13 @@ public class GameHost
 		Step();
 	}
 
+	public void Quit()
+	{
+		Engine.SendToAll("OnApplicationFocus", false);
+		Engine.SendToAll("OnApplicationPause", true);
+		Engine.SendToAll("OnApplicationQuit", null);
+	}
+
 	Touch MakeTouch(TouchPhase pPhase)
 	{
 		Touch t = new Touch();

@@ -21,7 +21,7 @@ public static class Program
 		GameHost host = new GameHost(save);
 		TextReader input = file != null ? new StreamReader(file) : Console.In;
 		string line;
-		while ((line = input.ReadLine()) != null)
+		while (!UnityEngine.Engine.quitRequested && (line = input.ReadLine()) != null)
 		{
 			if (line.Trim().Length > 0)
 			{
@@ -40,6 +40,7 @@ public static class Program
 				Console.WriteLine("error: " + e);
 			}
 		}
+		host.Quit();
 		return 0;
 	}
 }

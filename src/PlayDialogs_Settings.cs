@@ -37,7 +37,6 @@ public class PlayDialogs_Settings : Dialog
 	{
 		base.Close();
 
-		GlobalReference.data.Save();
 		GlobalReference.audio.PlayClip("DIALOG GENERIC OUT", "SFX");
 	}
 

@@ -126,7 +126,7 @@ public class ScreensTests : GameTest
 	}
 
 	[Fact]
-	public void Settings_SliderSetsVolumeAtOnce_SavedOnClose_KeptAfterRelaunch_EscapeClosesThenQuits()
+	public void Settings_SliderSetsVolumeAtOnce_KeptAfterLeavingAndRelaunch_EscapeClosesThenQuits()
 	{
 		GameHost host = Menu();
 		host.Tap("buttonSettings");
@@ -140,6 +140,7 @@ public class ScreensTests : GameTest
 		Escape(host);
 		Assert.Equal(new[] { "MAIN MENU" }, GameHost.OpenDialogs());
 		Assert.False(Engine.quitRequested);
+		host.Quit();
 		host = Boot();
 		Assert.Equal(0.5f, GlobalReference.audio.GetChannel("MUSIC").volume, 2);
 		host.Tap("buttonSettings");
