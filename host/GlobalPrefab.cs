@@ -30,7 +30,6 @@ public static partial class Scenes
 			Root("AbilitiesManager", typeof(AbilitiesManager)),
 			BoosterManagerPrefab(),
 			Root("MultiplierManager", typeof(MultiplierManager)),
-			Root("LevelManager", typeof(LevelManager)),
 			ObjectivesManagerPrefab(),
 			Root("GlobalQualityManager", typeof(GlobalQualityManager)),
 		});
@@ -40,6 +39,8 @@ public static partial class Scenes
 		GameObject play = PlayScenePrefab();
 		built.Add(play);
 		Engine.RegisterScene("Play", () => UnityEngine.Object.Instantiate(play).name = "Play");
+		GameObject boot = Obj("Boot", null, typeof(Scene));
+		Engine.RegisterScene("Boot", () => UnityEngine.Object.Instantiate(boot).name = "Boot");
 
 		ResourcePrefabs();
 		foreach (GameObject go in built)

@@ -24,7 +24,7 @@ public class GameHost
 
 	public void Boot()
 	{
-		Engine.LoadScene("Play");
+		Engine.LoadScene("Boot");
 		Engine.Step();
 		GlobalReference.game.Load("Play");
 		for (float t = 0; t < 10f && (t < 0.5f || GlobalReference.dialogs.GetActiveFromName("LOADING") != null); t += Engine.fixedStep)

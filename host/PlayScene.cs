@@ -90,6 +90,7 @@ public static partial class Scenes
 			e.Events = Enum.GetValues(typeof(EventBannerData.EventTypes)).Cast<EventBannerData.EventTypes>().Select(t => new EventBannerData { eventType = t, eventTitle = t.ToString().ToUpper(), eventDescription = "" }).ToList();
 			e.levelUnlockPrompts = new List<LevelUnlockNotificationData> { new LevelUnlockNotificationData { name = "FOREST" }, new LevelUnlockNotificationData { name = "WINTER" } };
 		});
+		Obj("LevelManager", managers, typeof(LevelManager));
 		GameObject bonus = Obj("BonusLevelManager", managers);
 		Add<BonusRunRewardManager>(bonus, r => r.dataFormations = new DataFormationsBonus { dataFormationBonus = new List<DataFormationBonus> { new DataFormationBonus { resource = "Formation", totalCoins = 20 } } });
 		Add<BonusLevelManager>(bonus, m => m.bonusRewardManager = bonus.GetComponent<BonusRunRewardManager>());

@@ -29,7 +29,7 @@ public class ScreensTests : GameTest
 		PlayerPrefs.SetString("CHARACTER SELECT", "CHARACTER SELECT");
 		PlayerPrefs.Save();
 		GameHost host = new GameHost(folder);
-		Engine.LoadScene("Play");
+		Engine.LoadScene("Boot");
 		Engine.Step();
 		GlobalReference.game.Load("Play");
 		Assert.Equal(new[] { "LOADING" }, GameHost.OpenDialogs());
