@@ -25,8 +25,6 @@ public class GameRewardsManager : MonoBehaviour
 			player.rewardsEarned = pIndex + 1;
 
 			player.level1RewardAvailable |= pIndex == 0;
-			player.level2RewardAvailable |= pIndex == 1;
-			player.level3RewardAvailable |= pIndex == 2;
 		}
 	}
 

@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class tk2dAnimatedColor : MonoBehaviour
 {
-	public Color startup = new Color(1f, 1f, 1f, 1f);
 	public Color tint;
 
 	private tk2dBaseSprite root;
@@ -13,7 +12,6 @@ public class tk2dAnimatedColor : MonoBehaviour
 	{
 		root = GetComponent<tk2dBaseSprite>();
 		_base = root.color;
-		root.color = (_base * startup);
 	}
 
 	private void Update()

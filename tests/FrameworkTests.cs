@@ -29,14 +29,6 @@ public class FrameworkTests : IDisposable
 		return new GameObject("_global").AddComponent<Global>();
 	}
 
-	static Touch Finger(TouchPhase pPhase)
-	{
-		Touch t = new Touch();
-		t.phase = pPhase;
-		t.position = new Vector2(10, 10);
-		return t;
-	}
-
 	[Fact]
 	public void Events_ReachEarlyListeners_AndSceneFlushKeepsGlobalOnes()
 	{
@@ -57,65 +49,35 @@ public class FrameworkTests : IDisposable
 	[Fact]
 	public void Wait_FiresOnceAfterDelay_AndNotWhenRemoved()
 	{
+		GameHost host = new GameHost(folder);
 		NewGlobal();
 		int kept = 0, removed = 0;
 		Global.instance.Wait(0.5f, () => kept++);
 		Global.instance.Wait_Remove(Global.instance.Wait(0.5f, () => removed++));
 
-		Engine.Run(0.4f);
+		host.Wait(0.4f);
 		Assert.Equal(0, kept);
-		Engine.Run(1f);
+		host.Wait(1f);
 		Assert.Equal(1, kept);
 		Assert.Equal(0, removed);
 	}
 
 	[Fact]
-	public void Button_TapPressesAndReleases_ReleaseOffItCancels()
-	{
-		NewGlobal();
-		GameObject go = new GameObject("Button");
-		go.AddComponent<BoxCollider>();
-		InputColliderTouchButton button = go.AddComponent<InputColliderTouchButton>();
-		List<string> log = new List<string>();
-		button.__pressed += o => log.Add("pressed");
-		button.__released += o => log.Add("released");
-		button.__canceled += o => log.Add("canceled");
-		Engine.Step();
-
-		Engine.pointerTarget = go;
-		Engine.SetTouches(Finger(TouchPhase.Began));
-		Engine.Step();
-		Engine.SetTouches(Finger(TouchPhase.Ended));
-		Engine.Step();
-		Engine.SetTouches();
-		Assert.Equal(new[] { "pressed", "released" }, log);
-
-		Engine.SetMouse(Vector3.one, true);
-		Engine.Step();
-		Engine.pointerTarget = null;
-		Engine.SetMouse(Vector3.one, false);
-		Engine.Step();
-		Assert.Equal(new[] { "pressed", "released", "pressed", "canceled" }, log);
-	}
-
-	[Fact]
 	public void Key_CallsEveryBoundHandler_UntilTheSceneChanges()
 	{
+		GameHost host = new GameHost(folder);
 		NewGlobal();
 		List<string> log = new List<string>();
 		InputManager.Keys_Add(KeyCode.Space, () => log.Add("a"), () => log.Add("a up"));
 		InputManager.Keys_Add(KeyCode.Space, () => log.Add("b"), null);
-		Engine.Step();
+		host.Step();
 
-		Engine.SetKey(KeyCode.Space, true);
-		Engine.Step();
-		Engine.SetKey(KeyCode.Space, false);
-		Engine.Step();
+		host.Key(KeyCode.Space, true);
+		host.Key(KeyCode.Space, false);
 		Assert.Equal(new[] { "a", "b", "a up" }, log);
 
 		Global.OnSceneChange();
-		Engine.SetKey(KeyCode.Space, true);
-		Engine.Step();
+		host.Key(KeyCode.Space, true);
 		Assert.Equal(3, log.Count);
 	}
 

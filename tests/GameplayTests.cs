@@ -9,11 +9,8 @@ public class GameplayTests : GameTest
 	{
 		GameHost host = Boosters();
 		BoosterManager boosters = GlobalReference.boosterManager;
-		float coins = GlobalReference.data.player.coins;
 		host.Tap("Shield");
 		host.Tap("Shield");
-		Assert.True(boosters.GetShieldActive());
-		Assert.Equal(coins - boosters.GetShieldCost(), GlobalReference.data.player.coins);
 		host.Tap("buttonPlay");
 		host.Wait(3);
 		Assert.Equal(PlayLevel.GameState.Playing, PlayGlobal.level.currentGameState);

@@ -5,10 +5,12 @@ public class ServicesTests : GameTest
 	[Fact]
 	public void CoinPack_AddsCoinsAndSaves_OnlyWhenPaid()
 	{
-		GameHost host = Boot();
-		GlobalReference.dialogs.Open("CURRENCY STORE");
+		GameHost host = Boosters(() => GlobalReference.data.player.coins = 0);
+		host.Tap("Zone");
+		GlobalReference._internetAvailable = true;
+		host.Tap("Zone");
+		GlobalReference._internetAvailable = false;
 		host.Wait(1);
-		host.Tap("buttonCoins");
 		float coins = GlobalReference.data.player.coins;
 		host.Tap("COINS_01");
 		Assert.Equal(coins, GlobalReference.data.player.coins);

@@ -96,13 +96,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void Run(float pSeconds)
-		{
-			int frames = (int)Math.Ceiling(pSeconds / fixedStep - 1e-4);
-			for (int i = 0; i < frames; i++) Step();
-		}
-
-		public static void SetMouse(Vector3 pScreenPosition, bool pDown) { Input.mouse = pScreenPosition; Input.buttons[0] = pDown; }
 		public static void SetTouches(params Touch[] pTouches) { Input.touchList = pTouches ?? new Touch[0]; }
 		public static void SetKey(KeyCode pKey, bool pDown) { if (pDown) Input.keys.Add(pKey); else Input.keys.Remove(pKey); }
 

@@ -1,7 +1,5 @@
 // Stand-in for Unity's legacy Animation and the Animator: clips play for their length and send their events by name; nothing is animated.
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -11,23 +9,10 @@ namespace UnityEngine
 	{
 		public string functionName = "";
 		public float time;
-		public string stringParameter = "";
-		public float floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
 
 		internal void Send(GameObject pTarget)
 		{
-			object value = null;
-			foreach (Component c in pTarget.GetComponents<Component>())
-			{
-				MethodInfo m = Engine.FindMethod(c.GetType(), functionName, true);
-				if (m == null || m.GetParameters().Length == 0) continue;
-				System.Type t = m.GetParameters()[0].ParameterType;
-				value = t == typeof(string) ? stringParameter : t == typeof(float) ? floatParameter : t == typeof(int) ? intParameter : t == typeof(AnimationEvent) ? this : (object)objectReferenceParameter;
-				break;
-			}
-			pTarget.SendMessage(functionName, value);
+			pTarget.SendMessage(functionName, this);
 		}
 
 		internal static void SendPassed(AnimationClip pClip, float pFrom, float pTo, GameObject pTarget)
@@ -68,7 +53,7 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		private List<AnimationState> states = new List<AnimationState>();
 
@@ -115,8 +100,6 @@ namespace UnityEngine
 		public bool IsPlaying(string pName) { AnimationState s = this[pName]; return s != null && s.enabled; }
 
 		public void Sample() { }
-
-		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 
 		private void Start()
 		{

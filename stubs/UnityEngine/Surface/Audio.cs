@@ -5,22 +5,13 @@ namespace UnityEngine
 {
 	public enum AudioType { }
 
-	public enum AudioSpeakerMode { Stereo = 2 }
-
-	public struct AudioConfiguration
-	{
-		public AudioSpeakerMode speakerMode;
-		public int dspBufferSize;
-		public int sampleRate;
-		public int numRealVoices;
-		public int numVirtualVoices;
-	}
+	public struct AudioConfiguration { }
 
 	public static class AudioSettings
 	{
 		public delegate void AudioConfigurationChangeHandler(bool deviceWasChanged);
 
-		private static AudioConfiguration configuration = new AudioConfiguration() { speakerMode = AudioSpeakerMode.Stereo, dspBufferSize = 1024, sampleRate = 44100, numRealVoices = 32, numVirtualVoices = 512 };
+		private static AudioConfiguration configuration;
 
 		public static event AudioConfigurationChangeHandler OnAudioConfigurationChanged;
 
