@@ -214,6 +214,7 @@ public static partial class Scenes
 				m.achoredPaddingsLeft = Children(map, "paddingLeft", 1).ToArray();
 				m.achoredPaddingsRight = Children(map, "paddingRight", 1).ToArray();
 				m.parts = new[] { new MapManager.MapPart { asset = Obj("part0", map), bounds = new Range(-1000, 1000) } };
+				m.dragger = Button<InputColliderTouchDragger>(map, "dragger", g => g.rangeY = new Range(MapManager.MAP_Y_OFFSET * m.levels.Length, 0));
 			});
 			d.mapInfoPanel = Child<MapInfoPanelManager>(map, "InfoPanel");
 			Child<AbilityRibbonManager>(d.gameObject, "AbilityRibbons");

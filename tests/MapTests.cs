@@ -80,6 +80,17 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
+	public void Map_DragScrollsItVerticallyOnly()
+	{
+		GameHost host = Map();
+		Transform map = host.Find("dragger/target").transform;
+		host.Press("dragger");
+		host.Swipe(new Vector3(300, 1400, 0), new Vector3(800, 400, 0), 0.3f);
+		Assert.True(map.localPosition.y < -100);
+		Assert.Equal(0, map.localPosition.x);
+	}
+
+	[Fact]
 	public void MapStore_ClosingTheStoreComesBackToMap()
 	{
 		GameHost host = Map();
