@@ -25,7 +25,7 @@ public class GameHost
 
 	public void Boot()
 	{
-		Engine.LoadScene("Play");
+		Engine.LoadScene("Boot");
 		Engine.Step();
 		GlobalReference.game.Load("Play");
 		for (float t = 0; t < 10f && (t < 0.5f || GlobalReference.dialogs.GetActiveFromName("LOADING") != null); t += Engine.fixedStep)
@@ -164,6 +164,13 @@ public class GameHost
 			Engine.SendToAll(m, m == "OnApplicationPause" ? pPaused : !pPaused);
 		}
 		Step();
+	}
+
+	public void Quit()
+	{
+		Engine.SendToAll("OnApplicationFocus", false);
+		Engine.SendToAll("OnApplicationPause", true);
+		Engine.SendToAll("OnApplicationQuit", null);
 	}
 
 	Touch MakeTouch(TouchPhase pPhase)

@@ -98,6 +98,7 @@ public static partial class Scenes
 			e.Events = Enum.GetValues(typeof(EventBannerData.EventTypes)).Cast<EventBannerData.EventTypes>().Select(t => new EventBannerData { eventType = t, eventTitle = t.ToString().ToUpper(), eventDescription = "" }).ToList();
 			e.levelUnlockPrompts = new List<LevelUnlockNotificationData> { new LevelUnlockNotificationData { name = "FOREST" }, new LevelUnlockNotificationData { name = "WINTER" } };
 		});
+		Obj("LevelManager", managers, typeof(LevelManager));
 		GameObject bonus = Obj("BonusLevelManager", managers);
 		Add<BonusRunRewardManager>(bonus, r => r.dataFormations = new DataFormationsBonus { dataFormationBonus = new List<DataFormationBonus> { new DataFormationBonus { resource = "Formation", totalCoins = 20 } } });
 		Add<BonusLevelManager>(bonus, m => m.bonusRewardManager = bonus.GetComponent<BonusRunRewardManager>());
@@ -237,6 +238,7 @@ public static partial class Scenes
 				m.achoredPaddingsLeft = Children(map, "paddingLeft", 1).ToArray();
 				m.achoredPaddingsRight = Children(map, "paddingRight", 1).ToArray();
 				m.parts = new[] { new MapManager.MapPart { asset = Obj("part0", map), bounds = new Range(-1000, 1000) } };
+				m.dragger = Button<InputColliderTouchDragger>(map, "dragger", g => g.rangeY = new Range(MapManager.MAP_Y_OFFSET * m.levels.Length, 0));
 			});
 			d.mapInfoPanel = Child<MapInfoPanelManager>(map, "InfoPanel");
 			Child<AbilityRibbonManager>(d.gameObject, "AbilityRibbons");
