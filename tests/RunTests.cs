@@ -111,12 +111,13 @@ public class RunTests : GameTest
 		Assert.Single(attached);
 		host.Tap("jumpBtn");
 		Assert.Empty(attached);
-		WaitFor(host, () => PlayGlobal.obstacleManager.fishes.Count >= 3);
-		host.Trigger("FishHelper#0", "Body");
-		host.Trigger("FishHelper#1", "Body");
-		Assert.Equal(2, attached.Count);
-		Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);
-		host.Trigger("FishHelper#2", "Body");
+		for (int i = 1; i <= 3; i++)
+		{
+			Assert.Equal(PlayLevel.GameState.Playing, Level.currentGameState);
+			WaitFor(host, () => host.Find("FishHelper").GetComponent<Collider>() != null);
+			host.Trigger("FishHelper", "Body");
+			Assert.Equal(i % 3, attached.Count);
+		}
 		Assert.Equal(PlayLevel.GameState.Idle, Level.currentGameState);
 	}
 
