@@ -130,18 +130,8 @@ public class GameHost
 	public void Trigger(string pA, string pB)
 	{
 		GameObject a = Find(pA), b = Find(pB);
-		Collider ca = a.GetComponentInChildren<Collider>(), cb = b.GetComponentInChildren<Collider>();
-		if (Touchable(ca) && Touchable(cb))
-		{
-			a.SendMessage("OnTriggerEnter", cb, SendMessageOptions.DontRequireReceiver);
-			b.SendMessage("OnTriggerEnter", ca, SendMessageOptions.DontRequireReceiver);
-		}
+		Engine.SendTrigger(a, a.GetComponentInChildren<Collider>(), b, b.GetComponentInChildren<Collider>(), "OnTriggerEnter");
 		Step();
-	}
-
-	static bool Touchable(Collider pCollider)
-	{
-		return pCollider != null && pCollider.enabled && pCollider.gameObject.activeInHierarchy;
 	}
 
 	public void AnimationEvent(string pObject, string pFunction)

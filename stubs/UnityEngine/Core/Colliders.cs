@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): colliders and hit tests without physics (a hit is the host's pointer target, or a box that spans the screen).
+// Stand-in for the Unity engine (UnityEngine): colliders and hit tests without physics (a hit is the host's pointer target, or a box that spans the screen); a trigger passes only between enabled colliders on active objects.
 namespace UnityEngine
 {
 	public struct RaycastHit
@@ -42,6 +42,18 @@ namespace UnityEngine
 		{
 			GameObject go = pCollider.gameObjectField;
 			return pEnabled && !pCollider.destroyed && (go == pointerTarget || SpansScreen(pCollider as BoxCollider)) && !go.prefab && go.activeInHierarchy;
+		}
+
+		public static void SendTrigger(GameObject pA, Collider pColliderA, GameObject pB, Collider pColliderB, string pMessage)
+		{
+			if (!Touchable(pColliderA) || !Touchable(pColliderB)) return;
+			pA.SendMessage(pMessage, pColliderB, SendMessageOptions.DontRequireReceiver);
+			pB.SendMessage(pMessage, pColliderA, SendMessageOptions.DontRequireReceiver);
+		}
+
+		static bool Touchable(Collider pCollider)
+		{
+			return pCollider != null && pCollider.enabled && pCollider.gameObject.activeInHierarchy;
 		}
 
 		static bool SpansScreen(BoxCollider pBox)

@@ -248,12 +248,8 @@ namespace UnityEngine
 		internal static void Cross(GameObject pTarget, string pMover, string pVolumeTag, string pMessage)
 		{
 			Transform t = pTarget.transform.Find(pMover);
-			Collider mover = t != null ? t.GetComponent<Collider>() : null;
 			GameObject volume = SceneObjects().FirstOrDefault(o => o.tag == pVolumeTag && o.activeInHierarchy);
-			Collider other = volume != null ? volume.GetComponent<Collider>() : null;
-			if (mover == null || !mover.enabled || !mover.gameObject.activeInHierarchy || other == null || !other.enabled) return;
-			mover.gameObject.SendMessage(pMessage, other, SendMessageOptions.DontRequireReceiver);
-			volume.SendMessage(pMessage, mover, SendMessageOptions.DontRequireReceiver);
+			if (t != null && volume != null) SendTrigger(t.gameObject, t.GetComponent<Collider>(), volume, volume.GetComponent<Collider>(), pMessage);
 		}
 	}
 }
