@@ -154,7 +154,7 @@ public static partial class Scenes
 		{
 			name = n,
 			clip = Sound(n, 1f),
-			loop = n.Contains("THEME") || n.Contains("AMBIENT") || n.Contains("LOOP") || n == "BIRD WING FLAP" || n == "FISH MEGLAMOUTH ABOVE WATER",
+			loop = n.Contains("THEME") || n.Contains("AMBIENT") || n.Contains("LOOP") || n == "BIRD WING FLAP",
 			volume = new Range(1, 1),
 			pan = new Range(0, 0),
 			pitch = new Range(1, 1),

@@ -205,8 +205,8 @@ public static partial class Scenes
 			Dialog<PlayDialogs_Legal>("LEGAL", null, false),
 			Dialog<PlayDialogs_DebugMenu>("DEBUG_MENU", d =>
 			{
-				d.SliderLevelSelector = Button<InputColliderTouchSlider>(d.gameObject, "SliderLevelSelector", s => { s.offset = new Vector2(200, 0); s.snapCount = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(Engine.resourcesFolder, DataManager.RESOURCE_DATA + ".xml")).Descendants("DataLevel").Count(); });
-				d.Slider_DebugDisanceModifier = Button<InputColliderTouchSlider>(d.gameObject, "Slider_DebugDisanceModifier", s => s.offset = new Vector2(200, 0));
+				d.SliderLevelSelector = Button<InputColliderTouchSlider>(d.gameObject, "SliderLevelSelector", s => { s.offset = new Vector2(200, 0); s.snapCount = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(Engine.resourcesFolder, DataManager.RESOURCE_DATA + ".xml")).Descendants("DataLevel").Count() - 1; });
+				d.Slider_DebugDisanceModifier = Button<InputColliderTouchSlider>(d.gameObject, "Slider_DebugDisanceModifier", s => { s.offset = new Vector2(200, 0); s.snapCount = 5000; });
 			}),
 			Dialog<PlayDialogs_RemoveAds>("REMOVE ADS", null, false),
 			Dialog<PlayDialogs_Boosters>("BOOSTERS", d => d.buttons = Enum.GetValues(typeof(BoosterDialogItem.Type)).Cast<BoosterDialogItem.Type>().Select(t => Button<BoosterDialogItem>(d.gameObject, t.ToString(), i => { i.type = t; i.stayActive = true; })).ToList()),

@@ -65,9 +65,9 @@ public class DebugManager : MonoBehaviour
         {
             GlobalReference.data.player.totalDistanceRun = GlobalReference.data.levels.dataLevels[forcedLevel].runDistanceRange.from + 5;
             GlobalReference.levelManager.UpdateLevelManager();
-            GlobalReference.data.runDistances.runDistance[0].distanceRun = Mathf.RoundToInt(GlobalReference.data.levels.dataLevels[forcedLevel].runDistanceRange.from);
-            GlobalReference.data.Save();
         }
+        GlobalReference.data.runDistances.runDistance[0].distanceRun = Mathf.RoundToInt(GlobalReference.data.levels.dataLevels[forcedLevel].runDistanceRange.from);
+        GlobalReference.data.Save();
         
     }
     

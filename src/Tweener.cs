@@ -123,6 +123,7 @@ public class Tweener : MonoBehaviour
         timeTotal = pTime;
         time = pStartRatio * timeTotal;
         ratio = ratioPrevious = pStartRatio;
+        goBack = false;
         Lerp(pStartRatio);
 
         if(!playWithOffset)

@@ -48,6 +48,7 @@ public class tk2dColorSwitcher : MonoBehaviour
     public void Play()
     {
         time = 0f;
+        index = 0;
         SetColor(colors[0]);
         _active = true;
     }

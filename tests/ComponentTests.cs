@@ -88,6 +88,32 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
+	public void Replay_ColourSwitcherAndPingPongTween_StartFromTheirFirstStep()
+	{
+		GameHost host = new GameHost(folder);
+		Color[] colours = { Color.red, new Color(0, 1, 0, 1), new Color(0, 0, 1, 1) };
+		tk2dColorSwitcher switcher = Place<tk2dColorSwitcher>((p, c) =>
+		{
+			c.colors = colours;
+			c.interval = 0.1f;
+			c.sprites = new System.Collections.Generic.List<tk2dBaseSprite> { Build.Add<tk2dSprite>(p) };
+		});
+		Tweener tween = Place<Tweener>((p, t) => { t.loop = true; t.pingPong = true; t.timeTotal = 0.5f; });
+		host.Step();
+		switcher.Play();
+		tween.Play();
+		host.Wait(0.6f);
+		Assert.Equal(colours[2], switcher.sprites[0].color);
+		Assert.True(tween.goBack);
+		switcher.Play();
+		tween.Stop();
+		tween.Play();
+		host.Wait(0.15f);
+		Assert.Equal(colours[1], switcher.sprites[0].color);
+		Assert.InRange(tween.ratio, 0.1f, 0.5f);
+	}
+
+	[Fact]
 	public void AudioStreamer_PlaysTheStreamedClipOnItsPlayer()
 	{
 		GameHost host = new GameHost(folder);

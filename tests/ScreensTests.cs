@@ -185,15 +185,34 @@ public class ScreensTests : GameTest
 	}
 
 	[Fact]
-	public void DebugMenu_LevelSliderForcesLevel_TutorialResetBringsCharacterSelectBack()
+	public void DebugMenu_LevelSliderForcesLevel_KeptPastTheNextRun()
+	{
+		GameHost host = Map();
+		host.Event("PlayDialogs_Open", "DEBUG_MENU");
+		host.Wait(1);
+		host.Press("SliderLevelSelector");
+		host.Swipe(new Vector3(540, 960, 0), new Vector3(1040, 960, 0), 0.3f);
+		Assert.Equal("Level: 2", host.Find("textSliderLevelSelect").GetComponent<TMPro.TextMeshPro>().text);
+		host.Tap("DEBUG_MENU/buttonClose");
+		host.Wait(1);
+		host.Tap("buttonPlay");
+		host.Wait(3);
+		host.Tap("buttonPlay");
+		host.Wait(3);
+		host.Key(KeyCode.LeftArrow, true);
+		host.Wait(2);
+		host.Key(KeyCode.LeftArrow, false);
+		host.Wait(8);
+		Assert.Contains("MAP", GameHost.OpenDialogs());
+		Assert.Contains("Map/Level1/MapPlayer/globalDistanceTF", host.Screen());
+	}
+
+	[Fact]
+	public void DebugMenu_TutorialResetBringsCharacterSelectBack()
 	{
 		GameHost host = Menu();
 		host.Event("PlayDialogs_Open", "DEBUG_MENU");
 		host.Wait(1);
-		host.Press("SliderLevelSelector");
-		host.Move(new Vector3(790, 960, 0));
-		host.Release();
-		Assert.Equal(1006, GlobalReference.data.player.totalDistanceRun);
 		host.Tap("buttonUnlockAllItems");
 		Boot();
 		Assert.Equal(new[] { "CHARACTER SELECT" }, GameHost.OpenDialogs());
