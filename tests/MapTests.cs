@@ -24,14 +24,6 @@ public class MapTests : GameTest
 		return host;
 	}
 
-	static void Fall(GameHost pHost)
-	{
-		pHost.Key(KeyCode.LeftArrow, true);
-		pHost.Wait(2);
-		pHost.Key(KeyCode.LeftArrow, false);
-		pHost.Wait(3);
-	}
-
 	static DataLevelBonus Bonus(float pTotal)
 	{
 		GlobalReference.data.player.totalDistanceRun = pTotal;
@@ -45,6 +37,7 @@ public class MapTests : GameTest
 		GameHost host = Run(300);
 		PlayGlobal.level.coinsGathered = 10;
 		Fall(host);
+		host.Wait(3);
 		DataPlayer player = GlobalReference.data.player;
 		string run = player.lastDistanceRun.ToString("0M");
 		Assert.Contains("MAP", GameHost.OpenDialogs());
@@ -111,6 +104,7 @@ public class MapTests : GameTest
 		Assert.Equal("UNLOCKEDNEWENVIRONMENT", Text(host, "EventBanner/titleText"));
 		Assert.Equal("WINTER", Text(host, "EventBanner/descriptionText"));
 		Fall(host);
+		host.Wait(3);
 		host.Tap("skipBtn");
 		host.Wait(4);
 		Assert.True(host.Find("gift0/RewardButton").activeInHierarchy);

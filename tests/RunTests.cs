@@ -52,13 +52,6 @@ public class RunTests : GameTest
 		return Engine.SceneObjects().Any(o => o.name.StartsWith(pName) && o.activeInHierarchy);
 	}
 
-	static void Fall(GameHost pHost)
-	{
-		pHost.Key(KeyCode.LeftArrow, true);
-		pHost.Wait(2);
-		pHost.Key(KeyCode.LeftArrow, false);
-	}
-
 	static void Swipe(GameHost pHost, string pFish)
 	{
 		pHost.Press(new Vector3(500, 500, 0));

@@ -187,7 +187,7 @@ public class ScreensTests : GameTest
 	[Fact]
 	public void DebugMenu_LevelSliderForcesLevel_KeptPastTheNextRun()
 	{
-		GameHost host = Map();
+		GameHost host = Boosters();
 		host.Event("PlayDialogs_Open", "DEBUG_MENU");
 		host.Wait(1);
 		host.Press("SliderLevelSelector");
@@ -197,11 +197,7 @@ public class ScreensTests : GameTest
 		host.Wait(1);
 		host.Tap("buttonPlay");
 		host.Wait(3);
-		host.Tap("buttonPlay");
-		host.Wait(3);
-		host.Key(KeyCode.LeftArrow, true);
-		host.Wait(2);
-		host.Key(KeyCode.LeftArrow, false);
+		Fall(host);
 		host.Wait(8);
 		Assert.Contains("MAP", GameHost.OpenDialogs());
 		Assert.Contains("Map/Level1/MapPlayer/globalDistanceTF", host.Screen());

@@ -14,6 +14,13 @@ public abstract class GameTest : IDisposable
 		return host;
 	}
 
+	protected static void Fall(GameHost pHost)
+	{
+		pHost.Key(KeyCode.LeftArrow, true);
+		pHost.Wait(2);
+		pHost.Key(KeyCode.LeftArrow, false);
+	}
+
 	protected GameHost FirstRun()
 	{
 		GameHost host = Boot();
