@@ -77,6 +77,7 @@ public static class Analytics
 		playsThisSession++;
 		dive_Count = 0;
 		underWaterCoins = 0;
+		birds_Collected = 0;
 		ResetRunAnalytics();
 	}
 

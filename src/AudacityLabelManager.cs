@@ -34,8 +34,8 @@ public class AudacityLabelManager
 			if (entries.Length == 3)
 			{
 				
-				if (float.TryParse(entries[0], out timeFrom) &&
-				    float.TryParse(entries[1], out timeTo) )
+				if (float.TryParse(entries[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out timeFrom) &&
+				    float.TryParse(entries[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out timeTo) )
 				{
 					labels.Add(new AudacityLabel(timeFrom, timeTo, entries[2]));
 				}

@@ -90,7 +90,7 @@ public class AudioChannel
 					l = index;
 				}
 			}
-			if (pWeight >= lowestWeight)
+			if (l >= 0 && pWeight >= lowestWeight)
 			{
 				player = players[l];
 				this.index = l;

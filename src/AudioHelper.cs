@@ -37,7 +37,7 @@ public static class AudioHelper
     public static void Wav_SaveAs(string pPath, AudioClip pClip, float pVolume = 1)
     {
         int i;
-        float[] samples = new float[pClip.samples];
+        float[] samples = new float[pClip.samples * pClip.channels];
         pClip.GetData(samples, 0);
         byte[] outStream = new byte[samples.Length * 2];
         for (i = 0; i < samples.Length; i++)

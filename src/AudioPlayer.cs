@@ -59,7 +59,7 @@ public class AudioPlayer : MonoBehaviour
             {
                 for (i = 0; i < events.Length; i++)
                 {
-                    if (events[i].time >= _time && events[i].time <= diff)
+                    if (diff >= _time ? events[i].time >= _time && events[i].time < diff : events[i].time >= _time || events[i].time < diff)
                     {
                         events[i].__action(this);
 

@@ -194,7 +194,7 @@ public class BonusLevel : MonoBehaviour
 		string xTime = string.Empty;
 
 		TimeSpan timeSpan = TimeSpan.FromSeconds((double)pTimeRemaining);
-		xTime = System.String.Format("{0:D2}:{1:D2}:{2:D2}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
+		xTime = System.String.Format("{0:D2}:{1:D2}:{2:D2}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
 
 		return xTime;
 	}

@@ -54,6 +54,7 @@ public class BonusRunRewardManager : MonoBehaviour
         bonusLevelTime = pBonusLevelTime;
         bonusLevelCoins = Random.Range((int)pRewardCoinRange.min, (int)pRewardCoinRange.max);
         formationIndex = 0;
+        firstSpawned = false;
 
         dataFormationsPool.Clear();
 

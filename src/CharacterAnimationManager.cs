@@ -39,6 +39,7 @@ public class CharacterAnimationManager : MonoBehaviour {
         }
 
         ParseNodes(animationRoot, physicsRoot);
+        rigTransforms = nodes.ConvertAll(oNode => System.Array.Find(rigTransforms, oFind => oFind.name == oNode.animation.name && System.Array.IndexOf(animationTransforms, oFind) < 0 && System.Array.IndexOf(physicalTransforms, oFind) < 0)).ToArray();
     }
 
     void Update() {
@@ -80,6 +81,7 @@ public class CharacterAnimationManager : MonoBehaviour {
     {
         for (int i = 0; i < nodes.Count; i++)
         {
+            if (rigTransforms[i] == null) continue;
             rigTransforms[i].localScale = Vector3.Lerp(nodes[i].animation.localScale, nodes[i].physics.localScale, lerp);
             rigTransforms[i].localRotation = Quaternion.Slerp(nodes[i].animation.localRotation, nodes[i].physics.localRotation, lerp);
             rigTransforms[i].localPosition = Vector3.Lerp(nodes[i].animation.localPosition, nodes[i].physics.localPosition, lerp);

@@ -192,7 +192,7 @@ public class CollectiblesManager : MonoBehaviour
         if (coinSpawnTimer > Coins_Spawn_Every_X_Seconds)
         {
             coinSpawnTimer = 0;
-            int rndValue = UnityEngine.Random.Range(0, coinPrefabNames.Length - 1);
+            int rndValue = UnityEngine.Random.Range(0, coinPrefabNames.Length);
             coinPrefabValue = rndValue;
             GameObject spawnPrefab = Instantiate(coinPrefabNames[rndValue] as GameObject) as GameObject;
             if (spawnPrefab != null)

@@ -101,6 +101,7 @@ public class Collectibles_Coins : MonoBehaviour
     void Update()
     {
         timeAlive += Time.deltaTime;
+        lifeSpanTimer += Time.deltaTime;
         if (MarkedForCollection == false)
         {
 

@@ -201,13 +201,13 @@ public class CostumeItem : StoreItem
 					{
 						buy.SetActive( true );
 					}
+				}
 
-					if( GlobalReference.data.player.level1RewardAvailable == true )
+				if( GlobalReference.data.player.level1RewardAvailable == true )
+				{
+					if( data.uid == "lumberjack_costume_01" || data.uid == "lumberjack_girl_costume_01" )
 					{
-						if( data.uid == "lumberjack_costume_01" || data.uid == "lumberjack_girl_costume_01" )
-						{
-							buy.SetActive( false );
-						}
+						buy.SetActive( false );
 					}
 				}
 

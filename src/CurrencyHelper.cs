@@ -172,7 +172,7 @@ public static class CurrencyHelper
             new PurchaseCurrency("Russia", "RUB", string.Empty, " р."),
             new PurchaseCurrency("Saudi Arabia", "SAR", "SR ", string.Empty),
             new PurchaseCurrency("South Africa", "ZAR", "R", string.Empty),
-            new PurchaseCurrency("Turkey", "TRL", string.Empty, " TL"),
+            new PurchaseCurrency("Turkey", "TRY", string.Empty, " TL"),
             new PurchaseCurrency("U.A.E.", "AED", "AED ", string.Empty)
 
         };

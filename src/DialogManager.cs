@@ -250,7 +250,7 @@ public class DialogManager : MonoBehaviour
         bool rF = false;
 
         d = GetSourceFromName(pDialogName);
-        if (d != null)
+        if (d == null)
         {
             r = resources.Find(delegate(DialogResource oFind)
             {
@@ -392,6 +392,7 @@ public class DialogManager : MonoBehaviour
                 Blocker_Show();
 
                 // Position
+                if (blocker == null) break;
                 Vector3 n = blocker.transform.localPosition;
                 n.z = dialogs[i].transform.localPosition.z + dialogs[i].depth.from + (DEPTH_PADDING / 2f);
                 blocker.transform.localPosition = n;

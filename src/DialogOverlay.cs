@@ -120,7 +120,7 @@ public class DialogOverlay : MonoBehaviour
         {
             Global.instance.Wait(0.1f, delegate()
             {
-                gameObject.SetActive(false);
+                if (state == State.Closed) gameObject.SetActive(false);
             });
         }
 	}

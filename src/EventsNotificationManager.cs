@@ -176,8 +176,8 @@ public class EventsNotificationManager : MonoBehaviour
                             else
                             {
                                 UnlockDistanceForNextLevel = GlobalReference.data.levels.dataLevels[(levelIndex + 1)].runDistanceRange.from;
-                                maxBonusZoneUnlockDistance = GlobalReference.data.levels.dataLevels[levelIndex].bonusLevels[GlobalReference.data.levels.dataLevels[levelIndex].bonusLevels.Count - 1].activeDistance + 5;
                             }
+                            maxBonusZoneUnlockDistance = GlobalReference.data.levels.dataLevels[levelIndex].bonusLevels[GlobalReference.data.levels.dataLevels[levelIndex].bonusLevels.Count - 1].activeDistance + 5;
                         
 
                         breakfromLoop = true;
@@ -232,8 +232,8 @@ public class EventsNotificationManager : MonoBehaviour
                         {
                             nextLevelAvailable = true;
                             UnlockDistanceForNextLevel = GlobalReference.data.levels.dataLevels[(levelIndex + 1)].runDistanceRange.from;
-                            maxBonusZoneUnlockDistance = GlobalReference.data.levels.dataLevels[levelIndex].bonusLevels[GlobalReference.data.levels.dataLevels[levelIndex].bonusLevels.Count - 1].activeDistance + 5;
                         }
+                        maxBonusZoneUnlockDistance = GlobalReference.data.levels.dataLevels[levelIndex].bonusLevels[GlobalReference.data.levels.dataLevels[levelIndex].bonusLevels.Count - 1].activeDistance + 5;
 
 
                         breakLoop = true;
@@ -286,13 +286,12 @@ public class EventsNotificationManager : MonoBehaviour
          if (currentTotalRunDistance < maxBonusZoneUnlockDistance && currentTotalRunDistance >= UnlockDistanceForNextBonusRun && !displayedBonusRunUnlockBanner)
         {            
 			PlayGlobal.GameNotificationManager.CreateBanner(EventBannerData.EventTypes.UnlockedBonusLevel);
+            Analytics.Submit_Event_WithoutValue("PLAY", "Game Bonus Level Unlocked", " Level : " + (levelIndex + 1).ToString() + " , Bonus Run:" + (bonusRunIndex + 1).ToString());
             GetNextLevelandBonusRunDistances(true);
 
             displayedBonusRunUnlockBanner = true;
 
 			unlockedCoinRun = true;
-
-            Analytics.Submit_Event_WithoutValue("PLAY", "Game Bonus Level Unlocked", " Level : " + (levelIndex + 1).ToString() + " , Bonus Run:" + (bonusRunIndex + 1).ToString());
 
             resetUnlockBannerNotification = true;
         }

@@ -26,6 +26,7 @@ public class FaceCamera : MonoBehaviour
     {
         _transform = transform;
             
+        if (focusCamera == null) focusCamera = Camera.main;
         transformCamera = focusCamera == null ? null : focusCamera.transform;
 
         forward.Normalize();

@@ -67,7 +67,7 @@ public class FishHelper : MonoBehaviour
 			else if (other.gameObject.tag == "Obstacles" && fish.type != Fish.Type.Driller)
 			{
 				FishHelper helper = other.GetComponent<FishHelper>();
-				if (transform.localPosition.y > -350 && other != null)
+				if (transform.localPosition.y > -350 && helper != null)
 				{
 					float xTemp = Random.Range(50, 250);
 					xTemp += 300;

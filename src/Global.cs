@@ -67,6 +67,7 @@ public class Global : MonoBehaviour
 
     public void OnDestroy()
     {
+        if (instance != this) return;
         EventManager.Flush(EventManager.EventScope.Global);
         InputManager.Flush(InputManager.InputScope.Global);
         BundleManager.Flush();

@@ -63,7 +63,7 @@ public class GlobalDialog_Welcome : Dialog
 		if(touch == 1 && !swipeUpdate && swipeStarted)
 		{
 			swipePosition = InputHelper.Tap_Position();
-			swipePosition = PlayGlobal.gameCamera.GetComponent<Camera>().ScreenToWorldPoint(swipePosition);
+			swipePosition = GlobalReference.dialogs.camera.ScreenToWorldPoint(swipePosition);
 				
 			swipeStartXposition = swipePosition.x;
 			

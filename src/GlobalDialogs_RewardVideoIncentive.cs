@@ -28,7 +28,7 @@ public class GlobalDialogs_RewardVideoIncentive : Dialog
 	{
 		base.Opened ();
 
-		Analytics.Submit_Event_First_Occurence("ADVERTISING", "AdDisplayed_VideoLocation", "First Run - Reward Video Incentive", "AdAccepted_VideoLocationFirst Run - Reward Video Incentive");
+		Analytics.Submit_Event_First_Occurence("ADVERTISING", "AdDisplayed_VideoLocation", "First Run - Reward Video Incentive", "AdDisplayed_VideoLocationFirst Run - Reward Video Incentive");
 	}
 
 

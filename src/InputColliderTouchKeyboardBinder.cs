@@ -35,9 +35,14 @@ public class InputColliderTouchKeyboardBinder : MonoBehaviour
 			}
 		}
 
-		if (Input.inputString.Length > 0)
+		foreach (char c in Input.inputString)
 		{
-			text += Input.inputString;
+			if (c == '\n' || c == '\r')
+			{
+				Input_Released();
+				return;
+			}
+			text = c == '\b' ? text.Substring(0, Math.Max(text.Length - 1, 0)) : text + c;
 			if (__changed != null) __changed(gameObject, text);
 		}
 	}

@@ -74,6 +74,7 @@ public class InputColliderTouchStack
 		}
 		
 		colliders.Clear();
+		count = colliders.Count;
 	}
 //	-----------------------
 	public void Dispose()

@@ -89,7 +89,7 @@ public class InputColliderTouchSwipe : MonoBehaviour
 			
 			if(!collided)
 			{
-				int steps = Mathf.CeilToInt(deltaMagnitude / maxStepDistance);
+				int steps = Mathf.CeilToInt(touchDelta.magnitude / maxStepDistance);
 				if(steps <= 1)
 				{
 					// Collider in just pass already converted touch.
@@ -101,7 +101,7 @@ public class InputColliderTouchSwipe : MonoBehaviour
 					Vector3 delta = touchDelta / steps;
 					for(int i = 0; i < steps && !collided; i++)
 					{
-						collided = InputManager.Collider_In(camera, (touchPositionPrevious + (delta * i)) / screenMulti, colliderHit, colliderHit2D);
+						collided = InputManager.Collider_In(camera, (touchPositionPrevious + (delta * (i + 1))) / screenMulti, colliderHit, colliderHit2D);
 					}
 				}
 			}

@@ -103,6 +103,7 @@ public class MapAvatarSorter : MonoBehaviour
 
     public void ClearData()
     {
+        fbAvatars.Clear();
         leftSideAvatars.Clear();
         rightSideAvatars.Clear();
         leftSideAvatarsSorted.Clear();

@@ -317,7 +317,7 @@ public class MapInfoPanelManager : MonoBehaviour
                 }
                 GlobalReference.audio.PlayClip("GAME OVER CURRENCY SUCCESS", "SFX");
 
-                doubleCoinsBtn.gameObject.SetActive(true);
+                doubleCoinsBtn.gameObject.SetActive(runCoins > 0);
                 GlobalReference.audio.PlayClip("GAME OVER DOUBLE APPEAR", "SFX");
 
                 waitHandle_CoinCount2 = Global.instance.Wait(4, () =>
@@ -340,7 +340,7 @@ public class MapInfoPanelManager : MonoBehaviour
     {
         if (coinLoop != null)
         {
-            coinLoop.Stop();
+            coinLoop.Unbind();
             coinLoop = null;
         }
     }
@@ -361,7 +361,7 @@ public class MapInfoPanelManager : MonoBehaviour
     {
         if (playerAudio != null)
         {
-            playerAudio.Stop();
+            playerAudio.Unbind();
             playerAudio = null;
         }
     }

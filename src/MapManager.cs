@@ -49,8 +49,6 @@ public class MapManager : MonoBehaviour
         mapCoin = Resources.Load(LEVEL_COIN) as GameObject;
         mapPelt = Resources.Load(LEVEL_PELT) as GameObject;
 
-        coinDropTime = Random.Range(GlobalReference.data.levels.dataLevels[activeLevelIndex].coinDropRange.min, GlobalReference.data.levels.dataLevels[activeLevelIndex].coinDropRange.max);
-
         lastSavedDraggerY = GlobalReference.data.levels.lastMapPositionY;
         mapDraggerTargetPosition.y = lastSavedDraggerY;
         mapDraggerInitPosition = mapDraggerTargetPosition;
@@ -142,6 +140,7 @@ public class MapManager : MonoBehaviour
         }
 
         activeLevelIndex = GlobalReference.levelManager.GetCurrentLevelIndex();
+        coinDropTime = Random.Range(GlobalReference.data.levels.dataLevels[activeLevelIndex].coinDropRange.min, GlobalReference.data.levels.dataLevels[activeLevelIndex].coinDropRange.max);
         //for the time being disable it
         dragger.Disable();
         StartCoroutine(SetMapProgress());
@@ -340,11 +339,8 @@ public class MapManager : MonoBehaviour
         }
         if (PlayGlobal.GameNotificationManager.unlockedNewLevel)
         {
-            if (PlayGlobal.rewardsManager.newRewardsAvailable)
-            {
-                PlayGlobal.GameNotificationManager.CreateBanner(EventBannerData.EventTypes.UnlockedNewEnvironment, string.Empty);
-                PlayGlobal.GameNotificationManager.unlockedNewLevel = false;
-            }
+            PlayGlobal.GameNotificationManager.CreateBanner(EventBannerData.EventTypes.UnlockedNewEnvironment, string.Empty);
+            PlayGlobal.GameNotificationManager.unlockedNewLevel = false;
         }
     }
 

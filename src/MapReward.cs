@@ -46,7 +46,7 @@ public class MapReward : MonoBehaviour
         {
             if(!collected){
                 anim.SetTrigger("Die");
-                waitHandle = Global.instance.Wait(collectFXLength, Suicide);
+                waitHandle = Global.instance.Wait(deathFXLength, Suicide);
             }
             Events_Clear();
             lifeSpamTimer = 0;

@@ -753,7 +753,7 @@ public class ObstacleManager : MonoBehaviour
         {
             savedDifficultyIndex = freeDifficultyIndex[0];
         }
-        else
+        else if (freeDifficultyIndex.Count > 1)
         {
             freeDifficultyIndex.Remove(difficultyIndex);
             savedDifficultyIndex = freeDifficultyIndex[Random.Range(0, freeDifficultyIndex.Count)];
@@ -1147,7 +1147,7 @@ public class ObstacleManager : MonoBehaviour
             {
                 // fish left
                 secondFish.transform.localScale = new Vector3(-1, 1, 1);
-                secondFish.Set(fishRight); // checks if first fish was right
+                secondFish.Set(!fishRight); // checks if first fish was right
             }
             else
             {
@@ -1244,7 +1244,7 @@ public class ObstacleManager : MonoBehaviour
                 {
                     // fish left
                     secondFish.transform.localScale = new Vector3(-1, 1, 1);
-                    secondFish.Set(fishRight); // checks if first fish was right
+                    secondFish.Set(!fishRight); // checks if first fish was right
                 }
                 else
                 {
@@ -1337,7 +1337,7 @@ public class ObstacleManager : MonoBehaviour
             {
                 // fish left
                 secondFish.transform.localScale = new Vector3(-1, 1, 1);
-                secondFish.Set(fishRight); // checks if first fish was right
+                secondFish.Set(!fishRight); // checks if first fish was right
             }
             else
             {
@@ -1432,7 +1432,7 @@ public class ObstacleManager : MonoBehaviour
                 {
                     // fish left
                     secondFish.transform.localScale = new Vector3(-1, 1, 1);
-                    secondFish.Set(fishRight); // checks if first fish was right
+                    secondFish.Set(!fishRight); // checks if first fish was right
                 }
                 else
                 {
@@ -1496,7 +1496,7 @@ public class ObstacleManager : MonoBehaviour
         if (pFish.type == Fish.Type.Assassin || pFish.type == Fish.Type.Angler || pFish.type == Fish.Type.Attachable) 
 		{
             // store means of death
-			if(fishRight)
+			if(pFish.fromRight)
 			{
 				PlayGlobal.level.meansOFDeath = "Fish_Hit_Right";
 			}

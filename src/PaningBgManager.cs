@@ -149,6 +149,7 @@ public class PaningBgManager : MonoBehaviour
             {
                 oTexture = Resources.Load(BG_TEXTURES_PATH + tempasset[i].asset, typeof(Texture2D)) as Texture2D;
                 renderers[i].material.mainTexture = oTexture;
+                renderers[i].enabled = true;
                 renderers[i].transform.localScale = tempasset[i].scale;
                 renderers[i].transform.localPosition = tempasset[i].position;
             }

@@ -92,8 +92,6 @@ public class PlayDialogs_CharacterSelect : Dialog
             {
                 PlayGlobal.characterManager.LoadCharacterAsync(FEMALE_INDEX, GlobalReference.data.characters.characters[FEMALE_INDEX].costumes[COSTUME_INDEX].CostumeNumber, CharacterLoaded);
             }
-
-            ConfirmAnalytics();
         }
     }
 
@@ -108,6 +106,7 @@ public class PlayDialogs_CharacterSelect : Dialog
         GlobalReference.data.player.isMale = isMale;
         GlobalReference.data.Save();
         PlayGlobal.characterManager.Save();
+        ConfirmAnalytics();
 
         Close();
     }

@@ -100,7 +100,10 @@ public class PlayDialogs_PauseMenu : Dialog
 		//Force to home
 		PlayGlobal.underwaterGameManager.transitionManager.homeButtonPressedWhileTransitioning = true;
 		PlayGlobal.level.currentGameState	= PlayLevel.GameState.Idle;
-		PlayGlobal.level.previousGameState  = PlayLevel.GameState.Idle;
+		if( PlayGlobal.level.previousGameState != PlayLevel.GameState.BonusRun )
+		{
+			PlayGlobal.level.previousGameState  = PlayLevel.GameState.Idle;
+		}
 		leaveGame							= true;
 		PlayGlobal.rewardsManager.newRewardsAvailable = false;
 		Close();

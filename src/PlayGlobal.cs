@@ -91,18 +91,25 @@ public class PlayGlobal
         logMananger = null;
         characterManager = null;
         obstacleManager = null;
+        collectiblesManager = null;
         messageManager = null;
         gameCamera = null;
         characterAnimHelper = null;
         underwaterGameManager = null;
+        tutorialManager = null;
+        rewardsDeliveriesManager = null;
         backgroundManager = null;
         mapPlayer = null;
         bonusLevelManager = null;
+        waterManager = null;
         overlayManager = null;
         currencyAndDistances = null;
+        debugManager = null;
+        GameNotificationManager = null;
         meglamouthManager = null;
         mainMenu = null;
         characterSelect = null;
+        rewardsManager = null;
 	}
     #endregion
 }

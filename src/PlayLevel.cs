@@ -758,13 +758,13 @@ public class PlayLevel : MonoBehaviour
 			}
 			else
 			{
-                PlayGlobal.ui.scoreLabel.text = distance.ToString("0M");
 				distance = distance - 15;
 				
 				if (distance < 0)
 				{
 					distance = 0;
 				}
+                PlayGlobal.ui.scoreLabel.text = distance.ToString("0M");
 
 				PlayGlobal.tutorialManager.ResetFirstTutorialPhase();
 			}
@@ -885,6 +885,7 @@ public class PlayLevel : MonoBehaviour
 				}
 				else
 				{
+					currentDificultyLevel = xIntensity;
 					themeAudioPlayers[0] = GlobalReference.audio.PlayClip(balancing.audioVideoProgressionVars.soundTrackNames[xIntensity], "MUSIC");
 				}
 			}

@@ -9,6 +9,7 @@ public class PlayUI : MonoBehaviour
 	{
 		Closed,
 		Main,
+		Record,
 		Play,
 	}
 	

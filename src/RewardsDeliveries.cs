@@ -349,19 +349,19 @@ public class RewardsDeliveries : MonoBehaviour {
 
         if (currentBirdType == birdType.commonBird)
 		{
-			index = Random.Range(0,numOfCommonDeliveriesPossible - 1);
+			index = Random.Range(0,numOfCommonDeliveriesPossible);
 			RewardsDeliveryData.DeliveryType thisReward = CommonDeliveries[index];
 			rewardObject.SetDeliveryReward(thisReward);
 		}
 		else if (currentBirdType == birdType.rareBird)
 		{
-			index = Random.Range(0,numOfRareDeliveriesPossible - 1);
+			index = Random.Range(0,numOfRareDeliveriesPossible);
 			RewardsDeliveryData.DeliveryType thisReward = RareDeliveries[index];
 			rewardObject.SetDeliveryReward(thisReward);
 		}
         else if (currentBirdType == birdType.bonusBird)
         {
-            index = Random.Range(0, numOfBonusRunDeliveriesPossible - 1);
+            index = Random.Range(0, numOfBonusRunDeliveriesPossible);
             RewardsDeliveryData.DeliveryType thisReward = BonusRunDeliveries[index];
             rewardObject.SetDeliveryReward(thisReward);
         }

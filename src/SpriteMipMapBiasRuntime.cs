@@ -21,7 +21,7 @@ public class SpriteMipMapBiasRuntime : MonoBehaviour {
 			_renderer = GetComponent<SpriteRenderer>();		
 		}
 		
-		if(_renderer != null && _renderer.sharedMaterial != null) {
+		if(_renderer != null && _renderer.sharedMaterial != null && _renderer.sprite != null) {
 			Texture2D texture = _renderer.sprite.texture as Texture2D;
 			texture.mipMapBias = bias;
 			_renderer.sharedMaterial.mainTexture = texture as Texture;

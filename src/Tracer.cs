@@ -16,7 +16,7 @@ public class Tracer : MonoBehaviour {
 		
 		for(int i = 0; i < children.Length; i++ )
 		{
-			Destroy(children[i].gameObject);
+			if (children[i] != transform) Destroy(children[i].gameObject);
 		}
 	}
 	

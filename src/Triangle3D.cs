@@ -62,7 +62,7 @@ public class Triangle3D {
 	/// <returns>
 	/// A <see cref="System.String"/> that represents the current <see cref="Triangle3D"/>.
 	/// </returns>
-	public string ToString() {
+	public override string ToString() {
 		
 		return "Triangle: " + points[0] + " : " + points[1] + " : " + points[2];
 		

@@ -125,7 +125,7 @@ public class UnderwaterGameManager : MonoBehaviour
 		
 		int probability = PlayGlobal.level.balancing.meglamuthSpawnChance;
 		
-		if(probability >= randomRoll)
+		if(probability > randomRoll)
 		{
 			canSpawnMeglaMouth = true;
 			
@@ -150,7 +150,7 @@ public class UnderwaterGameManager : MonoBehaviour
 	private void SetUnderwaterTransforms()
 	{
 		if(PlayGlobal.characterManager.character.pivotTransfrom.localRotation.eulerAngles.z != 180) PlayGlobal.characterManager.character.pivotTransfrom.localRotation = Quaternion.Lerp(PlayGlobal.characterManager.character.pivot.transform.localRotation, Quaternion.Euler(new Vector3(0,0,180)),0.1f);
-		if(PlayGlobal.characterManager.character.pivotTransfrom.localPosition.x != 0) if(PlayGlobal.characterManager.character.pivotTransfrom.localPosition.y != 0) PlayGlobal.characterManager.character.pivotTransfrom.localPosition = Vector3.Lerp(PlayGlobal.characterManager.character.pivotTransfrom.localPosition, Vector3.zero ,0.1f);
+		if(PlayGlobal.characterManager.character.pivotTransfrom.localPosition.x != 0 || PlayGlobal.characterManager.character.pivotTransfrom.localPosition.y != 0) PlayGlobal.characterManager.character.pivotTransfrom.localPosition = Vector3.Lerp(PlayGlobal.characterManager.character.pivotTransfrom.localPosition, Vector3.zero ,0.1f);
 		if(currentAnimationSpeed > 0.5f)
 		{
 			currentAnimationSpeed = Mathf.Lerp(currentAnimationSpeed, 0.5f, 0.1f);

@@ -256,6 +256,7 @@ public class UnderwaterObstacleManager : MonoBehaviour
 		if(playedTagSFX == false)
 		{
 			PlayTaggedSFX();
+			playedTagSFX = true;
 		}
 	}
 

@@ -13,6 +13,11 @@ public class UnderwaterTransitionManager : MonoBehaviour
 		EventManager.AddListener("Scene_Paused", Event_Paused);
 	}
 
+	private void OnDestroy()
+	{
+		Events_Clear();
+	}
+
 	private void TransitionDiveComplete()
 	{
 		if(GlobalReference.data.player.underwaterTutorialComplete)
