@@ -132,4 +132,104 @@ public class ComponentTests : GameTest
 		host.Wait(0.5f);
 		Assert.Same(clip, player._audio.clip);
 	}
+
+	[Fact]
+	public void Wav_SavedStereoClip_LoadsBackWithEveryChannel()
+	{
+		Directory.CreateDirectory(folder);
+		string file = Path.Combine(folder, "stereo.wav");
+		AudioClip clip = AudioClip.Create("stereo", 3, 2, 8000, false);
+		clip.SetData(new[] { 0.5f, -0.5f, 0.25f, -0.25f, 0.125f, -0.125f }, 0);
+		AudioHelper.Wav_SaveAs(file, clip);
+		AudioClip loaded = AudioHelper.Wav_Load(file);
+		float[] data = new float[6];
+		loaded.GetData(data, 0);
+		Assert.Equal(3, loaded.samples);
+		Assert.InRange(data[5], -0.126f, -0.124f);
+	}
+
+	[Fact]
+	public void AudioPlayerEvent_FiresOnceWhileAScheduledStartWaits_AndOnEveryLoop()
+	{
+		GameHost host = new GameHost(folder);
+		AudioPlayer player = Place<AudioPlayer>((p, a) => { });
+		host.Step();
+		int fired = 0;
+		player.Play(AudioClip.Create("loop", 60, 1, 60, false), true, 1, 1, 0, 0, new[] { new AudioPlayerEvent(0, p => fired++) }, (float)AudioSettings.dspTime + 0.5f);
+		host.Wait(0.4f);
+		Assert.Equal(0, fired);
+		host.Wait(2.5f);
+		Assert.Equal(3, fired);
+	}
+
+	[Fact]
+	public void CharacterRig_EachBoneBlendsItsNamesakes_TheRootsStay()
+	{
+		GameHost host = new GameHost(folder);
+		CharacterAnimationManager manager = Place<CharacterAnimationManager>((p, m) =>
+		{
+			m.animationRoot = Build.Obj("animationRoot", p).transform;
+			m.physicsRoot = Build.Obj("physicsRoot", p).transform;
+			Build.Obj("Body", m.animationRoot.gameObject);
+			Build.Obj("Body", m.physicsRoot.gameObject).transform.localPosition = new Vector3(4, 0, 0);
+			Build.Obj("Body", p);
+			m.lerp = 1;
+		});
+		host.Step();
+		Assert.Equal(4f, manager.transform.Find("Body").localPosition.x);
+		Assert.Equal(Vector3.zero, manager.animationRoot.localPosition);
+	}
+
+	[Fact]
+	public void FaceCamera_WithoutItsOwnCamera_FacesTheMainOne()
+	{
+		GameHost host = new GameHost(folder);
+		GameObject camera = new GameObject("Camera");
+		camera.AddComponent<Camera>();
+		camera.transform.rotation = Quaternion.Euler(0, 90, 0);
+		FaceCamera face = Place<FaceCamera>((p, f) => { });
+		host.Step();
+		Assert.InRange(face.transform.forward.x, -1.01f, -0.99f);
+	}
+
+	[Fact]
+	public void Tracer_WakesInactive_WithoutItsChildren()
+	{
+		GameHost host = new GameHost(folder);
+		Tracer tracer = Place<Tracer>((p, t) => Build.Obj("Dot", p));
+		host.Step();
+		Assert.True(tracer != null);
+		Assert.Equal(0, tracer.transform.childCount);
+		Assert.False(tracer.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AvatarSorter_ClearedAndRefilled_PlacesOnlyTheNewFriends()
+	{
+		MapAvatarSorter sorter = Place<MapAvatarSorter>((p, s) => { });
+		FacebookFriendData friend = null;
+		foreach (float y in new[] { 0f, 500f })
+		{
+			sorter.ClearData();
+			sorter.AddItemToAvatars(friend = new FacebookFriendData { presentedOnLeftSide = true, _localPosition = new Vector3(0, y, 0) });
+			sorter.SortItSir();
+		}
+		Assert.Equal(new[] { friend }, sorter.GetLeftList());
+	}
+
+	[Fact]
+	public void DialogManager_OpensResourceOnlyDialogs_AndBlockingOnesWithoutABlocker()
+	{
+		GameHost host = new GameHost(folder);
+		Engine.RegisterResource("Dialogs/LOADED", Build.Dialog<Dialog>("LOADED").gameObject);
+		DialogManager manager = Place<DialogManager>((p, m) =>
+		{
+			m.source = new System.Collections.Generic.List<DialogManager.DialogItem> { new DialogManager.DialogItem { prefab = Build.Dialog<Dialog>("LISTED", d => d.blocker = true) } };
+			m.resources = new System.Collections.Generic.List<DialogResource> { new DialogResource { name = "LOADED", path = "Dialogs/LOADED" } };
+		});
+		host.Step();
+		Assert.NotNull(manager.Open("LISTED"));
+		Assert.NotNull(manager.Open("LOADED"));
+		Assert.Equal(new[] { "LISTED", "LOADED" }, manager.dialogs.ConvertAll(d => d.name));
+	}
 }

@@ -153,6 +153,17 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
+	public void Costume_LevelOneReward_ClaimedFreeWithoutABuyButton()
+	{
+		GameHost host = Store("buttonStore", 2, () => { Player.level1RewardAvailable = true; Player.coins = 0; });
+		host.Tap("CostumeItem(Clone)#1");
+		Assert.False(GlobalReference.storeManager.storeItemsCostumes[1].buy.activeSelf);
+		host.Tap("CostumeItem(Clone)#1");
+		Assert.Contains("lumberjack_costume_01", Player.characters[0].costumes);
+		Assert.False(Player.level1RewardAvailable);
+	}
+
+	[Fact]
 	public void StoreExit_RevertsUnownedPreview_KeepsOwnedChoice()
 	{
 		GameHost host = Store("buttonStore", 2);

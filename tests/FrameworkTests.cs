@@ -30,8 +30,9 @@ public class FrameworkTests : IDisposable
 	}
 
 	[Fact]
-	public void Events_ReachEarlyListeners_AndSceneFlushKeepsGlobalOnes()
+	public void Events_ReachEarlyListeners_SceneFlushAndADuplicateGlobalKeepGlobalOnes()
 	{
+		NewGlobal();
 		List<object> got = new List<object>();
 		EventManager.AddListener("T Scene", o => got.Add(o));
 		EventManager.RegisterEvent("T Scene").Call(1);
@@ -40,6 +41,7 @@ public class FrameworkTests : IDisposable
 		g.AddListener(o => got.Add(o));
 
 		Global.OnSceneChange();
+		NewGlobal();
 
 		Assert.Null(EventManager.Get("T Scene"));
 		EventManager.Get("T Global").Call(2);

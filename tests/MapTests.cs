@@ -9,9 +9,9 @@ public class MapTests : GameTest
 		return pHost.Find(pName).GetComponent<TMPro.TextMeshPro>().text;
 	}
 
-	GameHost Run(float pDistance)
+	GameHost Run(float pDistance, Action pSetup = null)
 	{
-		GameHost host = Map();
+		GameHost host = Map(pSetup);
 		foreach (string fish in new[] { "FishAttachable", "FishBomber", "FishElectra" })
 		{
 			PlayerPrefs.SetString(fish, "seen");
@@ -96,7 +96,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void LevelUnlock_BannerInRun_ThenGiftAndRewardEarnedOnMap()
+	public void LevelUnlock_BannerInRun_ThenGiftAndRewardEarnedOnMap_ThenTheBannerAgain()
 	{
 		GameHost host = Run(1000);
 		PlayGlobal.level.gameStartRunOffTimer = 15;
@@ -114,6 +114,22 @@ public class MapTests : GameTest
 		host.Tap("buttonOK");
 		host.Wait(3);
 		Assert.Equal(new[] { "STORE", "REWARD BIRD" }, GameHost.OpenDialogs());
+		host.Tap("objectButton");
+		host.Tap("objectButton");
+		host.Wait(2);
+		host.Tap("buttonClose");
+		host.Tap("buttonClose");
+		host.Wait(2);
+		Assert.Equal("UNLOCKEDNEWENVIRONMENT", Text(host, "EventBanner/titleText"));
+	}
+
+	[Fact]
+	public void BonusRunUnlock_InTheLastLevel_BannerInRun()
+	{
+		GameHost host = Run(500, () => GlobalReference.data.player.totalDistanceRun = 1500);
+		PlayGlobal.level.gameStartRunOffTimer = 15;
+		host.Wait(1);
+		Assert.Equal("UNLOCKEDBONUSLEVEL", Text(host, "EventBanner/titleText"));
 	}
 
 	[Fact]
@@ -157,6 +173,25 @@ public class MapTests : GameTest
 		Assert.Matches("^0(1:00|0:59):\\d\\d$", Text(host, "Level0/BonusLevel/timeRemaining"));
 		Boot();
 		Assert.False(GlobalReference.data.levels.dataLevels[0].bonusLevels[0].freePlayAvailable);
+	}
+
+	[Fact]
+	public void BonusRun_HomeFromPause_BanksItsCoinsOnTheMap()
+	{
+		GameHost host = Map(() => Bonus(300));
+		host.Tap("Level0/BonusLevel/startLevelButton");
+		host.Wait(1);
+		host.Tap("buttonUnlock");
+		host.Wait(3);
+		PlayGlobal.level.coinsGathered = 7;
+		float coins = GlobalReference.data.player.coins;
+		host.Tap("pauseButton");
+		host.Wait(1);
+		host.Tap("buttonHome");
+		host.Wait(4);
+		Assert.Equal(new[] { "MAP" }, GameHost.OpenDialogs());
+		Assert.Equal(PlayLevel.GameState.Idle, PlayGlobal.level.currentGameState);
+		Assert.Equal(coins + 7, GlobalReference.data.player.coins);
 	}
 
 	[Fact]

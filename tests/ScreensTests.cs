@@ -328,16 +328,20 @@ public class ScreensTests : GameTest
 	}
 
 	[Fact]
-	public void Keyboard_TypedTextReachesPlayGameWhileFocused_TapElsewhereTakesFocusAway()
+	public void Keyboard_TypedTextReachesPlayGameWhileFocused_BackspaceDeletesEnterEnds_TapElsewhereTakesFocusAway()
 	{
 		GameHost host = FirstRun();
 		host.Tap("keyboard");
 		host.Type("HELLO");
 		Assert.Contains("text Play/GameCamera/text: HELLO", host.Screen());
 		Assert.Equal(Color.red, PlayGlobal.game.background.color);
+		host.Type("\bP\n");
+		Assert.Equal("HELLP", PlayGlobal.game.text.text);
+		Assert.Equal(Color.black, PlayGlobal.game.background.color);
+		host.Tap("keyboard");
 		host.Tap("jumpBtn");
 		host.Type("AGAIN");
-		Assert.Equal("HELLO", PlayGlobal.game.text.text);
+		Assert.Equal("HELLP", PlayGlobal.game.text.text);
 		Assert.Equal(Color.black, PlayGlobal.game.background.color);
 	}
 
