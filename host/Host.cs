@@ -265,7 +265,7 @@ public class GameHost
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), a.Length < 3 || a[2] == "down"); break;
 			case "swipe": Swipe(new Vector3(F(a[1]), F(a[2]), 0), new Vector3(F(a[3]), F(a[4]), 0), a.Length > 5 ? F(a[5]) : 0.1f); break;
 			case "wait": Wait(F(a[1])); break;
-			case "type": Type(rest); break;
+			case "type": Type(System.Text.RegularExpressions.Regex.Unescape(rest)); break;
 			case "trigger": Trigger(a[1], a[2]); break;
 			case "anim": AnimationEvent(a[1], a[2]); break;
 			case "event": Event(a[1], rest.Substring(a[1].Length).Trim()); break;
