@@ -51,12 +51,15 @@ public static partial class Scenes
 			Engine.RegisterResource("Art/Backgrounds/" + n, texture);
 		}
 
-		GameObject formation = Obj("Formation1", null, typeof(CollectiblesFormation));
-		for (int i = 0; i < 5; i++)
+		foreach (int f in new[] { 1, 2 })
 		{
-			CoinPrefab(formation, "Coin" + i, 1).transform.localPosition = new Vector3(i * 60, 0, 0);
+			GameObject formation = Obj("Formation" + f, null, typeof(CollectiblesFormation));
+			for (int i = 0; i < 5; i++)
+			{
+				CoinPrefab(formation, "Coin" + i, 1).transform.localPosition = new Vector3(i * 60, (f - 1) * i * 40, 0);
+			}
+			Resource("Collectibles/Coins/CoinPrefabs/Formation" + f, formation);
 		}
-		Resource("Collectibles/Coins/CoinPrefabs/Formation1", formation);
 		foreach (int v in new[] { 1, 5, 10 })
 		{
 			Resource("Collectibles/Coins/IndividualCoins/Collectible_Coin_" + v + "X", CoinPrefab(null, "Collectible_Coin_" + v + "X", v));

@@ -166,6 +166,23 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void Fish_EachComesFromTheSideItFaces_SecondFishToo()
+	{
+		GameHost host = Run(0, true, () => PlayGlobal.obstacleManager.levels.levels.ForEach(l => l.tiers.ForEach(t => t.difficulties.ForEach(d => d.spawnCaps = new Range(0.05f, 0.1f)))), "FishAttachable");
+		HashSet<Fish> seen = new HashSet<Fish>();
+		for (int i = 0; i < 1800; i++)
+		{
+			host.Step();
+			foreach (Fish fish in PlayGlobal.obstacleManager.fishes)
+			{
+				Assert.Equal(fish.transform.localScale.x > 0, fish.fromRight);
+				seen.Add(fish);
+			}
+		}
+		Assert.True(seen.Count > 200);
+	}
+
+	[Fact]
 	public void UnderwaterFish_UncaughtSwimAway_NewOnesCome()
 	{
 		GameHost host = Run(0, true, () => Level.balancing.breathDistance = 10, "FishAttachable");
@@ -202,6 +219,14 @@ public class RunTests : GameTest
 		Assert.Contains("MAP", GameHost.OpenDialogs());
 		Assert.Equal(coins, GlobalReference.data.player.coins);
 		Assert.Equal(Mathf.Round(distance), GlobalReference.data.player.totalDistanceRun);
+	}
+
+	[Fact]
+	public void CoinFormations_TheLastOneComesToo()
+	{
+		GameHost host = Run(0, true, () => PlayGlobal.collectiblesManager.Coins_Spawn_Every_X_Seconds = 0.2f, "FishAttachable");
+		WaitFor(host, () => Exists("Formation2"));
+		Assert.True(Exists("Formation2"));
 	}
 
 	[Fact]
