@@ -90,7 +90,9 @@ public static class Build
 	public static T Dialog<T>(string pName, Action<T> pSet = null, bool pPause = true) where T : Dialog
 	{
 		GameObject go = Obj(pName);
-		Anim(go, ("In", Clip(0.25f, "Event_Opened")), ("Out", Clip(0.25f, "Event_Closed")), ("Activate", Clip(0.25f)), ("Deactivate", Clip(0.25f)));
+		Animation a = Anim(go, ("In", Clip(0.25f, "Event_Opened")), ("Out", Clip(0.25f, "Event_Closed")), ("Activate", Clip(0.25f)), ("Deactivate", Clip(0.25f)));
+		a["Activate"].layer = a["Deactivate"].layer = 1;
+		a["Activate"].wrapMode = a["Deactivate"].wrapMode = WrapMode.ClampForever;
 		T d = Add<T>(go, pSet);
 		d.name = pName;
 		d.pause = pPause;

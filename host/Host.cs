@@ -196,6 +196,11 @@ public class GameHost
 	{
 		StringBuilder s = new StringBuilder();
 		s.AppendLine("dialogs: " + string.Join(" | ", OpenDialogs()));
+		List<string> dimmed = Engine.SceneObjects().Select(g => g.GetComponent<Dialog>()).Where(d => d != null && d.GetComponent<Animation>() != null && d.GetComponent<Animation>().IsPlaying(d.animations.deactivate)).Select(d => d.name).ToList();
+		if (dimmed.Count > 0)
+		{
+			s.AppendLine("dimmed: " + string.Join(" | ", dimmed));
+		}
 		if (PlayGlobal.level != null)
 		{
 			s.AppendLine("run: " + PlayGlobal.level.currentGameState + " " + PlayGlobal.level.distance.ToString("0", CultureInfo.InvariantCulture) + "M");

@@ -288,7 +288,7 @@ public class DialogManager : MonoBehaviour
 
             d.resourceAsset = pFromResources;
         
-            _active = d;
+            active = d;
             
             Set(d);
 

@@ -218,7 +218,7 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
-	public void DialogManager_OpensResourceOnlyDialogs_AndBlockingOnesWithoutABlocker()
+	public void DialogManager_OpensResourceOnlyDialogs_AndBlockingOnesWithoutABlocker_TheCoveredOneDeactivates()
 	{
 		GameHost host = new GameHost(folder);
 		Engine.RegisterResource("Dialogs/LOADED", Build.Dialog<Dialog>("LOADED").gameObject);
@@ -228,8 +228,9 @@ public class ComponentTests : GameTest
 			m.resources = new System.Collections.Generic.List<DialogResource> { new DialogResource { name = "LOADED", path = "Dialogs/LOADED" } };
 		});
 		host.Step();
-		Assert.NotNull(manager.Open("LISTED"));
+		Dialog listed = manager.Open("LISTED");
 		Assert.NotNull(manager.Open("LOADED"));
 		Assert.Equal(new[] { "LISTED", "LOADED" }, manager.dialogs.ConvertAll(d => d.name));
+		Assert.True(listed.GetComponent<Animation>().IsPlaying("Deactivate"));
 	}
 }

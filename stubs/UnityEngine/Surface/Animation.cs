@@ -1,4 +1,4 @@
-// Stand-in for Unity's legacy Animation and the Animator: clips play for their length and send their events by name; nothing is animated; a clip's path crosses the volumes it names.
+// Stand-in for Unity's legacy Animation and the Animator: clips play for their length and send their events by name, and a clip stops the others of its layer; nothing is animated; a clip's path crosses the volumes it names.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -60,6 +60,7 @@ namespace UnityEngine
 		public float speed = 1f;
 		public float weight;
 		public bool enabled;
+		public int layer;
 		public WrapMode wrapMode;
 
 		public float time { get { return current; } set { current = value; sent = value > 0f ? value : -1f; } }
@@ -100,7 +101,7 @@ namespace UnityEngine
 				return false;
 			}
 			foreach (AnimationState o in states)
-				if (o != s) Stop(o);
+				if (o != s && o.layer == s.layer) Stop(o);
 			if (!s.enabled) s.sent = s.current > 0f ? s.current : -1f;
 			s.enabled = true;
 			s.weight = 1f;
