@@ -49,6 +49,9 @@ public class MapManager : MonoBehaviour
         mapCoin = Resources.Load(LEVEL_COIN) as GameObject;
         mapPelt = Resources.Load(LEVEL_PELT) as GameObject;
 
+        activeLevelIndex = GlobalReference.levelManager.GetCurrentLevelIndex();
+        coinDropTime = Random.Range(GlobalReference.data.levels.dataLevels[activeLevelIndex].coinDropRange.min, GlobalReference.data.levels.dataLevels[activeLevelIndex].coinDropRange.max);
+
         lastSavedDraggerY = GlobalReference.data.levels.lastMapPositionY;
         mapDraggerTargetPosition.y = lastSavedDraggerY;
         mapDraggerInitPosition = mapDraggerTargetPosition;
@@ -140,7 +143,6 @@ public class MapManager : MonoBehaviour
         }
 
         activeLevelIndex = GlobalReference.levelManager.GetCurrentLevelIndex();
-        coinDropTime = Random.Range(GlobalReference.data.levels.dataLevels[activeLevelIndex].coinDropRange.min, GlobalReference.data.levels.dataLevels[activeLevelIndex].coinDropRange.max);
         //for the time being disable it
         dragger.Disable();
         StartCoroutine(SetMapProgress());
