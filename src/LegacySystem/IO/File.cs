@@ -1,6 +1,0 @@
-namespace LegacySystem.IO
-{
-  public class File
-  {
-  }
-}
