@@ -54,10 +54,9 @@ public static class AudioHelper
 
     public static byte[] Wav_GenerateHeader(int pSampleCount, int pFrequencey, int pChannels = 2, int pBytesPerSample = 2)
     {
-        byte[] wavHeader;
         List<byte> htStream = new List<byte>();
         htStream.AddRange(Encoding.UTF8.GetBytes("RIFF"));
-        htStream.AddRange(BitConverter.GetBytes((Int32)pSampleCount - 8 + AudioHelper.WAV_HEADER_SIZE));
+        htStream.AddRange(BitConverter.GetBytes(pSampleCount - 8 + AudioHelper.WAV_HEADER_SIZE));
         htStream.AddRange(Encoding.UTF8.GetBytes("WAVE"));
         htStream.AddRange(Encoding.UTF8.GetBytes("fmt "));
         htStream.AddRange(BitConverter.GetBytes(16)); //Chunk Size
@@ -68,19 +67,18 @@ public static class AudioHelper
         htStream.AddRange(BitConverter.GetBytes((Int16)(pChannels * pBytesPerSample))); //Block align
         htStream.AddRange(BitConverter.GetBytes((UInt16)16)); //Bits per sample
         htStream.AddRange(Encoding.UTF8.GetBytes("data"));
-        htStream.AddRange(BitConverter.GetBytes((Int32)pSampleCount));
+        htStream.AddRange(BitConverter.GetBytes(pSampleCount));
 
-        wavHeader = htStream.ToArray();
-        return wavHeader;
+        return htStream.ToArray();
     }
 
     public static void Wav_AdjustHeader(FileStream pStream, int pSampleCount)
     {
         pStream.Position = AudioHelper.WAV_HEADER_POS_CHUNKSIZE;
-        pStream.Write(BitConverter.GetBytes((Int32)pSampleCount - 8 + AudioHelper.WAV_HEADER_SIZE), 0, 4);
+        pStream.Write(BitConverter.GetBytes(pSampleCount - 8 + AudioHelper.WAV_HEADER_SIZE), 0, 4);
 
         pStream.Position = 40;
-        pStream.Write(BitConverter.GetBytes((Int32)pSampleCount), 0, 4);
+        pStream.Write(BitConverter.GetBytes(pSampleCount), 0, 4);
     }
 
     public static AudioClip Wav_Load(string pPath, float pMaxTime = 60 * 60)
@@ -106,8 +104,8 @@ public static class AudioHelper
             floatBuffer = new float[dataBuffer.Length / 2];
             for (i = 0; i < dataBuffer.Length; i += 2)
             {
-                short num = BitConverter.ToInt16(dataBuffer, i);
-                floatBuffer[count] = (float)num / 32767f;
+                short sample = BitConverter.ToInt16(dataBuffer, i);
+                floatBuffer[count] = sample / 32767f;
                 count++;
             }
             clip = AudioClip.Create(MathHelper.ShortUniqueID(), floatBuffer.Length / channels, channels, frequency, false);
