@@ -39,11 +39,11 @@ public static class AudioHelper
         int i;
         float[] samples = new float[pClip.samples * pClip.channels];
         pClip.GetData(samples, 0);
-        byte[] outStream = new byte[samples.Length * 2];
+        byte[] outStream = new byte[samples.Length * BYTES_PER_SAMPLE];
         for (i = 0; i < samples.Length; i++)
         {
             byte[] buffer = BitConverter.GetBytes((short)Mathf.FloorToInt(samples[i] * 32767 * pVolume));
-            buffer.CopyTo(outStream, i * 2);
+            buffer.CopyTo(outStream, i * BYTES_PER_SAMPLE);
         }
         FileStream fileStream = new FileStream(pPath, FileMode.Create);
         byte[] header = Wav_GenerateHeader(outStream.Length, pClip.frequency, pClip.channels, BYTES_PER_SAMPLE);
@@ -94,15 +94,15 @@ public static class AudioHelper
             stream.Read(headerBuffer, 0, AudioHelper.WAV_HEADER_SIZE);
             int frequency = BitConverter.ToInt32(headerBuffer, 24);
             int channels = BitConverter.ToUInt16(headerBuffer, 22);
-            int sampleCount = BitConverter.ToInt32(headerBuffer, 40) / 2;
+            int sampleCount = BitConverter.ToInt32(headerBuffer, 40) / BYTES_PER_SAMPLE;
             int readCount = (int)Mathf.Min(sampleCount, pMaxTime * (frequency * channels));
-            byte[] dataBuffer = new byte[readCount*2];
+            byte[] dataBuffer = new byte[readCount*BYTES_PER_SAMPLE];
             stream.Read(dataBuffer, 0, dataBuffer.Length);
             stream.Close();
             stream.Dispose();
             stream = null;
-            floatBuffer = new float[dataBuffer.Length / 2];
-            for (i = 0; i < dataBuffer.Length; i += 2)
+            floatBuffer = new float[dataBuffer.Length / BYTES_PER_SAMPLE];
+            for (i = 0; i < dataBuffer.Length; i += BYTES_PER_SAMPLE)
             {
                 short sample = BitConverter.ToInt16(dataBuffer, i);
                 floatBuffer[count] = sample / 32767f;
