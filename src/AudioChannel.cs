@@ -62,7 +62,7 @@ public class AudioChannel
 		int index = this.index;
 		AudioPlayer player = null;
 		byte lowestWeight = 255;
-		int l = -1;
+		int lowestIndex = -1;
 
 		for (i = 0; i < players.Length; i++)
 		{
@@ -87,13 +87,13 @@ public class AudioChannel
 				if (players[index].boundBy == null && players[index].weight <= lowestWeight)
 				{
 					lowestWeight = players[index].weight;
-					l = index;
+					lowestIndex = index;
 				}
 			}
-			if (l >= 0 && pWeight >= lowestWeight)
+			if (lowestIndex >= 0 && pWeight >= lowestWeight)
 			{
-				player = players[l];
-				this.index = l;
+				player = players[lowestIndex];
+				this.index = lowestIndex;
 				player.Play(pClip, pLoop, pVolume, pPitch, pPan, pWeight, pEvents, 0);
 			}
 		}
