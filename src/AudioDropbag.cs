@@ -24,28 +24,28 @@ public class AudioDropbag
   {
     int i;
     
-    int n;
-    List<int> l = new List<int>();
-    List<int> l2 = new List<int>();
+    int pick;
+    List<int> order = new List<int>();
+    List<int> remaining = new List<int>();
     
     for (i=0; i<clips.Length; i++)
-      l.Add(i);
+      order.Add(i);
     
     index = 0;
     
     if (method == SelectMethod.RandomizedList)
     {
-      l2 = new List<int>(l.ToArray());
-      l.Clear();
-      while(l2.Count > 0)
+      remaining = new List<int>(order.ToArray());
+      order.Clear();
+      while(remaining.Count > 0)
       {
-        n = Random.Range(0, l2.Count);
-        l.Add(l2[n]);
-        l2.RemoveAt(n);
+        pick = Random.Range(0, remaining.Count);
+        order.Add(remaining[pick]);
+        remaining.RemoveAt(pick);
       }
     }
     
-    indexs = l.ToArray();
+    indexs = order.ToArray();
     processed = true;
   }
   
