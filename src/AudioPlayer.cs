@@ -53,13 +53,13 @@ public class AudioPlayer : MonoBehaviour
         {
             int i;
 
-            float diff = GetComponent<AudioSource>().time;
+            float currentTime = GetComponent<AudioSource>().time;
 
             if (events != null)
             {
                 for (i = 0; i < events.Length; i++)
                 {
-                    if (diff >= _time ? events[i].time >= _time && events[i].time < diff : events[i].time >= _time || events[i].time < diff)
+                    if (currentTime >= _time ? events[i].time >= _time && events[i].time < currentTime : events[i].time >= _time || events[i].time < currentTime)
                     {
                         events[i].__action(this);
 
@@ -71,7 +71,7 @@ public class AudioPlayer : MonoBehaviour
                 }
             }
 
-            _time = diff;
+            _time = currentTime;
 
             //-----------------------
 
