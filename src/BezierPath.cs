@@ -8,8 +8,8 @@ public class BezierPath : MonoBehaviour
 	public Vector3 GetPositionOnPath(float pPosition)
 	{
 		int i = Mathf.Clamp(Mathf.FloorToInt(pPosition), 0, PathPoints.Count - 1);
-		int n = Mathf.Min(i + 1, PathPoints.Count - 1);
+		int next = Mathf.Min(i + 1, PathPoints.Count - 1);
 
-		return Vector3.Lerp(PathPoints[i], PathPoints[n], pPosition - i);
+		return Vector3.Lerp(PathPoints[i], PathPoints[next], pPosition - i);
 	}
 }
