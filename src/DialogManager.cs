@@ -138,7 +138,7 @@ public class DialogManager : MonoBehaviour
     public Dialog GetActiveFromName (string pName)
     {
         int i;
-        Dialog d = null;
+        Dialog dialog = null;
 
         if (pName != null)
         {
@@ -146,13 +146,13 @@ public class DialogManager : MonoBehaviour
             {
                 if (dialogs[i].name == pName)
                 {
-                    d = dialogs[i];
+                    dialog = dialogs[i];
                     break;
                 }
             }
         }
         
-        return d;
+        return dialog;
     }
     
     void Set(Dialog pDialog)
@@ -204,10 +204,10 @@ public class DialogManager : MonoBehaviour
             z -= dialogs[i].depth.from;
             
             // Set
-            Vector3 t = dialogs[i].transform.localPosition;
-            t.z = z;
+            Vector3 position = dialogs[i].transform.localPosition;
+            position.z = z;
             
-            dialogs[i].transform.localPosition = t;
+            dialogs[i].transform.localPosition = position;
 
             // Z Advance
             z -= dialogs[i].depth.distance;
@@ -217,25 +217,25 @@ public class DialogManager : MonoBehaviour
     void RefreshPause()
     {
         int i;
-        bool o = false;
+        bool pauseNeeded = false;
         
         // Iterate
         for (i = dialogs.Count - 1; i >= 0; i--)
         {
             if (dialogs[i].pause)
             {
-                o = true;
+                pauseNeeded = true;
                 break;
             }
         }
         
         if (Global.scene)
         {
-            if (o && !Global.scene.paused)
+            if (pauseNeeded && !Global.scene.paused)
             {
                 Global.scene.Pause();
             }
-            else if (!o && Global.scene.paused)
+            else if (!pauseNeeded && Global.scene.paused)
             {
                 Global.scene.Resume();
             }
@@ -244,29 +244,29 @@ public class DialogManager : MonoBehaviour
 
     public Dialog Open(string pDialogName)
     {
-        Dialog d = null;
-        DialogResource r = null;
+        Dialog prefab = null;
+        DialogResource resource = null;
         Dialog dialog = null;
-        bool rF = false;
+        bool fromResources = false;
 
-        d = GetSourceFromName(pDialogName);
-        if (d == null)
+        prefab = GetSourceFromName(pDialogName);
+        if (prefab == null)
         {
-            r = resources.Find(delegate(DialogResource oFind)
+            resource = resources.Find(delegate(DialogResource oFind)
             {
                 return oFind.name == pDialogName;
             });
              
-            if (r != null)
+            if (resource != null)
             {
-                d = (Resources.Load(r.path) as GameObject).GetComponent<Dialog>();
-                rF = true;
+                prefab = (Resources.Load(resource.path) as GameObject).GetComponent<Dialog>();
+                fromResources = true;
             }
         }
         
-        if (d != null)
+        if (prefab != null)
         {
-            dialog = Open(d, rF);
+            dialog = Open(prefab, fromResources);
         }
         
         return dialog;
@@ -274,28 +274,28 @@ public class DialogManager : MonoBehaviour
 
     public Dialog Open(Dialog pDialogSource, bool pFromResources = false)
     {
-        Dialog d = null;
+        Dialog dialog = null;
 
         if (pDialogSource != null)
         {
-            d = (GameObject.Instantiate(pDialogSource.gameObject) as GameObject).GetComponent<Dialog>();
-            d.transform.parent = this.transform;
+            dialog = (GameObject.Instantiate(pDialogSource.gameObject) as GameObject).GetComponent<Dialog>();
+            dialog.transform.parent = this.transform;
             
-            if (!dialogs.Contains(d))
+            if (!dialogs.Contains(dialog))
             {
-                dialogs.Add(d);
+                dialogs.Add(dialog);
             }
 
-            d.resourceAsset = pFromResources;
+            dialog.resourceAsset = pFromResources;
         
-            active = d;
+            active = dialog;
             
-            Set(d);
+            Set(dialog);
 
-            d.Open();
+            dialog.Open();
         }
         
-        return d;
+        return dialog;
     }
 
     public void Close()
@@ -308,10 +308,10 @@ public class DialogManager : MonoBehaviour
 
     public void Close(string pDialogName)
     {
-        Dialog d = GetActiveFromName(pDialogName);
-        if (d != null)
+        Dialog dialog = GetActiveFromName(pDialogName);
+        if (dialog != null)
         {
-            Close(d);
+            Close(dialog);
         }
     }
 
@@ -393,9 +393,9 @@ public class DialogManager : MonoBehaviour
 
                 // Position
                 if (blocker == null) break;
-                Vector3 n = blocker.transform.localPosition;
-                n.z = dialogs[i].transform.localPosition.z + dialogs[i].depth.from + (DEPTH_PADDING / 2f);
-                blocker.transform.localPosition = n;
+                Vector3 position = blocker.transform.localPosition;
+                position.z = dialogs[i].transform.localPosition.z + dialogs[i].depth.from + (DEPTH_PADDING / 2f);
+                blocker.transform.localPosition = position;
 
                 break;
             }
@@ -453,7 +453,7 @@ public class DialogManager : MonoBehaviour
     void Overlay_Refresh(Dialog pException)
     {
         int i;
-        bool d = false;
+        bool overlayNeeded = false;
         
         // Iterate
         if (overlay != null)
@@ -462,17 +462,17 @@ public class DialogManager : MonoBehaviour
             {
                 if (pException != dialogs[i] && dialogs[i].overlay)
                 {
-                    d = true;
+                    overlayNeeded = true;
                     
-                    Vector3 o = overlay.transform.localPosition;
-                    o.z = dialogs[i].transform.localPosition.z + dialogs[i].depth.from + (DEPTH_PADDING / 2f);
-                    overlay.transform.localPosition = o;
+                    Vector3 position = overlay.transform.localPosition;
+                    position.z = dialogs[i].transform.localPosition.z + dialogs[i].depth.from + (DEPTH_PADDING / 2f);
+                    overlay.transform.localPosition = position;
 
                     break;
                 }
             }
             
-            if (d)
+            if (overlayNeeded)
             {
                 if (overlay.state == DialogOverlay.State.Closed || overlay.state == DialogOverlay.State.Closing)
                 {
@@ -480,7 +480,7 @@ public class DialogManager : MonoBehaviour
                 }
             }
             
-            if (!d)
+            if (!overlayNeeded)
             {
                 if (overlay.state == DialogOverlay.State.Open || overlay.state == DialogOverlay.State.Opening)
                 {
