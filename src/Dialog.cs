@@ -146,11 +146,11 @@ public class Dialog : MonoBehaviour
         {
             if (animations.open != null && animations.open.Length > 0)
             {
-                bool o = GetComponent<Animation>().Play(animations.open);
+                bool playing = GetComponent<Animation>().Play(animations.open);
 
                 GetComponent<Animation>().Sample();
 
-                if (!o)
+                if (!playing)
                 {
                     Opened();
                 }
