@@ -59,18 +59,18 @@ public class GameObjectAction_PrefabLoader : MonoBehaviour
     public GameObject Find(string pName)
     {
         int i;
-        GameObject p = null;
+        GameObject found = null;
 
         for (i = 0; i < prefabs.Length; i++)
         {
             if (prefabs[i].name.ToLower() == pName.ToLower())
             {
-                p = prefabs[i];
+                found = prefabs[i];
                 break;
             }
         }
 
-        return p;
+        return found;
     }
 
     /// <summary>
