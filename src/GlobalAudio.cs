@@ -222,10 +222,10 @@ public class GlobalAudio : AudioManager
 	{
 		if(!pPaused)
 		{
-			GameObject temp = new GameObject("Audio Listener");
-			temp.transform.parent = transform;
+			GameObject listenerObject = new GameObject("Audio Listener");
+			listenerObject.transform.parent = transform;
 
-			AudioListener addition = temp.AddComponent<AudioListener>();
+			AudioListener addition = listenerObject.AddComponent<AudioListener>();
 
 			AudioListener refresh = GetComponent<AudioListener>();
 			if(refresh == null)
@@ -281,26 +281,26 @@ public class GlobalAudio : AudioManager
 
 	public void Event_Volume_Music(object pParam)
 	{
-		float tempVolume = (float)pParam;
-		GetChannel(CHANNEL_MUSIC).volume = tempVolume;
+		float volume = (float)pParam;
+		GetChannel(CHANNEL_MUSIC).volume = volume;
 	}
 
 	public void Event_Volume_SFX(object pParam)
 	{
-	    float tmpVolume = (float)pParam;
-		GetChannel(CHANNEL_SFX).volume = tmpVolume;
-		GetChannel(CHANNEL_RUN).volume = tmpVolume;
-		GetChannel(CHANNEL_COIN).volume = tmpVolume;
-		GetChannel(CHANNEL_COIN_TAGGED).volume = tmpVolume;
-		GetChannel(CHANNEL_ZONE).volume = tmpVolume;
-		GetChannel(CHANNEL_FISH).volume = tmpVolume;
-		GetChannel(CHANNEL_FISH_TAG).volume = tmpVolume;
-		GetChannel(CHANNEL_BREATH_METER).volume = tmpVolume;
-		GetChannel(CHANNEL_BIRD).volume = tmpVolume;
-		GetChannel(CHANNEL_PACKAGE).volume = tmpVolume;
-		GetChannel(CHANNEL_AMBIENT).volume = tmpVolume;
-		GetChannel(CHANNEL_BOOSTER).volume = tmpVolume;
-		GetChannel(CHANNEL_CHARACTER).volume = tmpVolume;
-		GetChannel(CHANNEL_MEGLAMOUTH).volume = tmpVolume;
+	    float volume = (float)pParam;
+		GetChannel(CHANNEL_SFX).volume = volume;
+		GetChannel(CHANNEL_RUN).volume = volume;
+		GetChannel(CHANNEL_COIN).volume = volume;
+		GetChannel(CHANNEL_COIN_TAGGED).volume = volume;
+		GetChannel(CHANNEL_ZONE).volume = volume;
+		GetChannel(CHANNEL_FISH).volume = volume;
+		GetChannel(CHANNEL_FISH_TAG).volume = volume;
+		GetChannel(CHANNEL_BREATH_METER).volume = volume;
+		GetChannel(CHANNEL_BIRD).volume = volume;
+		GetChannel(CHANNEL_PACKAGE).volume = volume;
+		GetChannel(CHANNEL_AMBIENT).volume = volume;
+		GetChannel(CHANNEL_BOOSTER).volume = volume;
+		GetChannel(CHANNEL_CHARACTER).volume = volume;
+		GetChannel(CHANNEL_MEGLAMOUTH).volume = volume;
 	}
 }
