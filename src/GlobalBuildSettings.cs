@@ -52,9 +52,9 @@ public class GlobalBuildVariable
 {
 	public string name;
 	public string value;
-    public GlobalBuildVariable(string pName, string pObject)
+    public GlobalBuildVariable(string pName, string pValue)
     {
         name = pName;
-        value = pObject;
+        value = pValue;
     }
 }
