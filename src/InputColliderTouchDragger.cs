@@ -57,20 +57,20 @@ public class InputColliderTouchDragger : MonoBehaviour
 
 	private void Move(Vector3 pPosition, bool pFree)
 	{
-		Vector3 p = target.transform.localPosition;
-		if (rangeX.distance != 0f) p.x = rangeX.Clamp(pPosition.x);
-		else if (pFree) p.x = pPosition.x;
-		if (rangeY.distance != 0f) p.y = rangeY.Clamp(pPosition.y);
-		else if (pFree) p.y = pPosition.y;
-		target.transform.localPosition = p;
+		Vector3 position = target.transform.localPosition;
+		if (rangeX.distance != 0f) position.x = rangeX.Clamp(pPosition.x);
+		else if (pFree) position.x = pPosition.x;
+		if (rangeY.distance != 0f) position.y = rangeY.Clamp(pPosition.y);
+		else if (pFree) position.y = pPosition.y;
+		target.transform.localPosition = position;
 	}
 
 	private Vector3 Position()
 	{
-		Vector3 p = InputHelper.Tap_Position(Mathf.Max(0, InputManager.Collider_IndexFromID(touch.id)));
-		p.z = 0f;
-		p = localCamera.ScreenToWorldPoint(p);
-		return target.transform.parent != null ? target.transform.parent.InverseTransformPoint(p) : p;
+		Vector3 position = InputHelper.Tap_Position(Mathf.Max(0, InputManager.Collider_IndexFromID(touch.id)));
+		position.z = 0f;
+		position = localCamera.ScreenToWorldPoint(position);
+		return target.transform.parent != null ? target.transform.parent.InverseTransformPoint(position) : position;
 	}
 
 	private void Input_Pressed()
