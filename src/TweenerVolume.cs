@@ -15,7 +15,7 @@ public class TweenerVolume : Tweener
 	public override void Lerp(float pRatio)
 	{
 		base.Lerp(pRatio);
-		float r = TweenHelper.Ease(range.from, range.to, ratio, ease);
-		player._audio.volume = r * player.volume;
+		float volume = TweenHelper.Ease(range.from, range.to, ratio, ease);
+		player._audio.volume = volume * player.volume;
 	}
 }
