@@ -22,9 +22,9 @@ public class SpriteMipMapBiasRuntime : MonoBehaviour {
 		}
 		
 		if(_renderer != null && _renderer.sharedMaterial != null && _renderer.sprite != null) {
-			Texture2D texture = _renderer.sprite.texture as Texture2D;
+			Texture2D texture = _renderer.sprite.texture;
 			texture.mipMapBias = bias;
-			_renderer.sharedMaterial.mainTexture = texture as Texture;
+			_renderer.sharedMaterial.mainTexture = texture;
 		}
 	}
 	
