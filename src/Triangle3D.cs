@@ -49,11 +49,8 @@ public class Triangle3D {
 	
 	public float Area() {
 		
-		float area = 0.0f;
-		
 		//Use cross product
-		area = Vector3.Cross(points[1] - points[0], points[2] - points[0]).magnitude * 0.5f;
-		return area;
+		return Vector3.Cross(points[1] - points[0], points[2] - points[0]).magnitude * 0.5f;
 	}
 	
 	/// <summary>
