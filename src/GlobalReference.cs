@@ -63,7 +63,7 @@ public class GlobalReference
 	public static void Init(Game pGame)
 	{
 		Application.targetFrameRate = 60;
-		QualitySettings.vSyncCount = (1);
+		QualitySettings.vSyncCount = 1;
 		game = pGame;
 	}
 
