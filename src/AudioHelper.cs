@@ -52,11 +52,11 @@ public static class AudioHelper
         fileStream.Close();
     }
 
-    public static byte[] Wav_GenerateHeader(int pSampleCount, int pFrequencey, int pChannels = 2, int pBytesPerSample = 2)
+    public static byte[] Wav_GenerateHeader(int pDataSize, int pFrequencey, int pChannels = 2, int pBytesPerSample = 2)
     {
         List<byte> htStream = new List<byte>();
         htStream.AddRange(Encoding.UTF8.GetBytes("RIFF"));
-        htStream.AddRange(BitConverter.GetBytes(pSampleCount - 8 + AudioHelper.WAV_HEADER_SIZE));
+        htStream.AddRange(BitConverter.GetBytes(pDataSize - 8 + AudioHelper.WAV_HEADER_SIZE));
         htStream.AddRange(Encoding.UTF8.GetBytes("WAVE"));
         htStream.AddRange(Encoding.UTF8.GetBytes("fmt "));
         htStream.AddRange(BitConverter.GetBytes(16)); //Chunk Size
@@ -67,18 +67,18 @@ public static class AudioHelper
         htStream.AddRange(BitConverter.GetBytes((Int16)(pChannels * pBytesPerSample))); //Block align
         htStream.AddRange(BitConverter.GetBytes((UInt16)16)); //Bits per sample
         htStream.AddRange(Encoding.UTF8.GetBytes("data"));
-        htStream.AddRange(BitConverter.GetBytes(pSampleCount));
+        htStream.AddRange(BitConverter.GetBytes(pDataSize));
 
         return htStream.ToArray();
     }
 
-    public static void Wav_AdjustHeader(FileStream pStream, int pSampleCount)
+    public static void Wav_AdjustHeader(FileStream pStream, int pDataSize)
     {
         pStream.Position = AudioHelper.WAV_HEADER_POS_CHUNKSIZE;
-        pStream.Write(BitConverter.GetBytes(pSampleCount - 8 + AudioHelper.WAV_HEADER_SIZE), 0, 4);
+        pStream.Write(BitConverter.GetBytes(pDataSize - 8 + AudioHelper.WAV_HEADER_SIZE), 0, 4);
 
         pStream.Position = 40;
-        pStream.Write(BitConverter.GetBytes(pSampleCount), 0, 4);
+        pStream.Write(BitConverter.GetBytes(pDataSize), 0, 4);
     }
 
     public static AudioClip Wav_Load(string pPath, float pMaxTime = 60 * 60)
