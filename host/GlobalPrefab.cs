@@ -172,8 +172,7 @@ public static partial class Scenes
 
 	static AudioClip Sound(string pName, float pLength)
 	{
-		AudioClip clip = AudioClip.Create(pName, (int)(44100 * pLength), 1, 44100, false);
-		return clip;
+		return AudioClip.Create(pName, (int)(44100 * pLength), 1, 44100, false);
 	}
 
 	static GameObject StoreManagerPrefab()
