@@ -63,10 +63,10 @@ public static class Build
 		clip.length = pLength;
 		foreach (string e in pEvents)
 		{
-			string[] p = e.Split('@');
+			string[] parts = e.Split('@');
 			AnimationEvent ev = new AnimationEvent();
-			ev.functionName = p[0];
-			ev.time = p.Length > 1 ? float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture) : pLength;
+			ev.functionName = parts[0];
+			ev.time = parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : pLength;
 			clip.AddEvent(ev);
 		}
 		return clip;

@@ -55,9 +55,9 @@ public class GameHost
 
 	public GameObject Find(string pNameOrPath)
 	{
-		string[] n = pNameOrPath.Split('#');
-		List<GameObject> all = Engine.SceneObjects().Where(o => o.name == n[0] || Path(o) == n[0] || Path(o).EndsWith("/" + n[0])).ToList();
-		GameObject go = n.Length > 1 ? all.Where(o => o.activeInHierarchy).ElementAtOrDefault(int.Parse(n[1])) : all.LastOrDefault(o => o.activeInHierarchy) ?? all.LastOrDefault();
+		string[] parts = pNameOrPath.Split('#');
+		List<GameObject> all = Engine.SceneObjects().Where(o => o.name == parts[0] || Path(o) == parts[0] || Path(o).EndsWith("/" + parts[0])).ToList();
+		GameObject go = parts.Length > 1 ? all.Where(o => o.activeInHierarchy).ElementAtOrDefault(int.Parse(parts[1])) : all.LastOrDefault(o => o.activeInHierarchy) ?? all.LastOrDefault();
 		if (go == null)
 		{
 			throw new ArgumentException("no object " + pNameOrPath);
@@ -243,11 +243,11 @@ public class GameHost
 
 	static bool Covered(GameObject pButton, List<DialogBlocker> pBlockers)
 	{
-		Camera c = UnityHelper.FindCameraUpTree(pButton) ?? Camera.main;
+		Camera buttonCamera = UnityHelper.FindCameraUpTree(pButton) ?? Camera.main;
 		return pBlockers.Any(b =>
 		{
-			Camera m = UnityHelper.FindCameraUpTree(b.gameObject);
-			return m.depth > c.depth || (m == c && b.transform.position.z < pButton.transform.position.z);
+			Camera blockerCamera = UnityHelper.FindCameraUpTree(b.gameObject);
+			return blockerCamera.depth > buttonCamera.depth || (blockerCamera == buttonCamera && b.transform.position.z < pButton.transform.position.z);
 		});
 	}
 
@@ -258,25 +258,25 @@ public class GameHost
 		{
 			return null;
 		}
-		string[] a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		string rest = line.Substring(a[0].Length).Trim();
-		switch (a[0].ToLowerInvariant())
+		string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		string rest = line.Substring(words[0].Length).Trim();
+		switch (words[0].ToLowerInvariant())
 		{
 			case "boot": Boot(); break;
 			case "tap": Tap(rest); break;
-			case "press": if (a.Length == 3 && float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)) Press(new Vector3(x, F(a[2]), 0)); else Press(rest); break;
-			case "move": Move(new Vector3(F(a[1]), F(a[2]), 0)); break;
+			case "press": if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)) Press(new Vector3(x, F(words[2]), 0)); else Press(rest); break;
+			case "move": Move(new Vector3(F(words[1]), F(words[2]), 0)); break;
 			case "release": Release(); break;
-			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), a.Length < 3 || a[2] == "down"); break;
-			case "swipe": Swipe(new Vector3(F(a[1]), F(a[2]), 0), new Vector3(F(a[3]), F(a[4]), 0), a.Length > 5 ? F(a[5]) : 0.1f); break;
-			case "wait": Wait(F(a[1])); break;
+			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length < 3 || words[2] == "down"); break;
+			case "swipe": Swipe(new Vector3(F(words[1]), F(words[2]), 0), new Vector3(F(words[3]), F(words[4]), 0), words.Length > 5 ? F(words[5]) : 0.1f); break;
+			case "wait": Wait(F(words[1])); break;
 			case "type": Type(System.Text.RegularExpressions.Regex.Unescape(rest)); break;
-			case "trigger": Trigger(a[1], a[2]); break;
-			case "anim": AnimationEvent(a[1], a[2]); break;
-			case "event": Event(a[1], rest.Substring(a[1].Length).Trim()); break;
-			case "pause": Pause(a.Length < 2 || a[1] != "off"); break;
+			case "trigger": Trigger(words[1], words[2]); break;
+			case "anim": AnimationEvent(words[1], words[2]); break;
+			case "event": Event(words[1], rest.Substring(words[1].Length).Trim()); break;
+			case "pause": Pause(words.Length < 2 || words[1] != "off"); break;
 			case "screen": return Screen();
-			default: throw new ArgumentException("unknown command: " + a[0]);
+			default: throw new ArgumentException("unknown command: " + words[0]);
 		}
 		return null;
 	}
