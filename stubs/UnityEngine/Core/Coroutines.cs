@@ -92,24 +92,24 @@ namespace UnityEngine
 				foreach (Coroutine p in coroutines.ToArray()) if (p.child == pCoroutine && !p.done) Resume(p);
 				return;
 			}
-			object y = pCoroutine.routine.Current;
-			pCoroutine.wait = y;
+			object yielded = pCoroutine.routine.Current;
+			pCoroutine.wait = yielded;
 			pCoroutine.frame = frameCount;
-			pCoroutine.child = y as Coroutine;
-			pCoroutine.endOfFrame = y is WaitForEndOfFrame;
-			if (y is WaitForSeconds) pCoroutine.until = time + ((WaitForSeconds)y).seconds;
-			else if (y is IEnumerator && !(y is CustomYieldInstruction) && pCoroutine.owner is MonoBehaviour)
-				pCoroutine.child = StartCoroutine((MonoBehaviour)pCoroutine.owner, (IEnumerator)y);
+			pCoroutine.child = yielded as Coroutine;
+			pCoroutine.endOfFrame = yielded is WaitForEndOfFrame;
+			if (yielded is WaitForSeconds) pCoroutine.until = time + ((WaitForSeconds)yielded).seconds;
+			else if (yielded is IEnumerator && !(yielded is CustomYieldInstruction) && pCoroutine.owner is MonoBehaviour)
+				pCoroutine.child = StartCoroutine((MonoBehaviour)pCoroutine.owner, (IEnumerator)yielded);
 		}
 
 		private static bool Ready(Coroutine pCoroutine)
 		{
 			if (pCoroutine.endOfFrame || pCoroutine.frame >= frameCount) return false;
-			object y = pCoroutine.wait;
+			object yielded = pCoroutine.wait;
 			if (pCoroutine.child != null) return pCoroutine.child.done;
-			if (y is WaitForSeconds) return time + EPSILON >= pCoroutine.until;
-			if (y is CustomYieldInstruction) return !((CustomYieldInstruction)y).keepWaiting;
-			if (y is AsyncOperation) return ((AsyncOperation)y).isDone;
+			if (yielded is WaitForSeconds) return time + EPSILON >= pCoroutine.until;
+			if (yielded is CustomYieldInstruction) return !((CustomYieldInstruction)yielded).keepWaiting;
+			if (yielded is AsyncOperation) return ((AsyncOperation)yielded).isDone;
 			return true;
 		}
 
