@@ -146,12 +146,12 @@ public class DataPlayer
             new DataPlayerCharacter("Character_LumberjackGirl", new string[]{"lumberjack_girl_costume_00"})
         });
 
-        DataLevelUnlockRewards index = new DataLevelUnlockRewards();
-        rewards.Add(index);
-        index = new DataLevelUnlockRewards();
-        rewards.Add(index);
-        index = new DataLevelUnlockRewards();
-        rewards.Add(index);
+        DataLevelUnlockRewards reward = new DataLevelUnlockRewards();
+        rewards.Add(reward);
+        reward = new DataLevelUnlockRewards();
+        rewards.Add(reward);
+        reward = new DataLevelUnlockRewards();
+        rewards.Add(reward);
     }
 
     public void Integrify()
@@ -161,20 +161,20 @@ public class DataPlayer
     public bool ShouldGiveReward()
     {
         rewardCounter++;
-        bool index;
+        bool giveReward;
         if (rewardCounter >= REWARDTHRESHOLD)
         {
             rewardCounter = 0;
-            index = true;
+            giveReward = true;
         }
         else
         {
-            index = false;
+            giveReward = false;
         }
 
         GlobalReference.data.Save();
 
-        return index;
+        return giveReward;
     }
    
 
@@ -204,13 +204,13 @@ public class DataPlayer
     private void UpdateDistance()
     {
         int index;
-        int num = 0;
+        int total = 0;
 
         for (index = 0; index < GlobalReference.data.runDistances.runDistance.Count; index++)
         {
-            num += GlobalReference.data.runDistances.runDistance[index].distanceRun;
+            total += GlobalReference.data.runDistances.runDistance[index].distanceRun;
         }
-        totalDistanceRun = num;
+        totalDistanceRun = total;
 
         if (FacebookCombo.isSessionValid())
         {
@@ -249,8 +249,8 @@ public class DataPlayer
             {
                 if (pChars.characters[i].owned)
                 {
-                    DataPlayerCharacter index = pPlayer.characters.Find(oFind => { return oFind.uid == pChars.characters[i].uid; });
-                    if (index == null) index = pPlayer.Characters_Add(pChars.characters[i].uid);
+                    DataPlayerCharacter playerCharacter = pPlayer.characters.Find(oFind => { return oFind.uid == pChars.characters[i].uid; });
+                    if (playerCharacter == null) playerCharacter = pPlayer.Characters_Add(pChars.characters[i].uid);
 
                     for (int j = 0; j < pChars.characters[i].costumes.Count; j++)
                     {
@@ -258,9 +258,9 @@ public class DataPlayer
 
                         if (pChars.characters[i].costumes[j].owned)
                         {
-                            if (!index.costumes.Contains(pChars.characters[i].costumes[j].uid))
+                            if (!playerCharacter.costumes.Contains(pChars.characters[i].costumes[j].uid))
                             {
-                                index.costumes.Add(pChars.characters[i].costumes[j].uid);
+                                playerCharacter.costumes.Add(pChars.characters[i].costumes[j].uid);
                             }
                         }
                     }
@@ -280,24 +280,24 @@ public class DataPlayer
 
     public DataPlayerCharacter Characters_Add(string pCharacterUID)
     {
-        DataCharacter index = GlobalReference.data.characters.characters.Find(oFind => { return oFind.uid == pCharacterUID; });
-        DataPlayerCharacter f = characters.Find(oFind => { return oFind.uid == pCharacterUID; });
+        DataCharacter character = GlobalReference.data.characters.characters.Find(oFind => { return oFind.uid == pCharacterUID; });
+        DataPlayerCharacter playerCharacter = characters.Find(oFind => { return oFind.uid == pCharacterUID; });
 
-        if (f == null && index != null)
+        if (playerCharacter == null && character != null)
         {
-            f = new DataPlayerCharacter(index.uid, new string[] { index.costumeDefault });
-            characters.Add(f);
+            playerCharacter = new DataPlayerCharacter(character.uid, new string[] { character.costumeDefault });
+            characters.Add(playerCharacter);
         }
 
-        return f;
+        return playerCharacter;
     }
     public void Characters_AddCostume(string pCharacterUID, string pCostumeUID)
     {
-        DataPlayerCharacter index = GlobalReference.data.player.characters.Find(oFind => { return oFind.uid == pCharacterUID; });
+        DataPlayerCharacter playerCharacter = GlobalReference.data.player.characters.Find(oFind => { return oFind.uid == pCharacterUID; });
 
-        if (index != null && !index.costumes.Contains(pCostumeUID))
+        if (playerCharacter != null && !playerCharacter.costumes.Contains(pCostumeUID))
         {
-            index.costumes.Add(pCostumeUID);
+            playerCharacter.costumes.Add(pCostumeUID);
         }
     }
 
@@ -362,22 +362,22 @@ public class DataPlayer
 
         for (int i = returnInsentiveIndex + 1; i < GlobalReference.data.returnInsentives.Count; i++)
         {
-            string index = "";
-            DataReturnInsentive e = GlobalReference.data.returnInsentives[i];
-            index = e.notificationDescription;
+            string message = "";
+            DataReturnInsentive insentive = GlobalReference.data.returnInsentives[i];
+            message = insentive.notificationDescription;
 
-            if (e.offerDuration > 0)
+            if (insentive.offerDuration > 0)
             {
-                System.DateTime v = System.DateTime.Now;
-                v = v.AddMinutes(e.offerStartTime + e.offerDuration);
-                index += "\nOffer ends on " + v.ToString("dd MMM HH:mm:ss");
+                System.DateTime offerEnd = System.DateTime.Now;
+                offerEnd = offerEnd.AddMinutes(insentive.offerStartTime + insentive.offerDuration);
+                message += "\nOffer ends on " + offerEnd.ToString("dd MMM HH:mm:ss");
             }
 
             NativeToolkit.ScheduleLocalNotification(
-                e.notificationTitle,
-                index,
+                insentive.notificationTitle,
+                message,
                 UnityEngine.Random.Range(1, 9999),
-                e.offerStartTime,
+                insentive.offerStartTime,
                 "default_sound",
                 false,
                 "ic_notification",
@@ -415,9 +415,9 @@ public class DataPlayer
         if (returnInsentivePreviousIndex != returnInsentiveIndex)
         {
             returnInsentivePreviousIndex = returnInsentiveIndex;
-            GlobalDialog_ReturnInsentive index = GlobalReference.dialogs.Open("REWARD INSENTIVE") as GlobalDialog_ReturnInsentive;
+            GlobalDialog_ReturnInsentive dialog = GlobalReference.dialogs.Open("REWARD INSENTIVE") as GlobalDialog_ReturnInsentive;
 
-            index.Set(GlobalReference.data.returnInsentives[returnInsentiveIndex]);
+            dialog.Set(GlobalReference.data.returnInsentives[returnInsentiveIndex]);
         }
     }
 
