@@ -214,7 +214,7 @@ public class DataPlayer
 
         if (FacebookCombo.isSessionValid())
         {
-            FaceBookScorePostManager.instance.SetUserHighScore(Mathf.RoundToInt((float)totalDistanceRun));
+            FaceBookScorePostManager.instance.SetUserHighScore(Mathf.RoundToInt(totalDistanceRun));
         }
     }
 
@@ -334,7 +334,7 @@ public class DataPlayer
     {
         if (rateTheGameShow >= 0 && rateTheGameShow < RATETHEGAME_MAX)
         {
-            var index = GlobalReference.dialogs.Open("RATE") as GlobalDialog_RateTheGame;
+            GlobalReference.dialogs.Open("RATE");
             rateTheGameShow++;
             GlobalReference.data.Save();
         }
