@@ -57,16 +57,16 @@ public class DataManager : MonoBehaviour
 
 	private void Load()
 	{
-		GameData index = serializerData.Deserialize(new StringReader((Resources.Load(RESOURCE_DATA) as TextAsset).text)) as GameData;
+		GameData bundled = serializerData.Deserialize(new StringReader((Resources.Load(RESOURCE_DATA) as TextAsset).text)) as GameData;
 
-		store = index.store;
-		characters = index.characters;
-		objectives = index.objectives;
-		fishTypes = index.fishTypes;
-		returnInsentives = index.returnInsentives;
-		levels = index.levels;
-		abilities = index.abilities;
-		runDistances = index.runDistances;
+		store = bundled.store;
+		characters = bundled.characters;
+		objectives = bundled.objectives;
+		fishTypes = bundled.fishTypes;
+		returnInsentives = bundled.returnInsentives;
+		levels = bundled.levels;
+		abilities = bundled.abilities;
+		runDistances = bundled.runDistances;
 
 		GameData save = Read(FILE_PLAYER, serializerData) as GameData;
 		if (save != null)
