@@ -13,7 +13,7 @@ public class AbilityRibbonManager : MonoBehaviour
 	private AbilityRibbon alignementRibbon;
 	private List<AbilityRibbon> oAlignees = new List<AbilityRibbon>();
 	
-	private GameObject oAbilityRibbon;
+	private GameObject ribbonPrefab;
 	
 	private bool coinRibbonLoaded;
 	private bool tankRibbonLoaded;
@@ -24,12 +24,12 @@ public class AbilityRibbonManager : MonoBehaviour
 		numEquipedAbilities = GetNumAbilities();
 		if(numEquipedAbilities > 0) 
 		{
-			oAbilityRibbon = Resources.Load(RIBBON_PATH) as GameObject;
+			ribbonPrefab = Resources.Load(RIBBON_PATH) as GameObject;
 		}
 		
 		for (int i = 0; i < numEquipedAbilities; i++)
 		{
-			AbilityRibbon ribbon = (GameObject.Instantiate(oAbilityRibbon) as GameObject).GetComponent<AbilityRibbon>();
+			AbilityRibbon ribbon = (GameObject.Instantiate(ribbonPrefab) as GameObject).GetComponent<AbilityRibbon>();
 			ribbon.transform.parent = transform;
 			ribbon.transform.localPosition = new Vector3(0, 0, -5);
 			
@@ -80,11 +80,11 @@ public class AbilityRibbonManager : MonoBehaviour
 	
 	private int GetNumAbilities()
 	{
-		int num = 0;
-		if(GlobalReference.data.player.coin != null) num++;
-		if(GlobalReference.data.player.air != null) num++;
-		if(GlobalReference.data.player.boot != null) num++;
+		int count = 0;
+		if(GlobalReference.data.player.coin != null) count++;
+		if(GlobalReference.data.player.air != null) count++;
+		if(GlobalReference.data.player.boot != null) count++;
 
-		return num;
+		return count;
 	}
 }
