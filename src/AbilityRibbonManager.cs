@@ -29,7 +29,7 @@ public class AbilityRibbonManager : MonoBehaviour
 		
 		for (int i = 0; i < numEquipedAbilities; i++)
 		{
-			AbilityRibbon ribbon = (GameObject.Instantiate(ribbonPrefab) as GameObject).GetComponent<AbilityRibbon>();
+			AbilityRibbon ribbon = GameObject.Instantiate(ribbonPrefab).GetComponent<AbilityRibbon>();
 			ribbon.transform.parent = transform;
 			ribbon.transform.localPosition = new Vector3(0, 0, -5);
 			
