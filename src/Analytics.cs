@@ -50,9 +50,9 @@ public static class Analytics
 		Debug.Log("Analytics : " + category + " : " + action + " : " + label);
 	}
 
-	public static void Submit_Event_WithValue(string pCategory, string pAction, int pValue, string fParam)
+	public static void Submit_Event_WithValue(string pCategory, string pAction, int pValue, string pLabel)
 	{
-		Debug.Log("Analytics : " + pCategory + " : " + pAction + " : " + pValue + " : " + fParam);
+		Debug.Log("Analytics : " + pCategory + " : " + pAction + " : " + pValue + " : " + pLabel);
 	}
 
 	public static void Submit_Event_First_Occurence(string pCategory, string pAction, string pLabel, string pKey)

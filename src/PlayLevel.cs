@@ -636,7 +636,7 @@ public class PlayLevel : MonoBehaviour
 
 		Analytics.gameStarts++;
 		
-		Analytics.Submit_Event_WithValue("HUD/ NAVIGATION", "TimeSpent_Play", System.Convert.ToInt32(Analytics.GameAreaTimer),  fParam: "Session : " + GlobalReference.data.player.launchCount + "Visit: " + Analytics.gameStarts);
+		Analytics.Submit_Event_WithValue("HUD/ NAVIGATION", "TimeSpent_Play", System.Convert.ToInt32(Analytics.GameAreaTimer),  pLabel: "Session : " + GlobalReference.data.player.launchCount + "Visit: " + Analytics.gameStarts);
 
 		StopAmbientEnvironmentTrack();
 		
@@ -1077,7 +1077,7 @@ public class PlayLevel : MonoBehaviour
 			noAdOnly = 0;
 		}
 		
-		Analytics.Submit_Event_WithValue("HUD/ NAVIGATION", "Nav / GameEntered", noAdOnly,  fParam: launchCount.ToString());
+		Analytics.Submit_Event_WithValue("HUD/ NAVIGATION", "Nav / GameEntered", noAdOnly,  pLabel: launchCount.ToString());
 	}
 
 	
