@@ -180,9 +180,9 @@ public static class CurrencyHelper
     public static string FormatPurchaseCurrency(string pThreeDigitCode, string pPrice)
     {
         string template = pThreeDigitCode.ToUpper() + " " + pPrice;
-        List<PurchaseCurrency> temp = new List<PurchaseCurrency>(PURCHASE_CURRENCIES);
-        int index = temp.FindIndex(oFind => (oFind.code.ToUpper() == pThreeDigitCode.ToUpper()));
-        if(index >= 0) template = temp[index].prefix + pPrice + temp[index].suffix;
+        List<PurchaseCurrency> currencies = new List<PurchaseCurrency>(PURCHASE_CURRENCIES);
+        int index = currencies.FindIndex(oFind => (oFind.code.ToUpper() == pThreeDigitCode.ToUpper()));
+        if(index >= 0) template = currencies[index].prefix + pPrice + currencies[index].suffix;
 
         return template;
     }
