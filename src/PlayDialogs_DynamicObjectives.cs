@@ -63,23 +63,23 @@ public class PlayDialogs_DynamicObjectives : Dialog
 
     private void SetupObjectives()
     {
-        List<DataPlayerObjective> tempObj = GlobalReference.data.player.objectives.FindAll(delegate(DataPlayerObjective oFind) { return !oFind.completed; });
+        List<DataPlayerObjective> incomplete = GlobalReference.data.player.objectives.FindAll(delegate(DataPlayerObjective oFind) { return !oFind.completed; });
 
-        for (int i = 0; i < tempObj.Count; i++)
+        for (int i = 0; i < incomplete.Count; i++)
         {
-            RenderObjectives(tempObj[i]);
+            RenderObjectives(incomplete[i]);
         }
     }
 
     private void SetupSpecificObjectives(int pIndex)
     {
-        List<DataPlayerObjective> tempObj = GlobalReference.data.player.objectives.FindAll(delegate(DataPlayerObjective oFind) { return !oFind.completed; });
+        List<DataPlayerObjective> incomplete = GlobalReference.data.player.objectives.FindAll(delegate(DataPlayerObjective oFind) { return !oFind.completed; });
 
-        for (int i = 0; i < tempObj.Count; i++)
+        for (int i = 0; i < incomplete.Count; i++)
         {
-            if (tempObj[i].order == pIndex)
+            if (incomplete[i].order == pIndex)
             {
-                RenderObjectives(tempObj[i]);
+                RenderObjectives(incomplete[i]);
                 break;
             }
         }
