@@ -256,7 +256,7 @@ public class GlobalDialog_Store : Dialog
     {
         AbilitiesItem ability = GlobalReference.storeManager.RenderAbilities(rendered);
         ability.gameObject.transform.parent = dragger.target.transform;
-        ability.gameObject.transform.localPosition = new Vector3(new Vector3(ITEMXPOSITION * rendered, 0f, 0f).x, new Vector3(ITEMXPOSITION * rendered, 0f, 0f).y, new Vector3(ITEMXPOSITION * rendered, 0f, 0f).z);
+        ability.gameObject.transform.localPosition = new Vector3(ITEMXPOSITION * rendered, ITEMYPOSITION, ITEMZPOSITION);
 
         rendered++;
     }
@@ -280,7 +280,7 @@ public class GlobalDialog_Store : Dialog
     {
         CostumeItem costume = GlobalReference.storeManager.RenderCostumes(rendered);
         costume.gameObject.transform.parent = dragger.target.transform;
-        costume.gameObject.transform.localPosition = new Vector3(new Vector3(ITEMXPOSITION * rendered, 0f, 0f).x, new Vector3(ITEMXPOSITION * rendered, 0f, 0f).y, new Vector3(ITEMXPOSITION * rendered, 0f, 0f).z);
+        costume.gameObject.transform.localPosition = new Vector3(ITEMXPOSITION * rendered, ITEMYPOSITION, ITEMZPOSITION);
 
         rendered++;
     }
@@ -304,7 +304,7 @@ public class GlobalDialog_Store : Dialog
     {
         CharacterItem character = GlobalReference.storeManager.RenderCharacter(rendered);
         character.gameObject.transform.parent = dragger.target.transform;
-        character.gameObject.transform.localPosition = new Vector3(new Vector3(ITEMXPOSITION * rendered, 0f, 0f).x, new Vector3(ITEMXPOSITION * rendered, 0f, 0f).y, new Vector3(ITEMXPOSITION * rendered, 0f, 0f).z);
+        character.gameObject.transform.localPosition = new Vector3(ITEMXPOSITION * rendered, ITEMYPOSITION, ITEMZPOSITION);
 
         rendered++;
     }
