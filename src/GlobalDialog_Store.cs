@@ -429,8 +429,8 @@ public class GlobalDialog_Store : Dialog
 
         if (pCaller != null)
         {
-            InputColliderTouchButton t = pCaller.GetComponent<InputColliderTouchButton>();
-            section = (Section)buttonCategories.IndexOf(t);
+            InputColliderTouchButton button = pCaller.GetComponent<InputColliderTouchButton>();
+            section = (Section)buttonCategories.IndexOf(button);
         }
 
         if (section == Section.Abilities)
