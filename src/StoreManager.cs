@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using System.Collections.Generic;
 using UnityEngine;
 using P31RestKit;
 using System.Linq;
