@@ -353,12 +353,12 @@ public class StoreManager : MonoBehaviour
 		return oItem;
 	}
 
-	public void SetSelectedAbility(AbilitiesItem pData)
+	public void SetSelectedAbility(AbilitiesItem pItem)
 	{
-		selectedItem = pData;
+		selectedItem = pItem;
 		for(int i = 0; i < storeItemsAbilities.Count; i++)
 		{
-			if(storeItemsAbilities[i].data == pData.data)
+			if(storeItemsAbilities[i].data == pItem.data)
 			{
 				storeItemsAbilities[i].Selected(true);
 			}
@@ -367,7 +367,7 @@ public class StoreManager : MonoBehaviour
 				storeItemsAbilities[i].Selected(false);
 			}
 		}
-		if (pData.equipable)
+		if (pItem.equipable)
 		{
 
         }
@@ -377,7 +377,7 @@ public class StoreManager : MonoBehaviour
 		}
 		if (storeDialog != null)
 		{
-			storeDialog.SetDescription(pData.data.name, pData.data.description);
+			storeDialog.SetDescription(pItem.data.name, pItem.data.description);
 		}
 
 	}
@@ -452,12 +452,12 @@ public class StoreManager : MonoBehaviour
 		}
 	}
 
-	public void SetSelectedCostume(CostumeItem pData)
+	public void SetSelectedCostume(CostumeItem pItem)
 	{
-		selectedItem = pData;
+		selectedItem = pItem;
 		for(int i = 0; i < storeItemsCostumes.Count; i++)
 		{
-			if(storeItemsCostumes[i].data == pData.data)
+			if(storeItemsCostumes[i].data == pItem.data)
 			{
 
 				storeItemsCostumes[i].Selected(true);
@@ -467,10 +467,10 @@ public class StoreManager : MonoBehaviour
 				storeItemsCostumes[i].Selected(false);
 			}
 		}
-		PlayGlobal.characterManager.SetCharacterCostume(pData.data.CostumeNumber);
+		PlayGlobal.characterManager.SetCharacterCostume(pItem.data.CostumeNumber);
 		if (storeDialog != null)
 		{
-			storeDialog.SetDescription(pData.data.name, pData.data.description);
+			storeDialog.SetDescription(pItem.data.name, pItem.data.description);
 		}
 
 		for (int i = 0; i < storeItemsCostumes.Count; i++)
@@ -521,12 +521,12 @@ public class StoreManager : MonoBehaviour
 		}
 	}
 
-	public void SetSelectedCharacter(CharacterItem pData)
+	public void SetSelectedCharacter(CharacterItem pItem)
 	{
-		selectedItem = pData;
+		selectedItem = pItem;
 		for(int i = 0; i < storeItemsCharacters.Count; i++)
 		{
-			if(storeItemsCharacters[i].data == pData.data)
+			if(storeItemsCharacters[i].data == pItem.data)
 			{
 				storeItemsCharacters[i].Selected(true);
 			}
@@ -537,7 +537,7 @@ public class StoreManager : MonoBehaviour
 		}
 		for(int i = 0; i < dataItemsCharacters.Count; i++)
 		{
-			if(pData.data.uid == dataItemsCharacters[i].uid)
+			if(pItem.data.uid == dataItemsCharacters[i].uid)
 			{
 				PlayGlobal.characterManager.LoadCharacter(i);
 				PlayGlobal.characterManager.SetCharacterCostume(dataItemsCharacters[i].costumes[0].CostumeNumber);
@@ -547,10 +547,10 @@ public class StoreManager : MonoBehaviour
 
 		if (storeDialog != null)
 		{
-			storeDialog.SetDescription(pData.data.name, pData.data.description);
+			storeDialog.SetDescription(pItem.data.name, pItem.data.description);
 		}
 
-		if (pData.dataPlayer != null)
+		if (pItem.dataPlayer != null)
 		{
 			PlayGlobal.characterManager.Save();
 			for (int i = 0; i < storeItemsCharacters.Count; i ++)
