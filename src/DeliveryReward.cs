@@ -238,11 +238,11 @@ public class DeliveryReward : MonoBehaviour
 
     private void Event_Paused(object pParam)
     {
-        bool index = (bool)pParam;
+        bool isPaused = (bool)pParam;
 
         if (birdAnimator != null)
         {
-            if (index)
+            if (isPaused)
             {
                 birdAnimator.speed = 0.0f;
             }
