@@ -113,9 +113,9 @@ public class BomberBomb : MonoBehaviour
         Events_Clear();
     }
 
-    public void SetDropping(bool pBool)
+    public void SetDropping(bool pDropping)
     {
-        dropping = pBool;
+        dropping = pDropping;
     }
 
     public void Set(FishBomber.Lanes pLane)
@@ -166,8 +166,8 @@ public class BomberBomb : MonoBehaviour
 
     protected virtual void Event_Paused(object pParam)
     {
-        bool paramBool = (bool)pParam;
-        if (paramBool)
+        bool isPaused = (bool)pParam;
+        if (isPaused)
         {
             animator.speed = 0;
         }
