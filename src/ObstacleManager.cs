@@ -484,7 +484,7 @@ public class ObstacleManager : MonoBehaviour
     {
         // start wave
         int i = 0;
-        bool f = false;
+        bool found = false;
 
         if (introWaves.Count > 0)
         {
@@ -493,12 +493,12 @@ public class ObstacleManager : MonoBehaviour
             {
                 if (specificObstacle.resource == introWaves[i].name)
                 {
-                    f = true;
+                    found = true;
                     break;
                 }
             }
 
-            if (f)
+            if (found)
             {
                 // reset distance tracker
                 difficultyTriggerCheck = 0.0f;
@@ -777,7 +777,7 @@ public class ObstacleManager : MonoBehaviour
     {
         int j;
 		int i;
-        bool f = false;
+        bool found = false;
 
         // find the obstacle in the difficulty
 		for (i = 0; i < levels.levels[levelIndex].tiers[tierIndex].difficulties[pDifficultyIndex].obstacles.Count; i++)
@@ -787,18 +787,18 @@ public class ObstacleManager : MonoBehaviour
             {
 				if (levels.levels[levelIndex].tiers[tierIndex].difficulties[pDifficultyIndex].obstacles[i].resource == GlobalReference.data.fishTypes[j].resource && GlobalReference.data.player.totalDistanceRun >= GlobalReference.data.fishTypes[j].globalUnlockDistance)
                 {
-                    f = true;
+                    found = true;
                     break;
                 }
             }
 
-            if (f)
+            if (found)
             {
                 break;
             }
         }
 
-        return f;
+        return found;
     }
     #region Work stuff
     private void SetObstaclePool() // set the percentages by spawning a multiple of the same resource adjusting to spawn percentage
