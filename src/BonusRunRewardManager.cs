@@ -141,7 +141,7 @@ public class BonusRunRewardManager : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
 
-        BonusRunRewardFormation oCoinFormation = ((GameObject)Instantiate(pFormation)).GetComponent<BonusRunRewardFormation>();
+        BonusRunRewardFormation oCoinFormation = Instantiate(pFormation).GetComponent<BonusRunRewardFormation>();
 
         _formationPosition.y = Random.Range(-150, 150);
 

@@ -1030,7 +1030,7 @@ public class ObstacleManager : MonoBehaviour
 
     private void InstantiateFish(Obstacles pFishType)
     {
-        Fish fish = ((GameObject)Instantiate(assetSources[pFishType.resource])).GetComponent<Fish>();
+        Fish fish = Instantiate(assetSources[pFishType.resource]).GetComponent<Fish>();
         fish.transform.parent = fishManager.transform;
         fish.transform.localPosition = Vector3.zero;
         fishes.Add(fish);
@@ -1137,7 +1137,7 @@ public class ObstacleManager : MonoBehaviour
 
         if (fish != null)
         {
-            secondFish = ((GameObject)Instantiate(assetSources[fish.resource])).GetComponent<Fish>();
+            secondFish = Instantiate(assetSources[fish.resource]).GetComponent<Fish>();
             secondFish.transform.parent = fishManager.transform;
             secondFish.transform.localPosition = Vector3.zero;
             fishes.Add(secondFish);
@@ -1234,7 +1234,7 @@ public class ObstacleManager : MonoBehaviour
 
             if (fish != null)
             {
-                secondFish = ((GameObject)Instantiate(assetSources[fish.resource])).GetComponent<Fish>();
+                secondFish = Instantiate(assetSources[fish.resource]).GetComponent<Fish>();
                 secondFish.transform.parent = fishManager.transform;
                 secondFish.transform.localPosition = Vector3.zero;
                 fishes.Add(secondFish);
@@ -1327,7 +1327,7 @@ public class ObstacleManager : MonoBehaviour
 
         if (fish != null)
         {
-            secondFish = ((GameObject)Instantiate(assetSources[fish.resource])).GetComponent<Fish>();
+            secondFish = Instantiate(assetSources[fish.resource]).GetComponent<Fish>();
             secondFish.transform.parent = fishManager.transform;
             secondFish.transform.localPosition = Vector3.zero;
             fishes.Add(secondFish);
@@ -1422,7 +1422,7 @@ public class ObstacleManager : MonoBehaviour
 
             if (fish != null)
             {
-                secondFish = ((GameObject)Instantiate(assetSources[fish.resource])).GetComponent<Fish>();
+                secondFish = Instantiate(assetSources[fish.resource]).GetComponent<Fish>();
                 secondFish.transform.parent = fishManager.transform;
                 secondFish.transform.localPosition = Vector3.zero;
                 fishes.Add(secondFish);
@@ -1457,7 +1457,7 @@ public class ObstacleManager : MonoBehaviour
 
     public void InstantiateSpecificFish(Obstacles pObstacle)
     {
-        Fish fish = ((GameObject)Instantiate(assetSources[pObstacle.resource])).GetComponentInChildren<Fish>();
+        Fish fish = Instantiate(assetSources[pObstacle.resource]).GetComponentInChildren<Fish>();
         StartCoroutine(ShowMessage(pObstacle.resource));
         fish.transform.parent = fishManager.transform;
         fish.transform.localPosition = Vector3.zero;
