@@ -666,10 +666,7 @@ public class ObstacleManager : MonoBehaviour
     #region Difficulty Generator
     private int GenerateTierIndex()
     {
-        int tierIndex = 0;
-		tierIndex = Random.Range(0, levels.levels[levelIndex].tiers.Count);
-
-        return tierIndex;
+        return Random.Range(0, levels.levels[levelIndex].tiers.Count);
     }
 
     private void ForceTierChange()
