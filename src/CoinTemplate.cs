@@ -54,7 +54,7 @@ public class CoinTemplate : MonoBehaviour
                 break;
         }
 
-        coin = Instantiate(newCoinToHold) as GameObject;
+        coin = Instantiate(newCoinToHold);
         coin.transform.parent = PlayGlobal.collectiblesManager.transform;
         coin.name = coinName;
 

@@ -111,7 +111,7 @@ public class CollectiblesManager : MonoBehaviour
 
         GameObject graphicToLoad = Resources.Load(PATH_Zone_Graphic) as GameObject;
         Vector3 vectorToSpawnGraphic = new Vector3(90000, 90000, 0);
-        GameObject offScreenGraphic = Instantiate(graphicToLoad, vectorToSpawnGraphic, Quaternion.identity) as GameObject;
+        GameObject offScreenGraphic = Instantiate(graphicToLoad, vectorToSpawnGraphic, Quaternion.identity);
         if (offScreenGraphic != null) { Destroy(offScreenGraphic, 0.1f); }
     }
 
@@ -194,7 +194,7 @@ public class CollectiblesManager : MonoBehaviour
             coinSpawnTimer = 0;
             int rndValue = UnityEngine.Random.Range(0, coinPrefabNames.Length);
             coinPrefabValue = rndValue;
-            GameObject spawnPrefab = Instantiate(coinPrefabNames[rndValue] as GameObject) as GameObject;
+            GameObject spawnPrefab = Instantiate(coinPrefabNames[rndValue] as GameObject);
             if (spawnPrefab != null)
             {
                 CollectiblesFormation formationManager = spawnPrefab.AddComponent<CollectiblesFormation>();
@@ -374,7 +374,7 @@ public class CollectiblesManager : MonoBehaviour
                 lastProceduralZoneNumberCheckedAgainst = currentDistance;
 
 
-                GameObject spawnPrefab = Instantiate(zoneSource) as GameObject;
+                GameObject spawnPrefab = Instantiate(zoneSource);
                 spawnPrefab.transform.parent = PlayGlobal.collectiblesManager.transform;
                 activeZonePrefabs.Add(spawnPrefab);
 
@@ -410,7 +410,7 @@ public class CollectiblesManager : MonoBehaviour
                 else
                 {
                     int randomAngleNum = UnityEngine.Random.Range(0, newZone.ranges.Length);
-                    float minAngle = (float)newZone.ranges[randomAngleNum].x;
+                    float minAngle = newZone.ranges[randomAngleNum].x;
                     zoneVector = new Vector3(0, 0, minAngle);
                     spawnPrefab.transform.localEulerAngles = zoneVector;
                     prefabScript.SetMovingZoneParameters(newZone.speed, newZone.ranges[randomAngleNum].y, newZone.ranges[randomAngleNum].x, true);
@@ -472,7 +472,7 @@ public class CollectiblesManager : MonoBehaviour
     int GetZoneValue(int ZoneDifficulty = 0, int zoneMovement = 0, int zoneTypeMultiple = 1)
     {
         int gameZoneDifficulty = ZoneDifficulty + zoneMovement;
-        int zoneValue = (int)(gameZoneDifficulty * zoneTypeMultiple);
+        int zoneValue = gameZoneDifficulty * zoneTypeMultiple;
 
         int actualZoneValue = 0;
         switch (zoneValue)
