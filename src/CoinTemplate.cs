@@ -34,27 +34,27 @@ public class CoinTemplate : MonoBehaviour
     public void SetCoinProperties(int pCoinType)
     {
         GameObject coin = null;
-        GameObject newCoinToHold = null;
+        GameObject coinPrefab = null;
 
         switch (pCoinType)
         {
             case 1:
-                newCoinToHold = PlayGlobal.collectiblesManager.coin_1X;
+                coinPrefab = PlayGlobal.collectiblesManager.coin_1X;
                 coinName = "1Xcoin";
                 break;
 
             case 5:
-                newCoinToHold = PlayGlobal.collectiblesManager.coin_5X;
+                coinPrefab = PlayGlobal.collectiblesManager.coin_5X;
                 coinName = "5Xcoin";
                 break;
 
             case 10:
-                newCoinToHold = PlayGlobal.collectiblesManager.coin_10X;
+                coinPrefab = PlayGlobal.collectiblesManager.coin_10X;
                 coinName = "10Xcoin";
                 break;
         }
 
-        coin = Instantiate(newCoinToHold);
+        coin = Instantiate(coinPrefab);
         coin.transform.parent = PlayGlobal.collectiblesManager.transform;
         coin.name = coinName;
 
