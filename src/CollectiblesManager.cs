@@ -41,7 +41,7 @@ public class CollectiblesManager : MonoBehaviour
 
 
 
-    object[] coinPrefabNames = new object[] { };
+    object[] coinPrefabs = new object[] { };
     object[] ZonePrefabNames = new object[] { };
 
     GameObject zoneSource;
@@ -94,7 +94,7 @@ public class CollectiblesManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        coinPrefabNames = Resources.LoadAll(PATH_Coins_Multiple);
+        coinPrefabs = Resources.LoadAll(PATH_Coins_Multiple);
 
         zoneSource = Resources.Load("Collectibles/Zones/MediumZone") as GameObject;
 
@@ -192,9 +192,9 @@ public class CollectiblesManager : MonoBehaviour
         if (coinSpawnTimer > Coins_Spawn_Every_X_Seconds)
         {
             coinSpawnTimer = 0;
-            int rndValue = UnityEngine.Random.Range(0, coinPrefabNames.Length);
+            int rndValue = UnityEngine.Random.Range(0, coinPrefabs.Length);
             coinPrefabValue = rndValue;
-            GameObject spawnPrefab = Instantiate(coinPrefabNames[rndValue] as GameObject);
+            GameObject spawnPrefab = Instantiate(coinPrefabs[rndValue] as GameObject);
             if (spawnPrefab != null)
             {
                 CollectiblesFormation formationManager = spawnPrefab.AddComponent<CollectiblesFormation>();
