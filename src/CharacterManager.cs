@@ -193,8 +193,8 @@ public class CharacterManager : MonoBehaviour
 
             character.PositionFish();
 
-            FishAttachable fa = pFish as FishAttachable;
-            fa.fishAnimator.SetTrigger("Attached");
+            FishAttachable attachable = pFish as FishAttachable;
+            attachable.fishAnimator.SetTrigger("Attached");
 
             AdjustMaxGravity();
         }
