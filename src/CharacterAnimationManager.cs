@@ -48,21 +48,21 @@ public class CharacterAnimationManager : MonoBehaviour {
 
     void ParseNodes(Transform pAnimation, Transform pPhysics)
     {
-        AnimationNode root;
+        AnimationNode node;
 
-        root = new AnimationNode(pAnimation, pPhysics);
-        nodes.Add(root);
+        node = new AnimationNode(pAnimation, pPhysics);
+        nodes.Add(node);
 
         List<Transform> animationChildren = new List<Transform>(pAnimation.GetComponentsInChildren<Transform>(true));
         List<Transform> physicsChildren = new List<Transform>(pPhysics.GetComponentsInChildren<Transform>(true));
 
         for (int i = 0; i < animationChildren.Count; i++)
         {
-            Transform pFind = physicsChildren.Find(oFind => oFind.name == animationChildren[i].name);
-            if (pFind != null)
+            Transform physicsChild = physicsChildren.Find(oFind => oFind.name == animationChildren[i].name);
+            if (physicsChild != null)
             {
-                root = new AnimationNode(animationChildren[i], pFind);
-                nodes.Add(root);
+                node = new AnimationNode(animationChildren[i], physicsChild);
+                nodes.Add(node);
             }
         }
     }
