@@ -4,7 +4,7 @@ public class BonusLevelManager : MonoBehaviour
 {
 	public BonusRunRewardManager bonusRewardManager;
 
-	private float slowUpdateTime = 0;
+	private float slowUpdateTimer = 0;
 	private float bonusrunTime = 0f;
 
 	[HideInInspector]
@@ -13,7 +13,7 @@ public class BonusLevelManager : MonoBehaviour
 
 	private float bunusTimeLeft = 10;
 
-	float slowUpdateTimer = 1;
+	float slowUpdateInterval = 1;
 
 	void Awake()
 	{
@@ -26,12 +26,12 @@ public class BonusLevelManager : MonoBehaviour
 		if(PlayGlobal.level.currentGameState == PlayLevel.GameState.BonusRun)
 		{
 
-			slowUpdateTime += Time.deltaTime;
+			slowUpdateTimer += Time.deltaTime;
 			bonusrunTime += Time.deltaTime;
-			if(slowUpdateTime >= slowUpdateTimer)
+			if(slowUpdateTimer >= slowUpdateInterval)
 			{
 				UpdateTimer();
-				slowUpdateTime = 0f;
+				slowUpdateTimer = 0f;
 			}
 		}
 	}
