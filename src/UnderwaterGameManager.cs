@@ -167,7 +167,7 @@ public class UnderwaterGameManager : MonoBehaviour
 		
 		// DIVETIME 
 		//
-		Analytics.Submit_Event_WithValue("PLAY", "UnderwaterExited_0", (int)System.Convert.ToInt16(airTime),  Analytics.dive_Count.ToString());
+		Analytics.Submit_Event_WithValue("PLAY", "UnderwaterExited_0", System.Convert.ToInt16(airTime),  Analytics.dive_Count.ToString());
 
 		// Track Economy 
 		//
