@@ -223,8 +223,6 @@ public class UnderwaterGameManager : MonoBehaviour
 	//
 	public string GetRemainingAirTime()
 	{
-		string roundedTime = ((int) (airTime - diveTimer)).ToString();
-		
-		return roundedTime;
+		return ((int) (airTime - diveTimer)).ToString();
 	}
 }
