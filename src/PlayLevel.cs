@@ -570,13 +570,13 @@ public class PlayLevel : MonoBehaviour
 		Analytics.Submit_Event_LifeTime_Value("SHARE", "VideoShared_", string.Empty, "VideoShared", 0, false);
 	}
 
-    public void SavePlayer(bool pBool)
+    public void SavePlayer(bool pSaved)
     {
         PlayGlobal.backgroundManager.transititonStarted = false;
 
 		PlayGlobal.obstacleManager.DestroyAllObstacles();
 		
-		if (pBool)
+		if (pSaved)
         {
 			gameStartRunOffTimer = 0;
 			
