@@ -48,8 +48,8 @@ public class UndreWaterRewardManager : MonoBehaviour
 		if(data.type != DataRewardUnderwater.Type.None)
 		{
 			GameObject reward = Object.Instantiate(assetSources[data.resource], xPosition, Quaternion.identity) as GameObject; 
-			UnderwaterReward uww = reward.GetComponent<UnderwaterReward>();
-			uww.Set(data);
+			UnderwaterReward underwaterReward = reward.GetComponent<UnderwaterReward>();
+			underwaterReward.Set(data);
 		}
 	}
 	
