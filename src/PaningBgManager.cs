@@ -52,10 +52,10 @@ public class PaningBgManager : MonoBehaviour
         bonusTextures = new Texture2D[3];
 
         int index = GlobalReference.data.levels.backGrounds.Count - 1;
-        DataLevelBackground.TextureAsset[] tempasset = new DataLevelBackground.TextureAsset[3] { GlobalReference.data.levels.backGrounds[index].background, GlobalReference.data.levels.backGrounds[index].midground, GlobalReference.data.levels.backGrounds[index].foreground };
+        DataLevelBackground.TextureAsset[] textureAssets = new DataLevelBackground.TextureAsset[3] { GlobalReference.data.levels.backGrounds[index].background, GlobalReference.data.levels.backGrounds[index].midground, GlobalReference.data.levels.backGrounds[index].foreground };
         for (int i = 0; i < bonusTextures.Length; i++)
 		{
-            bonusTextures[i] = Resources.Load(BG_TEXTURES_PATH + tempasset[i].asset, typeof(Texture2D)) as Texture2D;
+            bonusTextures[i] = Resources.Load(BG_TEXTURES_PATH + textureAssets[i].asset, typeof(Texture2D)) as Texture2D;
 		}
     }
 
@@ -141,17 +141,17 @@ public class PaningBgManager : MonoBehaviour
     {
         oTexture = null;
         waterColorAnimator.SetInteger("Background", currentLevelIndex + 1);
-        DataLevelBackground.TextureAsset[] tempasset = new DataLevelBackground.TextureAsset[3] { GlobalReference.data.levels.backGrounds[currentLevelIndex].background, GlobalReference.data.levels.backGrounds[currentLevelIndex].midground, GlobalReference.data.levels.backGrounds[currentLevelIndex].foreground };
+        DataLevelBackground.TextureAsset[] textureAssets = new DataLevelBackground.TextureAsset[3] { GlobalReference.data.levels.backGrounds[currentLevelIndex].background, GlobalReference.data.levels.backGrounds[currentLevelIndex].midground, GlobalReference.data.levels.backGrounds[currentLevelIndex].foreground };
 
         for (int i = 0; i < renderers.Length; i++)
         {
-            if (tempasset[i].asset != string.Empty)
+            if (textureAssets[i].asset != string.Empty)
             {
-                oTexture = Resources.Load(BG_TEXTURES_PATH + tempasset[i].asset, typeof(Texture2D)) as Texture2D;
+                oTexture = Resources.Load(BG_TEXTURES_PATH + textureAssets[i].asset, typeof(Texture2D)) as Texture2D;
                 renderers[i].material.mainTexture = oTexture;
                 renderers[i].enabled = true;
-                renderers[i].transform.localScale = tempasset[i].scale;
-                renderers[i].transform.localPosition = tempasset[i].position;
+                renderers[i].transform.localScale = textureAssets[i].scale;
+                renderers[i].transform.localPosition = textureAssets[i].position;
             }
             else
                 renderers[i].enabled = false;
