@@ -175,9 +175,9 @@ public class UnderwaterObstacleManager : MonoBehaviour
 
 	public void PrepopulateInviromentWithFish()
 	{
-		int clampedNumFishUnderwater = Random.Range((int)PlayGlobal.level.balancing.numFishUnderwaterOnDive.min, (int)PlayGlobal.level.balancing.numFishUnderwaterOnDive.max);
+		int numFishToSpawn = Random.Range((int)PlayGlobal.level.balancing.numFishUnderwaterOnDive.min, (int)PlayGlobal.level.balancing.numFishUnderwaterOnDive.max);
 
-		for (int i = 0; i < clampedNumFishUnderwater; i++) 
+		for (int i = 0; i < numFishToSpawn; i++) 
 		{
 			SpawnFish(true);
 		}
