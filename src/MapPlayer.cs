@@ -63,12 +63,12 @@ public class MapPlayer : MonoBehaviour {
                 }
                 else
                 {
-                    playerAudio = GlobalReference.audio.PlayClip("MAP PLAYER MOVING","SFX") as AudioPlayer;
+                    playerAudio = GlobalReference.audio.PlayClip("MAP PLAYER MOVING","SFX");
                 }
             }
             else
             {
-                playerAudio = GlobalReference.audio.PlayClip("MAP PLAYER MOVING", "SFX") as AudioPlayer;
+                playerAudio = GlobalReference.audio.PlayClip("MAP PLAYER MOVING", "SFX");
             }
             float yPos = path.GetPositionOnPath(currentPos).y - yOffset - (GlobalReference.levelManager.GetCurrentLevelIndex() * 2628);
 
