@@ -15,7 +15,7 @@ public class LevelRewardsButtonController : MonoBehaviour
 	{
 		if (reward == null)
 		{
-			reward = (Instantiate(rewardSource) as GameObject).GetComponent<RewardButton>();
+			reward = Instantiate(rewardSource).GetComponent<RewardButton>();
 			reward.transform.parent = transform;
 			reward.transform.localPosition = Vector3.zero;
 			reward.buttonController = this;

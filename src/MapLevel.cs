@@ -62,7 +62,7 @@ public class MapLevel : MonoBehaviour
                 bonusLevelPosition.y = realNormalizedDistance * OFFSET - (realNormalizedDistance * YFFSET);
                 bonusLevelPosition.z = -50;
 
-                BonusLevel bonusLevel = (GameObject.Instantiate(bonusSource) as GameObject).GetComponent<BonusLevel>();
+                BonusLevel bonusLevel = GameObject.Instantiate(bonusSource).GetComponent<BonusLevel>();
                 bonusLevels.Add(bonusLevel);
                 bonusLevel.Set(data.bonusLevels[i], dataIndex, i);
                 bonusLevel.transform.parent = transform;

@@ -260,7 +260,7 @@ public class MapManager : MonoBehaviour
 
     void PlaceFriendOnMap(FacebookFriendData pData)
     {
-        MapFriendAvatar obj = (GameObject.Instantiate(friendAvatar) as GameObject).GetComponent<MapFriendAvatar>();
+        MapFriendAvatar obj = GameObject.Instantiate(friendAvatar).GetComponent<MapFriendAvatar>();
         obj.transform.parent = dragger.target.transform;
         obj.transform.localPosition = pData._localPosition;
         obj.Set(pData, pData.presentedOnLeftSide);
@@ -310,11 +310,11 @@ public class MapManager : MonoBehaviour
         MapReward reward;
         if (random < GlobalReference.data.levels.dataLevels[activeLevelIndex].premiumDropChance)
         {
-            reward = (GameObject.Instantiate(mapPelt) as GameObject).GetComponent<MapReward>();
+            reward = GameObject.Instantiate(mapPelt).GetComponent<MapReward>();
         }
         else
         {
-            reward = (GameObject.Instantiate(mapCoin) as GameObject).GetComponent<MapReward>();
+            reward = GameObject.Instantiate(mapCoin).GetComponent<MapReward>();
         }
         int spawnIndex = Random.Range(0, levels[activeLevelIndex].coinSpawnLocations.Length);
         reward.transform.parent = levels[activeLevelIndex].coinSpawnLocations[spawnIndex].transform;

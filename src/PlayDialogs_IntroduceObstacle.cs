@@ -62,7 +62,7 @@ public class PlayDialogs_IntroduceObstacle : Dialog
 		GameObject l_instance = Resources.Load(PATH + prefabName + "Message") as GameObject;
 		
 		//USUNG A REFERENCE CREATE A NEW INSTANCE OF THE GAMEOBJECT OF WITHIN MEMORY
-		GameObject l_go = GameObject.Instantiate(l_instance) as GameObject;
+		GameObject l_go = GameObject.Instantiate(l_instance);
 		
 		l_go.transform.parent = messageTransform;
 		l_go.transform.localPosition = new Vector3(0, 5, -5);
