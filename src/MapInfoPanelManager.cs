@@ -533,10 +533,10 @@ public class MapInfoPanelManager : MonoBehaviour
 		if (pCoins >= 0) 
 		{
 			float mult = GlobalReference.multiplierManager.GetCoinMultiplier();
-			Analytics.Submit_Event_WithValue("PLAY", "Game Coins", (int)pCoins, mult.ToString());
+			Analytics.Submit_Event_WithValue("PLAY", "Game Coins", pCoins, mult.ToString());
 		}
 
-		Analytics.Submit_Event_WithValue("ECONOMY", "SourceHard_RunTotal", (int)pPelts, GlobalReference.data.player.launchCount.ToString());
+		Analytics.Submit_Event_WithValue("ECONOMY", "SourceHard_RunTotal", pPelts, GlobalReference.data.player.launchCount.ToString());
 
         Everyplay.SetMetadata("modeDescription", everyPlayDescription);
         Everyplay.SetMetadata(data);
