@@ -176,17 +176,14 @@ public class PlayDialogs_MainMenu : Dialog
 		GOgameOver.SetActive(true);
 		currentScore.text = currentScore.text.Replace("###", pCurrentScore.ToString("0"));
 		
-		long l_ldCurrentScore = pCurrentScore;		
-	
 		CheckForHighScore(pCurrentScore);
 	}
 
 	void CheckForHighScore(int pCurrentScore)
 	{
 		int l_HighestScore = 0;
-		int l_currentScore = pCurrentScore;
 
-		Analytics.Submit_Event_WithValue("PLAY", "GameScore", l_currentScore, PlayGlobal.level.gameSessionsPlayed + "");
+		Analytics.Submit_Event_WithValue("PLAY", "GameScore", pCurrentScore, PlayGlobal.level.gameSessionsPlayed + "");
 		
 		if (PlayerPrefs.HasKey(HIGHEST_SCORE_KEY))
 		{
@@ -194,7 +191,7 @@ public class PlayDialogs_MainMenu : Dialog
 		}
 		else
 		{
-			Analytics.Submit_Event_WithValue("PLAY", "GameScore_First", l_currentScore, string.Empty);
+			Analytics.Submit_Event_WithValue("PLAY", "GameScore_First", pCurrentScore, string.Empty);
 		}
 
 		if (pCurrentScore > l_HighestScore)
@@ -480,7 +477,7 @@ public class PlayDialogs_MainMenu : Dialog
 		}
 		else
 		{
-			Dialog l_Dialog = PlayGlobal.dialogs.Open("VIDEO UNAVAILABLE");
+			PlayGlobal.dialogs.Open("VIDEO UNAVAILABLE");
 		}
 	}
 
