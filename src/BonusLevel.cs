@@ -191,11 +191,7 @@ public class BonusLevel : MonoBehaviour
 
 	private string ConvertSecondsToString(int pTimeRemaining)
 	{
-		string xTime = string.Empty;
-
 		TimeSpan timeSpan = TimeSpan.FromSeconds((double)pTimeRemaining);
-		xTime = System.String.Format("{0:D2}:{1:D2}:{2:D2}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
-
-		return xTime;
+		return System.String.Format("{0:D2}:{1:D2}:{2:D2}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
 	}
 }
