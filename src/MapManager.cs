@@ -260,11 +260,11 @@ public class MapManager : MonoBehaviour
 
     void PlaceFriendOnMap(FacebookFriendData pData)
     {
-        MapFriendAvatar obj = GameObject.Instantiate(friendAvatar).GetComponent<MapFriendAvatar>();
-        obj.transform.parent = dragger.target.transform;
-        obj.transform.localPosition = pData._localPosition;
-        obj.Set(pData, pData.presentedOnLeftSide);
-        oAvatars.Add(obj.gameObject);
+        MapFriendAvatar avatar = GameObject.Instantiate(friendAvatar).GetComponent<MapFriendAvatar>();
+        avatar.transform.parent = dragger.target.transform;
+        avatar.transform.localPosition = pData._localPosition;
+        avatar.Set(pData, pData.presentedOnLeftSide);
+        oAvatars.Add(avatar.gameObject);
     }
 
     public void PlayerAnimationComplete()
