@@ -59,10 +59,10 @@ public class PlayDialogs_IntroduceObstacle : Dialog
 	private void LoadContent()
 	{
 		//LOAD USES A STRING PATH AND EXPECTS THE FILE TO BE WITHIN RESOURCES FOLDER
-		GameObject l_instance = Resources.Load(PATH + prefabName + "Message") as GameObject;
+		GameObject l_prefab = Resources.Load(PATH + prefabName + "Message") as GameObject;
 		
 		//USUNG A REFERENCE CREATE A NEW INSTANCE OF THE GAMEOBJECT OF WITHIN MEMORY
-		GameObject l_go = GameObject.Instantiate(l_instance);
+		GameObject l_go = GameObject.Instantiate(l_prefab);
 		
 		l_go.transform.parent = messageTransform;
 		l_go.transform.localPosition = new Vector3(0, 5, -5);
