@@ -80,15 +80,15 @@ public class MapAvatarSorter : MonoBehaviour
 
     bool RNG()
     {
-        bool pLeftPlacement = false;
+        bool leftPlacement = false;
 
         int randomChance = Random.Range(0, 100);
         if (randomChance > 50)
         {
-            pLeftPlacement = true;
+            leftPlacement = true;
         }
 
-        return pLeftPlacement;
+        return leftPlacement;
     }
 
     public List<FacebookFriendData> GetLeftList()
