@@ -29,7 +29,7 @@ public class GlobalDialog_Welcome : Dialog
 
 		private int index;
 
-		private int touch;
+		private int touchCount;
 
 		private Vector3 swipePosition;
 		
@@ -58,9 +58,9 @@ public class GlobalDialog_Welcome : Dialog
 	private void Update()
 	{
 		//if two fingers swipe, don't update swipe!!!!!
-		touch = Input.touchCount;
+		touchCount = Input.touchCount;
 
-		if(touch == 1 && !swipeUpdate && swipeStarted)
+		if(touchCount == 1 && !swipeUpdate && swipeStarted)
 		{
 			swipePosition = InputHelper.Tap_Position();
 			swipePosition = GlobalReference.dialogs.camera.ScreenToWorldPoint(swipePosition);
@@ -71,7 +71,7 @@ public class GlobalDialog_Welcome : Dialog
 			Debug.Log("swipe starting position set");
 		}
 
-		else if(touch == 0 && swipeUpdate)
+		else if(touchCount == 0 && swipeUpdate)
 		{
 			swipeUpdate = false;
 
