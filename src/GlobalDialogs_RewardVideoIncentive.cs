@@ -94,9 +94,9 @@ public class GlobalDialogs_RewardVideoIncentive : Dialog
 
 	void Event_Collect( GameObject pCaller )
 	{
-		GlobalDialogs_Transition pDialog = GlobalReference.dialogs.Open( "GLOBAL TRANSITION" ) as GlobalDialogs_Transition;
-		pDialog.SetStoreBackPath( "MAP" );
-		pDialog.SetStoreCostumesOpen ();
+		GlobalDialogs_Transition transitionDialog = GlobalReference.dialogs.Open( "GLOBAL TRANSITION" ) as GlobalDialogs_Transition;
+		transitionDialog.SetStoreBackPath( "MAP" );
+		transitionDialog.SetStoreCostumesOpen ();
 
 		Close ();
 	}

@@ -105,8 +105,8 @@ public class GlobalDialogs_Transition : Dialog
 		{
 			if( waitUntilOpened == true )
 			{
-				Dialog pDialog = PlayGlobal.dialogs.Open( dialogOpen );
-				pDialog.SetCallback( Event_Dialog_Opened );
+				Dialog nextDialog = PlayGlobal.dialogs.Open( dialogOpen );
+				nextDialog.SetCallback( Event_Dialog_Opened );
 			}
 			else
 			{
@@ -119,24 +119,24 @@ public class GlobalDialogs_Transition : Dialog
 			{
 				if( setStoreBackPath == true )
 				{
-					GlobalDialog_Store pDialog = GlobalReference.dialogs.Open( "STORE" ) as GlobalDialog_Store;
-					pDialog.SetCallback( Event_Dialog_Opened );
-					pDialog.SetBackPath( storePath );
+					GlobalDialog_Store storeDialog = GlobalReference.dialogs.Open( "STORE" ) as GlobalDialog_Store;
+					storeDialog.SetCallback( Event_Dialog_Opened );
+					storeDialog.SetBackPath( storePath );
 
 					if( openStoreCharacter == true )
 					{
-						pDialog.SetOpenCharacters();
+						storeDialog.SetOpenCharacters();
 					}
 					else if( openStoreCostumes == true )
 					{
-						pDialog.SetOpenCostumes();
+						storeDialog.SetOpenCostumes();
 					}
 				}
 				else
 				{
-					Dialog pDialog = GlobalReference.dialogs.Open( dialogOpen );
+					Dialog nextDialog = GlobalReference.dialogs.Open( dialogOpen );
 
-					pDialog.SetCallback( Event_Dialog_Opened );
+					nextDialog.SetCallback( Event_Dialog_Opened );
 				}
 			}
 			else
