@@ -30,7 +30,7 @@ public class PlayDialogs_Credits : Dialog
 
     private void DisableBackButton()
     {
-        InputManager.Keys_Remove(KeyCode.Escape, (InputKey.InputKeyCallback)null, CloseDialog);
+        InputManager.Keys_Remove(KeyCode.Escape, null, CloseDialog);
     }
 
     protected override void Events_Set()
